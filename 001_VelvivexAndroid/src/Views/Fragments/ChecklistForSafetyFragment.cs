@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+
+using Android.Graphics;
+using Android.OS;
+using Android.Provider;
+using Android.Views;
+using Velvivex.Android.Adapters;
+using Velvivex.Android.Controls;
+using Velvivex.Android.Extensions;
+using Velvivex.Android.Views.Dialogs;
+using Velvivex.Core;
+using Velvivex.Core.Enums;
+using Velvivex.Core.Models;
+using Velvivex.Core.ViewModels;
+
+using MvvmCross.Binding.BindingContext;
+using MvvmCross.Core;
+using MvvmCross.Platforms.Android.Binding.BindingContext;
+using MvvmCross.Platforms.Android.Binding.Views;
+using MvvmCross.Platforms.Android.Views.Fragments;
+using MvvmCross.ViewModels;
+
+using AndroidX.Fragment.App;
+
+namespace Velvivex.Android.Views.Fragments
+{
+    public class ChecklistForSafetyFragment : BaseFragment<ChecklistForSafetyViewModel>
+    {
+        public override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+        }
+
+        public override global::Android.Views.View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+        {
+            this.EnsureBindingContextIsSet(inflater);
+
+            var view = this.BindingInflate(Resource.Layout.view_checklist_for_safety, null);
+            Init(view);
+
+            return view;
+        }
+
+        private void Init(global::Android.Views.View view)
+        {
+            new List<global::Android.Views.View>()
+                    {
+                        view.FindViewById(Resource.Id.btnSave),
+                        view.FindViewById(Resource.Id.btnCreate),
+                        view.FindViewById(Resource.Id.btnCancel)
+                    }
+                    .SetButtonEffectsByFilter("#66000000");
+
+            var spChecklists = view.FindViewById<MvxSpinner>(Resource.Id.sp_checklists);
+
+            // The spinner position is synced by hand from SelectedChecklist, matched on ObjectName
+            // within ChecklistNames. The handler is never removed, so each new view adds another
+            // subscription.
+            ViewModel.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == "SelectedChecklist")
+                {
+                    int selectedPosition = 0;
+                    if (ViewModel.SelectedChecklist != null)
+                    {
+                        // If the name is not found, IndexOf gives -1. That is clamped to the first
+                        // entry, because SetSelection needs a valid index.
+                        selectedPosition = ViewModel.ChecklistNames.IndexOf(ViewModel.SelectedChecklist.ObjectName);
+                        if (selectedPosition < 0)
+                            selectedPosition = 0;
+                    }
+                    spChecklists.SetSelection(selectedPosition);
+                }
+            };
+
+            // This sets the spinner once for a view model that already has checklists loaded,
+            // since no property change will fire for that state.
+            if (ViewModel.Checklists != null)
+            {
+                int selectedPosition = 0;
+                if (ViewModel.SelectedChecklist != null)
+                {
+                    selectedPosition = ViewModel.ChecklistNames.IndexOf(ViewModel.SelectedChecklist.ObjectName);
+                    if (selectedPosition < 0)
+                        selectedPosition = 0;
+                }
+                spChecklists.SetSelection(selectedPosition);
+            }
+        }
+    }
+}

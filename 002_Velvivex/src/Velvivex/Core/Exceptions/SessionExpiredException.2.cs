@@ -1,0 +1,11 @@
+using System;
+
+namespace velvivex.core.Exceptions
+{
+    public class SessionExpiredException : Exception
+    {
+        public SessionExpiredException() : base("Session Expired")
+        {
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using System;
+
+namespace velvivex.core.Models
+{
+	/// <summary>
+	/// Overtime job type lookup entry.
+	/// </summary>
+	public class OTJobType
+	{
+		public string ObjectName { get; set; }
+		public string ObjectID { get; set; }
+		public string ObjectNumber { get; set; }
+		public int VersionNumber { get; set; }
+		public DateTime CreatedDateTime { get; set; }
+	}
+}

@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Newtonsoft.Json;
+
+namespace velvivex.core.Models
+{
+	/// <summary>
+	/// List of routes with a status and message.
+	/// </summary>
+	public class RoutesResponse : BaseResponse
+	{
+		[JsonProperty("Routes")]
+		public List<Route> Routes { get; set; }
+	}
+}

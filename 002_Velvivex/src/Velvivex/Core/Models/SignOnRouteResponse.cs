@@ -1,0 +1,13 @@
+using Newtonsoft.Json;
+
+namespace velvivex.core.Models
+{
+    public class SignOnRouteResponse : BaseResponse
+    {
+        /// <summary>
+        /// The explicit JSON name pins the wire key even if the property is renamed.
+        /// </summary>
+        [JsonProperty("IsSignInOutRouteSuccessful")]
+        public bool IsSignInOutRouteSuccessful { get; set; }
+    }
+}

@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace velvivex.core.Models
+{
+    /// <summary>
+    /// The list may be null rather than empty when the payload omits it.
+    /// </summary>
+    public class TechniciansResponse
+    {
+        public List<Technician> Technicians { get; set; }
+    }
+}

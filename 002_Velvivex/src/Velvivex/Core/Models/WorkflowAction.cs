@@ -1,0 +1,12 @@
+namespace velvivex.core.Models
+{
+	/// <summary>
+	/// One action the workflow allows.
+	/// </summary>
+	public class WorkflowAction
+	{
+		public string ActionCode { get; set; }
+
+		public string ActionName { get; set; }
+	}
+}

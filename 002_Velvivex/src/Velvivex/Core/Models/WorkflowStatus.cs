@@ -1,0 +1,11 @@
+namespace velvivex.core.Models
+{
+	/// <summary>
+	/// Status code and display name pair.
+	/// </summary>
+	public class WorkflowStatus
+	{
+		public string StatusCode { get; set; }
+		public string StatusName { get; set; }
+	}
+}

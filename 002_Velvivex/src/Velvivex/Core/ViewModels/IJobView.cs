@@ -1,0 +1,10 @@
+namespace Velvivex.Core.ViewModels
+{
+    public interface IJobView
+    {
+        /// <summary>
+        /// Lets the view model close the soft keyboard before acting.
+        /// </summary>
+        void HideKeyboard();
+    }
+}

@@ -1,0 +1,14 @@
+using velvivex.core.Models;
+
+namespace velvivex.core.ViewModels
+{
+    /// <summary>
+    /// Carries a claim, one of its items and an edit flag together.
+    /// </summary>
+    public class InputAddClaimItem
+    {
+        public BriefClaim Claim { get; set; }
+        public ClaimItem ClaimItem { get; set; }
+        public bool IsEditable { get; set; }
+    }
+}

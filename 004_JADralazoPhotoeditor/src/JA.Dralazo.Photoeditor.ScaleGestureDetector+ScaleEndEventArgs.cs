@@ -1,0 +1,42 @@
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using System;
+using Android.Graphics;
+using Java.Lang;
+using Java.Lang.Annotation;
+using Android.Widget;
+using Android.Graphics.Drawables;
+using JA.Dralazo.Photoeditor;
+
+namespace JA.Dralazo.Photoeditor;
+
+public partial class ScaleGestureDetector {
+	/// <summary>
+	/// Provides data for the <see cref="IOnScaleGestureListener.OnScaleEnd" /> callback.
+	/// </summary>
+	// Metadata.xml XPath method reference: path="/api/package[@name='ja.dralazo.photoeditor']/class[@name='ScaleGestureDetector']/method[@name='onScaleEnd' and count(parameter)=2 and parameter[1][@type='android.view.View'] and parameter[2][@type='ja.dralazo.photoeditor.ScaleGestureDetector']]"
+	public class ScaleEndEventArgs : global::System.EventArgs {
+		/// <summary>
+		/// There is no Handled flag, because onScaleEnd returns nothing to Java.
+		/// </summary>
+		public ScaleEndEventArgs (global::Android.Views.View p0, global::JA.Dralazo.Photoeditor.ScaleGestureDetector p1)
+		{
+			this.p0 = p0;
+			this.p1 = p1;
+		}
+	
+		/// <summary>
+		/// P0 and P1 can be null when Java passes null.
+		/// </summary>
+		global::Android.Views.View p0;
+		public global::Android.Views.View P0 {
+			get { return p0; }
+		} 
+	
+		global::JA.Dralazo.Photoeditor.ScaleGestureDetector p1;
+		public global::JA.Dralazo.Photoeditor.ScaleGestureDetector P1 {
+			get { return p1; }
+		} 
+	} 
+} 
