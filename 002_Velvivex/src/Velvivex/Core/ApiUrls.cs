@@ -7,7 +7,7 @@ namespace Velvivex.Core
 		/// from it. Each URL is fixed when the class first loads, so reassigning ApiRoot afterwards
 		/// does not change them.
 		/// </summary>
-		public static string ApiRoot = "https://api.fieldservice.example/mws/api";
+		public static string ApiRoot = Environment.GetEnvironmentVariable("VELVIVEX_API_ROOT") ?? "https://api.fieldservice.example/mws/api";
 		
 		public static string LoginUrl = $"{ApiRoot}/session/logon";
 		public static string LogoutUrl = $"{ApiRoot}/session/logoff";

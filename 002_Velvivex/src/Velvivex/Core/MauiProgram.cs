@@ -5,7 +5,6 @@ using Microsoft.Maui.Platform;
 using Syncfusion.Maui.Core.Hosting;
 using Syncfusion.Licensing;
 using Microsoft.Maui.Embedding;
-using Microsoft.Maui.LifecycleEvents;
 
 namespace Velvivex.Core
 {

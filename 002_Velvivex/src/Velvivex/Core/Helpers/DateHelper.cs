@@ -1,6 +1,6 @@
 using System;
 
-namespace velvivex.core.Helpers
+namespace Velvivex.Core.Helpers
 {
     public static class DateHelper
     {

@@ -6,11 +6,11 @@ using System.Text;
 using System.Threading.Tasks;
 using Flurl;
 using Flurl.Http;
-using MvvmCross.Platform;
-using MvvmCross.Platform.Platform;
+using MvvmCross.Logging;
+using Microsoft.Extensions.Logging;
 using Newtonsoft.Json;
 
-namespace velvivex.core.Helpers
+namespace Velvivex.Core.Helpers
 {
     /// <summary>
     /// Every lookup sends the same reverse-geocode request and reads only the first result
@@ -77,11 +77,11 @@ namespace velvivex.core.Helpers
             {
                 // Network and parse failures are logged and swallowed, so callers see an empty
                 // string rather than an exception.
-                MvxTrace.Warning(ex.Message);
+                MvxLogHost.Default?.LogWarning(ex.Message);
             }
             catch (Exception ex)
             {
-                MvxTrace.Warning(ex.Message);
+                MvxLogHost.Default?.LogWarning(ex.Message);
             }
 
             return string.Empty;
@@ -169,11 +169,11 @@ namespace velvivex.core.Helpers
             }
             catch (FlurlHttpException ex)
             {
-                MvxTrace.Warning(ex.Message);
+                MvxLogHost.Default?.LogWarning(ex.Message);
             }
             catch (Exception ex)
             {
-                MvxTrace.Warning(ex.Message);
+                MvxLogHost.Default?.LogWarning(ex.Message);
             }
 
             return string.Empty;
@@ -306,78 +306,6 @@ namespace velvivex.core.Helpers
         public override string ToString()
         {
             return Description;
-        }
-    }
-
-    public class PredictionsReponse
-    {
-        [JsonProperty("predictions")]
-        public List<Prediction> Predictions { get; set; }
-
-        [JsonProperty("status")]
-        public string Status { get; set; }
-    }
-
-    /// <summary>
-    /// Lat and Lng are plain doubles, so a missing location deserializes as 0,0 rather than null.
-    /// </summary>
-    public class ResultReponse
-    {
-        [JsonProperty("result")]
-        public MyResult Result { get; set; }
-
-        public class MyResult
-        {
-            [JsonProperty("geometry")]
-            public MyGeometry Geometry { get; set; }
-
-            [JsonProperty("formatted_address")]
-            public string FormattedAddress { get; set; }
-
-            public class MyGeometry
-            {
-                [JsonProperty("location")]
-                public MyLocation Location { get; set; }
-
-                public class MyLocation
-                {
-                    [JsonProperty("lat")]
-                    public double Lat { get; set; }
-
-                    [JsonProperty("lng")]
-                    public double Lng { get; set; }
-                }
-            }
-        }
-    }
-
-    public class AddressFromLatLngReponse
-    {
-        [JsonProperty("results")]
-        public List<Result> Results { get; set; }
-
-        [JsonProperty("status")]
-        public string Status { get; set; }
-
-        public class Result
-        {
-            [JsonProperty("address_components")]
-            public List<AddressComponent> AddressComponents { get; set; }
-
-            [JsonProperty("formatted_address")]
-            public string FormattedAddress { get; set; }
-
-            public class AddressComponent
-            {
-                [JsonProperty("long_name")]
-                public string LongName { get; set; }
-
-                [JsonProperty("short_name")]
-                public string ShortName { get; set; }
-
-                [JsonProperty("types")]
-                public List<string> Types { get; set; }
-            }
         }
     }
 }

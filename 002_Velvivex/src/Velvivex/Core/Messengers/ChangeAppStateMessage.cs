@@ -1,6 +1,6 @@
-using MvvmCross.Plugins.Messenger;
+using MvvmCross.Plugin.Messenger;
 
-namespace velvivex.core.Messengers
+namespace Velvivex.Core.Messengers
 {
     public class ChangeAppStateMessage : MvxMessage
     {

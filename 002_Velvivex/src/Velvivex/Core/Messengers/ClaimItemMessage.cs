@@ -1,9 +1,9 @@
 using System;
-using velvivex.core.Models;
-using velvivex.core.ViewModels.Items;
-using MvvmCross.Plugins.Messenger;
+using Velvivex.Core.Models;
+using Velvivex.Core.ViewModels.Items;
+using MvvmCross.Plugin.Messenger;
 
-namespace velvivex.core.Messengers
+namespace Velvivex.Core.Messengers
 {
     public class ClaimItemMessage : MvxMessage
     {

@@ -1,7 +1,7 @@
-using MvvmCross.Plugins.Messenger;
+using MvvmCross.Plugin.Messenger;
 using System;
 
-namespace velvivex.core.Messengers
+namespace Velvivex.Core.Messengers
 {
     public class UpdateDataMessage<T> : MvxMessage
     {

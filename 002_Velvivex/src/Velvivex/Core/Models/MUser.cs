@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// User record nested in UserData; IsDeleted is an int flag.

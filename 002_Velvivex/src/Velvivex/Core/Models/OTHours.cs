@@ -1,4 +1,4 @@
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// Overtime hour figures; every field is nullable, so null means not given.

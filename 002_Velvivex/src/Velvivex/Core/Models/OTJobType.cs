@@ -1,6 +1,6 @@
 using System;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// Overtime job type lookup entry.

@@ -1,7 +1,7 @@
 using System;
-using velvivex.core.Helpers;
+using Velvivex.Core.Helpers;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
     /// <summary>
     /// Every field is nullable or a reference, so a partly filled request deserializes without

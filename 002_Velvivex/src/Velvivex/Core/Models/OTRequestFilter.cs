@@ -1,6 +1,6 @@
 using System;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
     /// <summary>
     /// Filter fields left null are meant to mean no restriction on that field.

@@ -2,7 +2,7 @@ using System;
 
 using Newtonsoft.Json;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
     /// <summary>
     /// Service route entry.
@@ -23,5 +23,7 @@ namespace velvivex.core.Models
 
         [JsonProperty("CreatedDateTime")]
         public DateTime? CreatedDateTime { get; set; }
+
+        public string HandledName => ObjectName ?? "--";
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Newtonsoft.Json;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// List of routes with a status and message.

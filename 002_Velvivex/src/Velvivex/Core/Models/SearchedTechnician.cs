@@ -1,4 +1,4 @@
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// Technician position from a search.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// Wraps the search result list.

@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
     public class SignOnRouteResponse : BaseResponse
     {

@@ -1,6 +1,6 @@
 using System;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
     /// <summary>
     /// Handled properties swap null for "--" so lists never show blank text.

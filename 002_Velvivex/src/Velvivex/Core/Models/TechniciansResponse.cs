@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
     /// <summary>
     /// The list may be null rather than empty when the payload omits it.

@@ -1,4 +1,4 @@
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
     /// <summary>
     /// Supplies prefilled values for a transport claim; the odometer is null when no default

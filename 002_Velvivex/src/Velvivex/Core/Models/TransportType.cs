@@ -1,6 +1,6 @@
 using System;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// Transport type lookup entry.

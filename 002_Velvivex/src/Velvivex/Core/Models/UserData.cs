@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// User profile from sign-in.
@@ -58,5 +58,8 @@ namespace velvivex.core.Models
 
 		[JsonProperty("Status")]
 		public int Status { get; set; }
+
+		[JsonProperty("FSMSSetting")]
+		public FSMSSetting FSMSSetting { get; set; }
 	}
 }

@@ -1,5 +1,5 @@
 using System;
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// A role the user holds; IsDeleted is an int flag.

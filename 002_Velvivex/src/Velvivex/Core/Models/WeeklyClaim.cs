@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// A week of claims, with separate lists for each item kind.

@@ -1,4 +1,4 @@
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
 	/// <summary>
 	/// One action the workflow allows.

@@ -1,4 +1,4 @@
-namespace velvivex.core.Models
+namespace Velvivex.Core.Models
 {
     /// <summary>
     /// Values are non-nullable, so missing JSON fields read as 0.

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Velvivex.Core.Models;
+using Flurl;
 using Flurl.Http;
 using Microsoft.Maui.Graphics.Platform;
 using Newtonsoft.Json;
@@ -83,7 +84,7 @@ namespace Velvivex.Core.Services
                 LocationLat = LocationLat,
                 LocationLong = LocationLong,
             };
-            return await Post<BaseResponse>(ApiUrls.UpdateLocationUrl, parameter, useAuth: true);
+            return await Post<BaseResponse>(ApiUrls.UpdateLocationUrl, parameter, needAuthentication: true);
         }
         public async Task<BaseListResponse<Code>> GetCode(string CodeType, string parentID = null)
         {

@@ -1,6 +1,5 @@
 using Flurl;
 using Flurl.Http;
-using Velvivex.Core.Auth;
 using Velvivex.Core.Exceptions;
 using Velvivex.Core.Helpers;
 using Velvivex.Core.Models;

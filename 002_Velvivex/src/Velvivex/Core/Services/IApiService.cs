@@ -59,7 +59,7 @@ namespace Velvivex.Core.Services
         /// </summary>
         Task<OTRequest> SubmitOTRequestAction(string requestId, string action);
 		Task<SearchingTechniciansResponse> GetTechnicianForMapTracking(string SearchTerm);
-        Task<BaseListResponse<BriefClaim>> GetClaims(string statusCode, string ClaimNumber, DateTime? claimDateFrom, DateTime? claimDateTo, int pageNumber, int pageSize);
+        Task<BaseListResponse<BriefClaim>> GetClaims(string statusCode, string ClaimNumber, DateTime? claimDateFrom, DateTime? claimDateTo, int pageNumber, int pageSize = AppConstants.PageSize);
 		Task<SearchedTechnicianDetails> GetTechnicianDetailTrackingForMap(string userId);
         Task<BriefClaim> GetClaim(string id);
         Task<BriefClaim> SubmitClaimtAction(string id, string action);
@@ -111,7 +111,7 @@ namespace Velvivex.Core.Services
         /// <summary>
         /// The file is sent inline as base64 with its declared size and content type.
         /// </summary>
-        Task<Attachment> AddAttachment(string objectTypeName, string attchedDocumentID, string AttachmentTypeID, string FileName, string FileDescription, string ContentType, int FileSize, string filebyte, string ActionType);
+        Task<Attachment> AddAttachment(string sourceObjectTypeName, string sourceObjectID, string attachmentTypeID, string fileName, string fileDescription, string contentType, int fileSize, string file, string remark = null);
         Task<Attachment> DeleteAttachment(string attachmentId);
         Task<BaseListResponse<Attachment>> GetAttachments(string type, string id);
         /// <summary>

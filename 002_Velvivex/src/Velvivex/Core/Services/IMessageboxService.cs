@@ -16,7 +16,7 @@ namespace Velvivex.Core.Services
         /// <summary>
         /// The callback overload takes exactly two buttons; cancellable defaults to true.
         /// </summary>
-        void ShowOptions(string title, string message, string cancelText, Action cancelAction, string okText, Action okAction, bool cancellable = true);
+        void ShowOptions(string title, string message, string negativeButtonText, Action negativeButtonAction, string positiveButtonText, Action positiveButtonAction, bool cancellable = true);
         void ShowToast(string message, int timeoutMs = 1500);
     }
 

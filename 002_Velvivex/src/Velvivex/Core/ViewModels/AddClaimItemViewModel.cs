@@ -758,8 +758,8 @@ namespace Velvivex.Core.ViewModels
 
             // Copies are taken so the "--" placeholder is inserted into these lists only, not into
             // the source lists.
-            var allowanceType = new List<Code>(xu.AllowanceTypes);
-            var transportTypes = new List<Code>(xu.TransportTypes);
+            var allowanceType = new List<Code>(mCacheService.AllowanceTypes);
+            var transportTypes = new List<Code>(mCacheService.TransportTypes);
 
             // Index 0 stands for "no type". The click handlers turn "--" into a null selection.
             allowanceType.Insert(0, new Code() { ObjectName = "--" });

@@ -311,7 +311,7 @@ namespace Velvivex.Core.ViewModels
                                 ContentType = "image/jpeg"
                             };
                         }
-                    }, isFromUploadFile: true);
+                    }, cancellable: true);
                 }
                 else
                 {
@@ -448,7 +448,7 @@ namespace Velvivex.Core.ViewModels
 
         void AttachmentTypeItemClick(string typeName)
         {
-            if (isFirstAttachmentTypeLoading && mPlatformService.OS == TargetPlatform.IOS)
+            if (isFirstAttachmentTypeLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstAttachmentTypeLoading = false;
                 return;

@@ -78,10 +78,10 @@ namespace Velvivex.Core.ViewModels
         }
 
         /// <summary>
-        /// async void, so callers cannot await it. Navigation finishes after the caller's catch
+        /// Callers do not await it, so navigation finishes after the caller's catch
         /// block has already moved on.
         /// </summary>
-        public async void HandleSessionExpiredAsync()
+        public async Task HandleSessionExpiredAsync()
         {
             mMessageboxService.ShowToast("Session Expired");
             // Stored settings are wiped before going to login, so no old user data survives.

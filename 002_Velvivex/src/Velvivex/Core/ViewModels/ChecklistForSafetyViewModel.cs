@@ -128,7 +128,7 @@ namespace Velvivex.Core.ViewModels
             // that first call so loading a job does not trigger an update. GetDataAsync re-arms it
             // when the loaded selection already matches the job, and a failed update re-arms it
             // too.
-            if (isFirstChecklistLoading && mPlatformService.OS == DevicePlatformType.Android)
+            if (isFirstChecklistLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstChecklistLoading = false;
                 return;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Velvivex.Core.Enums;
 using Velvivex.Core.Exceptions;
 using Velvivex.Core.Helpers;
 using Velvivex.Core.Models;
@@ -183,7 +184,7 @@ namespace Velvivex.Core.ViewModels
             // On Android the first selection event after the names list is filled is swallowed;
             // GetDataAsync re-arms this flag so loading a job's current checklist does not trigger
             // an UpdateJob call.
-            if (isFirstChecklistLoading && mPlatformService.OS == OS.Android)
+            if (isFirstChecklistLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstChecklistLoading = false;
                 return;

@@ -221,12 +221,12 @@ namespace Velvivex.Core.ViewModels
             {
                 // A missing filter is created with defaults and stored back, so later loads reuse
                 // the same instance.
-                if (UserManager.ClaimFilter == null)
+                if (mCacheService.ClaimFilter == null)
                 {
-                    UserManager.ClaimFilter = new ClaimFilter();
+                    mCacheService.ClaimFilter = new ClaimFilter();
                 }
 
-                var filter = UserManager.ClaimFilter;
+                var filter = mCacheService.ClaimFilter;
 
                 // Get Claims from API
                 var response = await mApiService.GetClaims(filter.Status, SearchText,

@@ -1184,7 +1184,7 @@ public class CreateClaimViewModel : BaseViewModel<BriefClaim>
 
         // Android calls this once before the user picks anything. That first call is dropped and
         // the flag cleared, and every later call is handled. Other platforms never skip a call.
-        if (isFirstAttachmentTypeLoading && mPlatformService.OS == DevicePlatformType.Android)
+        if (isFirstAttachmentTypeLoading && mPlatformService.OS == OS.Droid)
         {
             isFirstAttachmentTypeLoading = false;
             return;

@@ -1,9 +1,7 @@
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using Android.Widget;
-using Velvivex.Core.Globalization;
 using Velvivex.Core.Helpers;
-using Velvivex.Core.Manager;
 using Velvivex.Core.Models;
 using Flurl.Http;
 using MvvmCross.ViewModels;

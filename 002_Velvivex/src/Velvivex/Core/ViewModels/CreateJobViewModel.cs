@@ -10,7 +10,6 @@ using Velvivex.Core.Helpers;
 using Velvivex.Core.Exceptions;
 using MvvmCross.Navigation;
 using Velvivex.Core.Services;
-using Velvivex.Core.Commands;
 using Velvivex.Core.Messengers;
 using MvvmCross.Plugin.Messenger;
 
@@ -1875,7 +1874,7 @@ namespace Velvivex.Core.ViewModels
         {
             // The Android route adapter reports a selection once during its own load. The first
             // call is swallowed so that it does not reset the route loaded by LoadData.
-            if (isFirstRouteLoading && mPlatformService.OS == OS.Android)//the Android adapter loads twice
+            if (isFirstRouteLoading && mPlatformService.OS == OS.Droid)//the Android adapter loads twice
             {
                 isFirstRouteLoading = false;
                 return;

@@ -528,8 +528,8 @@ namespace Velvivex.Core.ViewModels
 			await base.Initialize();
 			// The "--" placeholders are inserted after the projection. The index lookups in the
 			// item-click handlers and in RefreshUIsByOTRequest depend on this one-place offset.
-			JobTypes = xu.JobTypes.Select(item => item.ObjectName).ToList();
-			Reasons = xu.Reasons.Select(item => item.ObjectName).ToList();
+			JobTypes = mCacheService.JobTypes.Select(item => item.ObjectName).ToList();
+			Reasons = mCacheService.Reasons.Select(item => item.ObjectName).ToList();
 			JobTypes.Insert(0, "--");
 			Reasons.Insert(0, "--");
 			switch (OTRequestMode)
@@ -601,7 +601,7 @@ namespace Velvivex.Core.ViewModels
 		{
 			// On iOS the first call of this command is ignored and the flag cleared. The flag is
 			// never set back, so this happens only once per view model instance.
-			if (isFirstJobTypeLoading && mPlatformService.OS == DevicePlatform.iOS)
+			if (isFirstJobTypeLoading && mPlatformService.OS == OS.Touch)
 			{
 				isFirstJobTypeLoading = false;
 				return;
@@ -613,9 +613,9 @@ namespace Velvivex.Core.ViewModels
 			}
 			var i = JobTypes.IndexOf(item);
 			// JobTypes has "--" inserted at index 0, so an index i in JobTypes maps to i - 1 in
-			// xu.JobTypes. For example the first real entry sits at index 1 and maps to
-			// xu.JobTypes[0].
-			SelectedJobType = xu.JobTypes[i - 1];
+			// mCacheService.JobTypes. For example the first real entry sits at index 1 and maps to
+			// mCacheService.JobTypes[0].
+			SelectedJobType = mCacheService.JobTypes[i - 1];
 		}
 
 		private bool isFirstOTTypeLoading = true;
@@ -624,7 +624,7 @@ namespace Velvivex.Core.ViewModels
 			mOTTypeItemClickCommand ?? (mOTTypeItemClickCommand = new MvxCommand<string>(OTTypeItemClick));
 		private void OTTypeItemClick(string item)
 		{
-			if (isFirstOTTypeLoading && mPlatformService.OS == DevicePlatform.iOS)
+			if (isFirstOTTypeLoading && mPlatformService.OS == OS.Touch)
 			{
 				isFirstOTTypeLoading = false;
 				return;
@@ -638,7 +638,7 @@ namespace Velvivex.Core.ViewModels
 			mReasonItemClickCommand ?? (mReasonItemClickCommand = new MvxCommand<string>(ReasonItemClick));
 		private void ReasonItemClick(string item)
 		{
-			if (isFirstReasonLoading && mPlatformService.OS == DevicePlatform.iOS)
+			if (isFirstReasonLoading && mPlatformService.OS == OS.Touch)
 			{
 				isFirstReasonLoading = false;
 				return;
@@ -649,9 +649,9 @@ namespace Velvivex.Core.ViewModels
 				return;
 			}
 			var i = Reasons.IndexOf(item);
-			// Reasons carries the same "--" offset as JobTypes, so index i maps to xu.Reasons[i -
+			// Reasons carries the same "--" offset as JobTypes, so index i maps to mCacheService.Reasons[i -
 			// 1].
-			SeletedReason = xu.Reasons[i - 1];
+			SeletedReason = mCacheService.Reasons[i - 1];
 		}
 
 		MvxCommand mSaveAsDraftClickCommand;
@@ -1121,16 +1121,16 @@ namespace Velvivex.Core.ViewModels
 				EmployeeFullName   = "--";
 			}
 
-			if (xu.Reasons.Count > 0)
+			if (mCacheService.Reasons.Count > 0)
 			{
 				if (OTRequest.ReasonForOT != null)
 				{
 					// Index 0 is "--" and -1 means the name was not found; both leave the reason
-					// unselected. An index of 1 or more maps to xu.Reasons[index - 1].
+					// unselected. An index of 1 or more maps to mCacheService.Reasons[index - 1].
 					var index = Reasons.IndexOf(OTRequest.ReasonForOT.ObjectName);
 					if (index >= 1)
 					{
-						SeletedReason = xu.Reasons[index - 1];
+						SeletedReason = mCacheService.Reasons[index - 1];
 					}
 					else
 					{
@@ -1147,7 +1147,7 @@ namespace Velvivex.Core.ViewModels
 				SeletedReason = null;
 			}
 
-			if (xu.JobTypes.Count > 0)
+			if (mCacheService.JobTypes.Count > 0)
 			{
 				if (OTRequest.OTJobType != null)
 				{
@@ -1155,7 +1155,7 @@ namespace Velvivex.Core.ViewModels
 					int index = JobTypes.IndexOf(OTRequest.OTJobType.ObjectName);
 					if (index >= 1)
 					{
-						SelectedJobType = xu.JobTypes[index - 1];
+						SelectedJobType = mCacheService.JobTypes[index - 1];
 					}
 					else
 					{

@@ -157,16 +157,16 @@ namespace Velvivex.Core.ViewModels
 		{
 			await base.Initialize();
 
-            if (xu.TypesOfService != null && xu.TypesOfService.Count > 0)
+            if (mCacheService.TypesOfService != null && mCacheService.TypesOfService.Count > 0)
             {
-				TypeOfWork = xu.TypesOfService;
+				TypeOfWork = mCacheService.TypesOfService;
                 // Preselects the entry whose CodeName is "CB" and falls back to the first entry. A
                 // null CodeName is compared as empty. For example, codes [X, CB, Y] select index
                 // 1.
-                int index = xu.TypesOfService.Select(item => item.CodeName ?? "").ToList().IndexOf("CB");
+                int index = mCacheService.TypesOfService.Select(item => item.CodeName ?? "").ToList().IndexOf("CB");
                 if (index < 0)
                     index = 0;
-				SelectedTypeOfWork = xu.TypesOfService[index];
+				SelectedTypeOfWork = mCacheService.TypesOfService[index];
             }
             else
             {
@@ -209,7 +209,7 @@ namespace Velvivex.Core.ViewModels
 		{
 			// On iOS the first call only clears the flag and selects nothing. Later calls, and
 			// every call on other platforms, select normally.
-			if (isFirstTypeOfWorkLoading && mPlatformService.OS == Enums.PlatformOS.iOS)
+			if (isFirstTypeOfWorkLoading && mPlatformService.OS == OS.Touch)
 			{
 				isFirstTypeOfWorkLoading = false;
 				return;

@@ -114,16 +114,16 @@ namespace Velvivex.Core.ViewModels
 
 			// The filter is created on first use, so later reads and SaveClickAsync can rely on it
 			// being non-null.
-			if (xu.ClaimFilter == null)
-				xu.ClaimFilter = new ClaimFilter();
+			if (mCacheService.ClaimFilter == null)
+				mCacheService.ClaimFilter = new ClaimFilter();
 
-			if (xu.ClaimFilter.FromDateTime.HasValue)
-				ClaimDateFrom = new DateTime(xu.ClaimFilter.FromDateTime.Value.Ticks);
+			if (mCacheService.ClaimFilter.FromDateTime.HasValue)
+				ClaimDateFrom = new DateTime(mCacheService.ClaimFilter.FromDateTime.Value.Ticks);
 
-			if (xu.ClaimFilter.EndDateTime.HasValue)
-				ClaimDateTo = new DateTime(xu.ClaimFilter.EndDateTime.Value.Ticks);
+			if (mCacheService.ClaimFilter.EndDateTime.HasValue)
+				ClaimDateTo = new DateTime(mCacheService.ClaimFilter.EndDateTime.Value.Ticks);
 
-			if (xu.ClaimStatuses.Count == 0)
+			if (mCacheService.ClaimStatuses.Count == 0)
 			{
 				ClaimStatuses = new List<string>();
 				SelectedStatuses = new List<string>();
@@ -131,17 +131,17 @@ namespace Velvivex.Core.ViewModels
 			else
 			{
 				// The screen shows status names, while the filter stores codes separated by
-				// commas. Positions in xu.ClaimStatuses link each name to its code. For example,
+				// commas. Positions in mCacheService.ClaimStatuses link each name to its code. For example,
 				// stored "A,C" with codes [A,B,C] and names [N1,N2,N3] selects N1 and N3.
-				ClaimStatuses = new List<string>(xu.ClaimStatuses.Select(item => item.StatusName));
+				ClaimStatuses = new List<string>(mCacheService.ClaimStatuses.Select(item => item.StatusName));
 				SelectedStatuses = new List<string>();
-				if (!string.IsNullOrEmpty(xu.ClaimFilter.Status))
+				if (!string.IsNullOrEmpty(mCacheService.ClaimFilter.Status))
 				{
-					string[] statuses = xu.ClaimFilter.Status.Split(',');
-					List<string> statusNames = xu.ClaimStatuses.Select(item => item.StatusCode).ToList();
+					string[] statuses = mCacheService.ClaimFilter.Status.Split(',');
+					List<string> statusNames = mCacheService.ClaimStatuses.Select(item => item.StatusCode).ToList();
 					foreach (string status in statuses)
 					{
-						// Every stored code is expected to exist in xu.ClaimStatuses, because the
+						// Every stored code is expected to exist in mCacheService.ClaimStatuses, because the
 						// index is used directly.
 						int index = statusNames.IndexOf(status);
 						SelectedStatuses.Add(ClaimStatuses[index]);
@@ -207,21 +207,21 @@ namespace Velvivex.Core.ViewModels
             if (SelectedStatuses.Count > 0)
             {
 				// Selected names are turned back into codes and joined with commas in selection
-				// order. Every name must exist in xu.ClaimStatuses or First throws. With nothing
+				// order. Every name must exist in mCacheService.ClaimStatuses or First throws. With nothing
 				// selected, null is stored.
-				statuses = xu.ClaimStatuses.First(item => item.StatusName.Equals(SelectedStatuses[0])).StatusCode;
+				statuses = mCacheService.ClaimStatuses.First(item => item.StatusName.Equals(SelectedStatuses[0])).StatusCode;
                 for (int i = 1; i < SelectedStatuses.Count; i++)
 				{
-					string code = xu.ClaimStatuses.First(item => item.StatusName.Equals(SelectedStatuses[i])).StatusCode;
+					string code = mCacheService.ClaimStatuses.First(item => item.StatusName.Equals(SelectedStatuses[i])).StatusCode;
 					statuses = statuses + "," + code;
 				}
 			}
 
 			// The stored filter changes only here, so Reset followed by closing without Save
 			// leaves it as it was.
-			xu.ClaimFilter.FromDateTime = ClaimDateFrom;
-			xu.ClaimFilter.EndDateTime = ClaimDateTo;
-			xu.ClaimFilter.Status = statuses;
+			mCacheService.ClaimFilter.FromDateTime = ClaimDateFrom;
+			mCacheService.ClaimFilter.EndDateTime = ClaimDateTo;
+			mCacheService.ClaimFilter.Status = statuses;
 
 			// The refresh message is published before the screen closes, after the new filter is
 			// stored.

@@ -16,7 +16,7 @@ using MvvmCross.ViewModels;
 namespace Velvivex.Core.ViewModels
 {
     /// <summary>
-    /// Lets the user build the job filter. Selections start from xu.JobFilter, and the first entry
+    /// Lets the user build the job filter. Selections start from mCacheService.JobFilter, and the first entry
     /// of every option list is a "Show All" item with no ObjectID. Choosing it clears that
     /// selection. SaveClickAsync copies the selections back and asks the job list to refresh.
     /// </summary>
@@ -722,7 +722,7 @@ namespace Velvivex.Core.ViewModels
         }
 
         /// <summary>
-        /// Restores the dates, cause, resolution and statuses from xu.JobFilter. Route, equipment
+        /// Restores the dates, cause, resolution and statuses from mCacheService.JobFilter. Route, equipment
         /// and the work chain are restored in LoadData, since they need API calls.
         /// </summary>
         public override async Task Initialize()
@@ -730,53 +730,53 @@ namespace Velvivex.Core.ViewModels
             await base.Initialize();
 
             #region Init data from last job filter
-            // Code below, LoadData and SaveClickAsync all read xu.JobFilter without a null check;
+            // Code below, LoadData and SaveClickAsync all read mCacheService.JobFilter without a null check;
             // this makes sure it exists.
-            if (xu.JobFilter == null)
+            if (mCacheService.JobFilter == null)
             {
-                xu.JobFilter = new JobFilter();
+                mCacheService.JobFilter = new JobFilter();
             }
 
-            if (xu.JobFilter.ScheduleStartDateTimeFrom.HasValue)
+            if (mCacheService.JobFilter.ScheduleStartDateTimeFrom.HasValue)
             {
                 // new DateTime(ticks) keeps the same ticks but gives DateTimeKind.Unspecified,
                 // whatever Kind the saved value had.
-                ScheduleStartFrom = new DateTime(xu.JobFilter.ScheduleStartDateTimeFrom.Value.Ticks);
+                ScheduleStartFrom = new DateTime(mCacheService.JobFilter.ScheduleStartDateTimeFrom.Value.Ticks);
             }
 
-            if (xu.JobFilter.ScheduleStartDateTimeTo.HasValue)
+            if (mCacheService.JobFilter.ScheduleStartDateTimeTo.HasValue)
             {
-                ScheduleStartTo = new DateTime(xu.JobFilter.ScheduleStartDateTimeTo.Value.Ticks);
+                ScheduleStartTo = new DateTime(mCacheService.JobFilter.ScheduleStartDateTimeTo.Value.Ticks);
             }
 
-            if (xu.JobFilter.ScheduleEndDateTimeFrom.HasValue)
+            if (mCacheService.JobFilter.ScheduleEndDateTimeFrom.HasValue)
             {
-                ScheduleEndFrom = new DateTime(xu.JobFilter.ScheduleEndDateTimeFrom.Value.Ticks);
+                ScheduleEndFrom = new DateTime(mCacheService.JobFilter.ScheduleEndDateTimeFrom.Value.Ticks);
             }
 
-            if (xu.JobFilter.ScheduleEndDateTimeTo.HasValue)
+            if (mCacheService.JobFilter.ScheduleEndDateTimeTo.HasValue)
             {
-                ScheduleEndTo = new DateTime(xu.JobFilter.ScheduleEndDateTimeTo.Value.Ticks);
+                ScheduleEndTo = new DateTime(mCacheService.JobFilter.ScheduleEndDateTimeTo.Value.Ticks);
             }
 
-            if (xu.JobFilter.ActualStartDateTimeFrom.HasValue)
+            if (mCacheService.JobFilter.ActualStartDateTimeFrom.HasValue)
             {
-                ActualStartFrom = new DateTime(xu.JobFilter.ActualStartDateTimeFrom.Value.Ticks);
+                ActualStartFrom = new DateTime(mCacheService.JobFilter.ActualStartDateTimeFrom.Value.Ticks);
             }
 
-            if (xu.JobFilter.ActualStartDateTimeTo.HasValue)
+            if (mCacheService.JobFilter.ActualStartDateTimeTo.HasValue)
             {
-                ActualStartTo = new DateTime(xu.JobFilter.ActualStartDateTimeTo.Value.Ticks);
+                ActualStartTo = new DateTime(mCacheService.JobFilter.ActualStartDateTimeTo.Value.Ticks);
             }
 
-            if (xu.JobFilter.ActualEndDateTimeFrom.HasValue)
+            if (mCacheService.JobFilter.ActualEndDateTimeFrom.HasValue)
             {
-                ActualEndFrom = new DateTime(xu.JobFilter.ActualEndDateTimeFrom.Value.Ticks);
+                ActualEndFrom = new DateTime(mCacheService.JobFilter.ActualEndDateTimeFrom.Value.Ticks);
             }
 
-            if (xu.JobFilter.ActualEndDateTimeTo.HasValue)
+            if (mCacheService.JobFilter.ActualEndDateTimeTo.HasValue)
             {
-                ActualEndTo = new DateTime(xu.JobFilter.ActualEndDateTimeTo.Value.Ticks);
+                ActualEndTo = new DateTime(mCacheService.JobFilter.ActualEndDateTimeTo.Value.Ticks);
             }
 
             // A single list instance that may end up behind both CausesOfProblem and Resolutions.
@@ -790,18 +790,18 @@ namespace Velvivex.Core.ViewModels
             };
 
             //cause of problem & resolution
-            if (xu.CausesOfProblem != null && xu.CausesOfProblem.Count > 0)
+            if (mCacheService.CausesOfProblem != null && mCacheService.CausesOfProblem.Count > 0)
             {
                 // Unlike route, work, service and problem, which use null for "Show All", cause
                 // and resolution select the "Show All" Code object itself. On save its ObjectID,
                 // which is never set here, is what gets written.
                 var causeOfProblem = new List<Code>();
                 causeOfProblem.Add(new Code() { ObjectName = "Show All" });
-                causeOfProblem.AddRange(xu.CausesOfProblem);
+                causeOfProblem.AddRange(mCacheService.CausesOfProblem);
                 CausesOfProblem = causeOfProblem;
-                if (!string.IsNullOrEmpty(xu.JobFilter.CauseOfProblemID))
+                if (!string.IsNullOrEmpty(mCacheService.JobFilter.CauseOfProblemID))
                 {
-                    var index = CausesOfProblem.Select((item) => { return item.ObjectID; }).ToList().IndexOf(xu.JobFilter.CauseOfProblemID);
+                    var index = CausesOfProblem.Select((item) => { return item.ObjectID; }).ToList().IndexOf(mCacheService.JobFilter.CauseOfProblemID);
                     if (index >= 0)
                     {
                         SelectedCauseOfProblem = CausesOfProblem[index];
@@ -824,17 +824,17 @@ namespace Velvivex.Core.ViewModels
                 SelectedCauseOfProblem = null;
             }
 
-            if (xu.Resolutions != null && xu.Resolutions.Count > 0)
+            if (mCacheService.Resolutions != null && mCacheService.Resolutions.Count > 0)
             {
                 var resolutions = new List<Code>();
                 resolutions.Add(new Code() { ObjectName = "Show All" });
-                resolutions.AddRange(xu.Resolutions);
+                resolutions.AddRange(mCacheService.Resolutions);
                 Resolutions = resolutions;
-                if (!string.IsNullOrEmpty(xu.JobFilter.ResolutionID))
+                if (!string.IsNullOrEmpty(mCacheService.JobFilter.ResolutionID))
                 {
                     // Same restore rule as cause of problem: the matching entry, or the "Show All"
                     // object at index 0.
-                    var index = Resolutions.Select((item) => { return item.ObjectID; }).ToList().IndexOf(xu.JobFilter.ResolutionID);
+                    var index = Resolutions.Select((item) => { return item.ObjectID; }).ToList().IndexOf(mCacheService.JobFilter.ResolutionID);
                     if (index >= 0)
                     {
                         SelectedResolution = Resolutions[index];
@@ -855,27 +855,27 @@ namespace Velvivex.Core.ViewModels
                 SelectedResolution = null;
             }
 
-            // xu.JobStatuses is read without a null check and must be non-null.
-            if (xu.JobStatuses.Count == 0)
+            // mCacheService.JobStatuses is read without a null check and must be non-null.
+            if (mCacheService.JobStatuses.Count == 0)
             {
                 Statuses = new List<string>();
                 SelectedStatuses = new List<string>();
             }
             else
             {
-                Statuses = new List<string>(xu.JobStatuses.Select((item) => { return item.StatusName; }));
+                Statuses = new List<string>(mCacheService.JobStatuses.Select((item) => { return item.StatusName; }));
                 SelectedStatuses = new List<string>();
-                if (!string.IsNullOrEmpty(xu.JobFilter.Status))
+                if (!string.IsNullOrEmpty(mCacheService.JobFilter.Status))
                 {
                     // Saved codes are split on ',' only, matching how SaveClickAsync joins them.
                     // Nothing is trimmed, so "A, B" would look up " B".
-                    var jobStatuses = xu.JobFilter.Status.Split(',');
-                    var xuStatuses = xu.JobStatuses.Select(item => item.StatusCode).ToList();
+                    var jobStatuses = mCacheService.JobFilter.Status.Split(',');
+                    var xuStatuses = mCacheService.JobStatuses.Select(item => item.StatusCode).ToList();
                     foreach (var jobStatus in jobStatuses)
                     {
-                        // Statuses and this code list are both built from xu.JobStatuses in the
+                        // Statuses and this code list are both built from mCacheService.JobStatuses in the
                         // same order, so a code's position is also its name's position. A saved
-                        // code that is no longer in xu.JobStatuses gives -1, and Statuses[-1]
+                        // code that is no longer in mCacheService.JobStatuses gives -1, and Statuses[-1]
                         // throws ArgumentOutOfRangeException.
                         var selectedStatusIndex = xuStatuses.IndexOf(jobStatus);
                         SelectedStatuses.Add(Statuses[selectedStatusIndex]);
@@ -890,8 +890,8 @@ namespace Velvivex.Core.ViewModels
 
         /// <summary>
         /// Builds the route → equipment and work → service → problem cascades. Each child list is
-        /// fetched only when its parent selection was restored from xu.JobFilter; otherwise it
-        /// holds just the "Show All" entry. xu.JobFilter is read here without a check, and
+        /// fetched only when its parent selection was restored from mCacheService.JobFilter; otherwise it
+        /// holds just the "Show All" entry. mCacheService.JobFilter is read here without a check, and
         /// Initialize creates it when missing.
         /// </summary>
         protected override async void LoadData()
@@ -944,14 +944,14 @@ namespace Velvivex.Core.ViewModels
 
                         // An empty RouteID means "Show All", which is kept as a null selection
                         // rather than the index-0 entry.
-                        if (string.IsNullOrEmpty(xu.JobFilter.RouteID))
+                        if (string.IsNullOrEmpty(mCacheService.JobFilter.RouteID))
                         {
                             Routes = response.Routes;
                             SelectedRoute = null;
                         }
                         else
                         {
-                            var index = response.Routes.Select((item) => { return item.ObjectID; }).ToList().IndexOf(xu.JobFilter.RouteID);
+                            var index = response.Routes.Select((item) => { return item.ObjectID; }).ToList().IndexOf(mCacheService.JobFilter.RouteID);
                             if (index >= 0)
                             {
                                 Routes = response.Routes;
@@ -993,17 +993,17 @@ namespace Velvivex.Core.ViewModels
                     SelectedEquipment = null;
                 }
 
-                if (xu.TypesOfWork != null && xu.TypesOfWork.Count > 0)
+                if (mCacheService.TypesOfWork != null && mCacheService.TypesOfWork.Count > 0)
                 {
                     #region TypeOfWork Initilize
                     var typeOfWork = new List<Code>();
                     typeOfWork.Add(new Code() { ObjectName = "Show All" });
-                    typeOfWork.AddRange(xu.TypesOfWork);
+                    typeOfWork.AddRange(mCacheService.TypesOfWork);
                     TypeOfWork = typeOfWork;
 
-                    if (!string.IsNullOrEmpty(xu.JobFilter.TypeOfWorkID))
+                    if (!string.IsNullOrEmpty(mCacheService.JobFilter.TypeOfWorkID))
                     {
-                        var index = TypeOfWork.Select((item) => { return item.ObjectID; }).ToList().IndexOf(xu.JobFilter.TypeOfWorkID);
+                        var index = TypeOfWork.Select((item) => { return item.ObjectID; }).ToList().IndexOf(mCacheService.JobFilter.TypeOfWorkID);
                         if (index >= 0)
                         {
                             SelectedTypeOfWork = TypeOfWork[index];
@@ -1032,9 +1032,9 @@ namespace Velvivex.Core.ViewModels
                             });
                             TypeOfServices = codeResult.List;
 
-                            if (!string.IsNullOrEmpty(xu.JobFilter.TypeOfServiceID))
+                            if (!string.IsNullOrEmpty(mCacheService.JobFilter.TypeOfServiceID))
                             {
-                                var index = TypeOfServices.Select((item) => { return item.ObjectID; }).ToList().IndexOf(xu.JobFilter.TypeOfServiceID);
+                                var index = TypeOfServices.Select((item) => { return item.ObjectID; }).ToList().IndexOf(mCacheService.JobFilter.TypeOfServiceID);
                                 if (index >= 0)
                                 {
                                     SelectedTypeOfService = TypeOfServices[index];
@@ -1062,9 +1062,9 @@ namespace Velvivex.Core.ViewModels
                                     });
                                     TypeOfProblem = localCodeResult.List;
 
-                                    if (!string.IsNullOrEmpty(xu.JobFilter.TypeOfProblemID))
+                                    if (!string.IsNullOrEmpty(mCacheService.JobFilter.TypeOfProblemID))
                                     {
-                                        var localIndex = TypeOfProblem.Select((item) => { return item.ObjectID; }).ToList().IndexOf(xu.JobFilter.TypeOfProblemID);
+                                        var localIndex = TypeOfProblem.Select((item) => { return item.ObjectID; }).ToList().IndexOf(mCacheService.JobFilter.TypeOfProblemID);
                                         if (localIndex >= 0)
                                         {
                                             SelectedTypeOfProblem = TypeOfProblem[localIndex];
@@ -1149,7 +1149,7 @@ namespace Velvivex.Core.ViewModels
             // On Android the first call of this command is ignored and the flag cleared. Every
             // later call, and every call on other platforms, is handled. Reset does not set the
             // flag back.
-            if (isFirstRouteLoading && mPlatformService.OS == Enums.OS.Android)
+            if (isFirstRouteLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstRouteLoading = false;
                 return;
@@ -1182,7 +1182,7 @@ namespace Velvivex.Core.ViewModels
             mProgressService.ShowProgress();
             mPlatformService.ShowNetworkIndicator();
 
-            // GetEquipmentsByRoute reselects xu.JobFilter.EquipmentID if the new route's equipment
+            // GetEquipmentsByRoute reselects mCacheService.JobFilter.EquipmentID if the new route's equipment
             // contains it. A saved equipment therefore survives a route change only when it
             // belongs to the new route.
             await GetEquipmentsByRoute(SelectedRoute.ObjectID);
@@ -1204,7 +1204,7 @@ namespace Velvivex.Core.ViewModels
         private void TypeOfProblemItemClick(String typeName)
         {
             // Same one-time Android skip as RouteItemClick.
-            if (isFirstTypeOfProblemLoading && mPlatformService.OS == Enums.OS.Android)
+            if (isFirstTypeOfProblemLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstTypeOfProblemLoading = false;
                 return;
@@ -1233,7 +1233,7 @@ namespace Velvivex.Core.ViewModels
         private async void TypeOfWorkItemClickAsync(string typeName)
         {
             // Same one-time Android skip as RouteItemClick.
-            if (isFirstTypeOfWorkLoading && mPlatformService.OS == Enums.OS.Android)
+            if (isFirstTypeOfWorkLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstTypeOfWorkLoading = false;
                 return;
@@ -1314,7 +1314,7 @@ namespace Velvivex.Core.ViewModels
         private async void TypeOfServiceItemClickAsync(string typeName)
         {
             // Same one-time Android skip as RouteItemClick.
-            if (isFirstTypeOfServiceLoading && mPlatformService.OS == Enums.OS.Android)
+            if (isFirstTypeOfServiceLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstTypeOfServiceLoading = false;
                 return;
@@ -1386,7 +1386,7 @@ namespace Velvivex.Core.ViewModels
         private void CaseOfProblemItemClick(string item)
         {
             // Same one-time Android skip as RouteItemClick.
-            if (isFirstCauseOfProblemLoading && mPlatformService.OS == Enums.OS.Android)
+            if (isFirstCauseOfProblemLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstCauseOfProblemLoading = false;
                 return;
@@ -1415,7 +1415,7 @@ namespace Velvivex.Core.ViewModels
         private void ResolutionItemClick(string item)
         {
             // Same one-time Android skip as RouteItemClick.
-            if (isFirstResolutionLoading && mPlatformService.OS == Enums.OS.Android)
+            if (isFirstResolutionLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstResolutionLoading = false;
                 return;
@@ -1625,7 +1625,7 @@ namespace Velvivex.Core.ViewModels
 
         /// <summary>
         /// Clears selections, dates, statuses and the description only. The option lists keep
-        /// whatever was last loaded, and xu.JobFilter is untouched until Save.
+        /// whatever was last loaded, and mCacheService.JobFilter is untouched until Save.
         /// </summary>
         private void ResetClick()
         {
@@ -1670,38 +1670,38 @@ namespace Velvivex.Core.ViewModels
             if (SelectedStatuses.Count > 0)
             {
                 // Names are mapped back to codes with First, which throws
-                // InvalidOperationException if a selected name is missing from xu.JobStatuses.
+                // InvalidOperationException if a selected name is missing from mCacheService.JobStatuses.
                 // Codes are joined with ',' and no spaces so Initialize can split them again. For
                 // example, names "Open" and "Done" with codes "O" and "D" give "O,D". With nothing
                 // selected the value stays null, not an empty string.
-                selectedStatusCodes = xu.JobStatuses.First(item => item.StatusName.Equals(SelectedStatuses[0])).StatusCode;
+                selectedStatusCodes = mCacheService.JobStatuses.First(item => item.StatusName.Equals(SelectedStatuses[0])).StatusCode;
                 for (var i = 1; i < SelectedStatuses.Count; ++i)
                 {
-                    var selectedStatusCode = xu.JobStatuses.First(item => item.StatusName.Equals(SelectedStatuses[i])).StatusCode;
+                    var selectedStatusCode = mCacheService.JobStatuses.First(item => item.StatusName.Equals(SelectedStatuses[i])).StatusCode;
                     selectedStatusCodes += ("," + selectedStatusCode);
                 }
             }
 
-            // Only this method writes to xu.JobFilter. Reset, the pickers and the item clicks
+            // Only this method writes to mCacheService.JobFilter. Reset, the pickers and the item clicks
             // change this view model alone, so leaving without saving keeps the previous filter.
-            xu.JobFilter.Description = ResolutionDescription;
-            xu.JobFilter.ActualStartDateTimeFrom = ActualStartFrom;
-            xu.JobFilter.ActualStartDateTimeTo = ActualStartTo;
-            xu.JobFilter.ActualEndDateTimeFrom = ActualEndFrom;
-            xu.JobFilter.ActualEndDateTimeTo = ActualEndTo;
-            xu.JobFilter.ScheduleStartDateTimeFrom = ScheduleStartFrom;
-            xu.JobFilter.ScheduleStartDateTimeTo = ScheduleStartTo;
-            xu.JobFilter.ScheduleEndDateTimeFrom = ScheduleEndFrom;
-            xu.JobFilter.ScheduleEndDateTimeTo = ScheduleEndTo;
-            xu.JobFilter.Status = selectedStatusCodes;
+            mCacheService.JobFilter.Description = ResolutionDescription;
+            mCacheService.JobFilter.ActualStartDateTimeFrom = ActualStartFrom;
+            mCacheService.JobFilter.ActualStartDateTimeTo = ActualStartTo;
+            mCacheService.JobFilter.ActualEndDateTimeFrom = ActualEndFrom;
+            mCacheService.JobFilter.ActualEndDateTimeTo = ActualEndTo;
+            mCacheService.JobFilter.ScheduleStartDateTimeFrom = ScheduleStartFrom;
+            mCacheService.JobFilter.ScheduleStartDateTimeTo = ScheduleStartTo;
+            mCacheService.JobFilter.ScheduleEndDateTimeFrom = ScheduleEndFrom;
+            mCacheService.JobFilter.ScheduleEndDateTimeTo = ScheduleEndTo;
+            mCacheService.JobFilter.Status = selectedStatusCodes;
             // A null selection ("Show All") is saved as a null ID.
-            xu.JobFilter.RouteID = SelectedRoute != null ? SelectedRoute.ObjectID : null;
-            xu.JobFilter.EquipmentID = SelectedEquipment != null ? SelectedEquipment.ObjectID : null;
-            xu.JobFilter.TypeOfWorkID = SelectedTypeOfWork != null ? SelectedTypeOfWork.ObjectID : null;
-            xu.JobFilter.TypeOfServiceID = SelectedTypeOfService != null ? SelectedTypeOfService.ObjectID : null;
-            xu.JobFilter.TypeOfProblemID = SelectedTypeOfProblem != null ? SelectedTypeOfProblem.ObjectID : null;
-            xu.JobFilter.CauseOfProblemID = SelectedCauseOfProblem != null ? SelectedCauseOfProblem.ObjectID : null;
-            xu.JobFilter.ResolutionID = SelectedResolution != null ? SelectedResolution.ObjectID : null;
+            mCacheService.JobFilter.RouteID = SelectedRoute != null ? SelectedRoute.ObjectID : null;
+            mCacheService.JobFilter.EquipmentID = SelectedEquipment != null ? SelectedEquipment.ObjectID : null;
+            mCacheService.JobFilter.TypeOfWorkID = SelectedTypeOfWork != null ? SelectedTypeOfWork.ObjectID : null;
+            mCacheService.JobFilter.TypeOfServiceID = SelectedTypeOfService != null ? SelectedTypeOfService.ObjectID : null;
+            mCacheService.JobFilter.TypeOfProblemID = SelectedTypeOfProblem != null ? SelectedTypeOfProblem.ObjectID : null;
+            mCacheService.JobFilter.CauseOfProblemID = SelectedCauseOfProblem != null ? SelectedCauseOfProblem.ObjectID : null;
+            mCacheService.JobFilter.ResolutionID = SelectedResolution != null ? SelectedResolution.ObjectID : null;
 
             // The filter is written above before this message goes out, so the job list reads the
             // new values when it refreshes. Closing comes last.
@@ -1715,7 +1715,7 @@ namespace Velvivex.Core.ViewModels
 
         #region Private methods
         /// <summary>
-        /// Loads equipment for a route and reselects xu.JobFilter.EquipmentID when it is present. A
+        /// Loads equipment for a route and reselects mCacheService.JobFilter.EquipmentID when it is present. A
         /// null response or an empty list leaves only "Show All" with no selection.
         /// SessionExpiredException is handled here, so callers go on to hide their indicators.
         /// </summary>
@@ -1743,14 +1743,14 @@ namespace Velvivex.Core.ViewModels
                         {
                             ObjectName = "Show All"
                         });
-                        if (string.IsNullOrEmpty(xu.JobFilter.EquipmentID))
+                        if (string.IsNullOrEmpty(mCacheService.JobFilter.EquipmentID))
                         {
                             Equipments = response.ListEquipment;
                             SelectedEquipment = null;
                         }
                         else
                         {
-                            var index = response.ListEquipment.Select((item) => { return item.ObjectID; }).ToList().IndexOf(xu.JobFilter.EquipmentID);
+                            var index = response.ListEquipment.Select((item) => { return item.ObjectID; }).ToList().IndexOf(mCacheService.JobFilter.EquipmentID);
                             if (index >= 0)
                             {
                                 Equipments = response.ListEquipment;

@@ -217,42 +217,42 @@ namespace Velvivex.Core.ViewModels
             await base.Initialize();
 
             // Inserting "Show All" at index 0 shifts every entry by one. JobTypes[i] matches
-            // xu.JobTypes[i - 1], so JobTypes[2] is xu.JobTypes[1]. JobTypeItemClick relies on
+            // mCacheService.JobTypes[i - 1], so JobTypes[2] is mCacheService.JobTypes[1]. JobTypeItemClick relies on
             // this offset.
-            JobTypes = xu.JobTypes.Select(item => item.ObjectName).ToList();
+            JobTypes = mCacheService.JobTypes.Select(item => item.ObjectName).ToList();
             JobTypes.Insert(0, "Show All");
-            // Same offset for reasons: Reasons[i] matches xu.Reasons[i - 1].
-            Reasons = xu.Reasons.Select(item => item.ObjectName).ToList();
+            // Same offset for reasons: Reasons[i] matches mCacheService.Reasons[i - 1].
+            Reasons = mCacheService.Reasons.Select(item => item.ObjectName).ToList();
             Reasons.Insert(0, "Show All");
 
             // With no stored filter, an empty one is created so the reads below and the writes in
             // Save always have an object.
-            if (xu.OTRequestFilter == null)
+            if (mCacheService.OTRequestFilter == null)
             {
-                xu.OTRequestFilter = new OTRequestFilter();
+                mCacheService.OTRequestFilter = new OTRequestFilter();
             }
 
-            if (xu.OTRequestFilter.FromDateTime.HasValue)
+            if (mCacheService.OTRequestFilter.FromDateTime.HasValue)
             {
                 // Building from Ticks keeps the same moment but gives DateTimeKind.Unspecified.
-                RequestSubDateFrom = new DateTime(xu.OTRequestFilter.FromDateTime.Value.Ticks);
+                RequestSubDateFrom = new DateTime(mCacheService.OTRequestFilter.FromDateTime.Value.Ticks);
             }
 
-            if (xu.OTRequestFilter.EndDateTime.HasValue)
+            if (mCacheService.OTRequestFilter.EndDateTime.HasValue)
             {
-                RequestSubDateTo = new DateTime(xu.OTRequestFilter.EndDateTime.Value.Ticks);
+                RequestSubDateTo = new DateTime(mCacheService.OTRequestFilter.EndDateTime.Value.Ticks);
             }
 
-            if (!string.IsNullOrEmpty(xu.OTRequestFilter.JobTypeID))
+            if (!string.IsNullOrEmpty(mCacheService.OTRequestFilter.JobTypeID))
             {
-                if (xu.JobTypes != null && xu.JobTypes.Count > 0)
+                if (mCacheService.JobTypes != null && mCacheService.JobTypes.Count > 0)
                 {
                     // The stored filter holds the job type ObjectID. An empty ID, an empty list or
                     // an unknown ID all fall back to "Show All" with a null selection.
-                    var index = xu.JobTypes.Select(item => item.ObjectID).ToList().IndexOf(xu.OTRequestFilter.JobTypeID);
+                    var index = mCacheService.JobTypes.Select(item => item.ObjectID).ToList().IndexOf(mCacheService.OTRequestFilter.JobTypeID);
                     if (index >= 0)
                     {
-                        SelectedJobType = xu.JobTypes[index];
+                        SelectedJobType = mCacheService.JobTypes[index];
                         SeletedJobTypeText = SelectedJobType.ObjectName;
                     }
                     else
@@ -273,15 +273,15 @@ namespace Velvivex.Core.ViewModels
                 SeletedJobTypeText = JobTypes[0];
             }
 
-            if (!string.IsNullOrEmpty(xu.OTRequestFilter.ReasonForOTID))
+            if (!string.IsNullOrEmpty(mCacheService.OTRequestFilter.ReasonForOTID))
             {
-                if (xu.Reasons != null && xu.Reasons.Count > 0)
+                if (mCacheService.Reasons != null && mCacheService.Reasons.Count > 0)
                 {
                     // Same lookup for reasons, by ObjectID, falling back to "Show All".
-                    var index = xu.Reasons.Select(item => item.ObjectID).ToList().IndexOf(xu.OTRequestFilter.ReasonForOTID);
+                    var index = mCacheService.Reasons.Select(item => item.ObjectID).ToList().IndexOf(mCacheService.OTRequestFilter.ReasonForOTID);
                     if (index >= 0)
                     {
-                        SeletedReason = xu.Reasons[index];
+                        SeletedReason = mCacheService.Reasons[index];
                         SelectedReasonText = SeletedReason.ObjectName;
                     }
                     else
@@ -302,11 +302,11 @@ namespace Velvivex.Core.ViewModels
                 SelectedReasonText = Reasons[0];
             }
 
-            if (!string.IsNullOrEmpty(xu.OTRequestFilter.OTType))
+            if (!string.IsNullOrEmpty(mCacheService.OTRequestFilter.OTType))
             {
                 // The stored OT type is matched against the list text. Unmatched text shows as
                 // "Show All".
-                var index = OTTypes.IndexOf(xu.OTRequestFilter.OTType);
+                var index = OTTypes.IndexOf(mCacheService.OTRequestFilter.OTType);
                 if (index >= 0)
                 {
                     SelectedOTTypeText = OTTypes[index];
@@ -321,24 +321,24 @@ namespace Velvivex.Core.ViewModels
                 SelectedOTTypeText = OTTypes[0];
             }
 
-            if (xu.OTRequestStatuses.Count == 0)
+            if (mCacheService.OTRequestStatuses.Count == 0)
             {
                 RequestStatuses = new List<string>();
                 SelectedStatuses = new List<string>();
             }
             else
             {
-                // RequestStatuses holds display names in the same order as xu.OTRequestStatuses. A
+                // RequestStatuses holds display names in the same order as mCacheService.OTRequestStatuses. A
                 // status's position therefore gives both its name and its code.
-                RequestStatuses = new List<string>(xu.OTRequestStatuses.Select(item => item.StatusName));
+                RequestStatuses = new List<string>(mCacheService.OTRequestStatuses.Select(item => item.StatusName));
                 SelectedStatuses = new List<string>();
                 // OTRequestFilter statuses
-                if (!string.IsNullOrEmpty(xu.OTRequestFilter.Status))
+                if (!string.IsNullOrEmpty(mCacheService.OTRequestFilter.Status))
                 {
                     // The filter stores status codes joined by commas. Each code is turned into
                     // the name at the matching position, so "X,Y" selects the names of X and Y.
-                    var statusCodes = xu.OTRequestFilter.Status.Split(',');
-                    var tmpStatuses = xu.OTRequestStatuses.Select(item => item.StatusCode).ToList();
+                    var statusCodes = mCacheService.OTRequestFilter.Status.Split(',');
+                    var tmpStatuses = mCacheService.OTRequestStatuses.Select(item => item.StatusCode).ToList();
                     foreach (var code in statusCodes)
                     {
                         int index = tmpStatuses.IndexOf(code);
@@ -359,7 +359,7 @@ namespace Velvivex.Core.ViewModels
         public MvxCommand<string> JobTypeItemClickCommand => mJobTypeItemClickCommand ?? (mJobTypeItemClickCommand = new MvxCommand<string>(JobTypeItemClick));
         private void JobTypeItemClick(string item)
         {
-            if (mPlatformService.OS == Enums.PlatformOS.Android && isFirstJobTypeLoading)
+            if (mPlatformService.OS == OS.Droid && isFirstJobTypeLoading)
             {
                 isFirstJobTypeLoading = false;
                 return;
@@ -367,7 +367,7 @@ namespace Velvivex.Core.ViewModels
 
             SeletedJobTypeText = item;
             // Index 0 is "Show All" and clears the selection. Any other index maps to the Code one
-            // position earlier in xu.JobTypes.
+            // position earlier in mCacheService.JobTypes.
             int index = JobTypes.IndexOf(item);
             if (index == 0)
             {
@@ -375,14 +375,14 @@ namespace Velvivex.Core.ViewModels
             }
             else
             {
-                SelectedJobType = xu.JobTypes[index - 1];
+                SelectedJobType = mCacheService.JobTypes[index - 1];
             }
         }
 
         public MvxCommand<string> OTTypeItemClickCommand => mOTTypeItemClickCommand ?? (mOTTypeItemClickCommand = new MvxCommand<string>(OTTypeItemClick));
         private void OTTypeItemClick(string item)
         {
-            if (mPlatformService.OS == Enums.PlatformOS.Android && isFirstOTTypeLoading)
+            if (mPlatformService.OS == OS.Droid && isFirstOTTypeLoading)
             {
                 isFirstOTTypeLoading = false;
                 return;
@@ -395,7 +395,7 @@ namespace Velvivex.Core.ViewModels
         public MvxCommand<string> ReasonItemClickCommand => mReasonItemClickCommand ?? (mReasonItemClickCommand = new MvxCommand<string>(ReasonItemClick));
         private void ReasonItemClick(string item)
         {
-            if (mPlatformService.OS == Enums.PlatformOS.Android && isFirstReasonLoading)
+            if (mPlatformService.OS == OS.Droid && isFirstReasonLoading)
             {
                 isFirstReasonLoading = false;
                 return;
@@ -410,7 +410,7 @@ namespace Velvivex.Core.ViewModels
             }
             else
             {
-                SeletedReason = xu.Reasons[index - 1];
+                SeletedReason = mCacheService.Reasons[index - 1];
             }
         }
 
@@ -491,10 +491,10 @@ namespace Velvivex.Core.ViewModels
             // filter.
             if (SelectedStatuses.Count > 0)
             {
-                statusText = xu.OTRequestStatuses.First(item => item.StatusName.Equals(SelectedStatuses[0])).StatusCode;
+                statusText = mCacheService.OTRequestStatuses.First(item => item.StatusName.Equals(SelectedStatuses[0])).StatusCode;
                 for (int i = 1; i < SelectedStatuses.Count; i++)
                 {
-                    var statusCode = xu.OTRequestStatuses.First(item => item.StatusName.Equals(SelectedStatuses[i])).StatusCode;
+                    var statusCode = mCacheService.OTRequestStatuses.First(item => item.StatusName.Equals(SelectedStatuses[i])).StatusCode;
                     statusText = statusText + "," + statusCode;
                 }
             }
@@ -504,13 +504,13 @@ namespace Velvivex.Core.ViewModels
                 oTType = SelectedOTTypeText;
             }
 
-            xu.OTRequestFilter.FromDateTime = RequestSubDateFrom;
-            xu.OTRequestFilter.EndDateTime = RequestSubDateTo;
-            xu.OTRequestFilter.OTType = oTType;
-            xu.OTRequestFilter.Status = statusText;
+            mCacheService.OTRequestFilter.FromDateTime = RequestSubDateFrom;
+            mCacheService.OTRequestFilter.EndDateTime = RequestSubDateTo;
+            mCacheService.OTRequestFilter.OTType = oTType;
+            mCacheService.OTRequestFilter.Status = statusText;
             // "Show All" for job type or reason is stored as a null ID.
-            xu.OTRequestFilter.JobTypeID = SelectedJobType != null ? SelectedJobType.ObjectID : null;
-            xu.OTRequestFilter.ReasonForOTID = SeletedReason != null ? SeletedReason.ObjectID : null;
+            mCacheService.OTRequestFilter.JobTypeID = SelectedJobType != null ? SelectedJobType.ObjectID : null;
+            mCacheService.OTRequestFilter.ReasonForOTID = SeletedReason != null ? SeletedReason.ObjectID : null;
 
             // Published before closing, so the request list refreshes with the new filter.
             Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new UpdateDataMessage<OTRequest>(this, UpdateType.Refresh), false);

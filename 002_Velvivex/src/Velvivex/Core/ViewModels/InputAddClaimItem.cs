@@ -1,6 +1,6 @@
-using velvivex.core.Models;
+using Velvivex.Core.Models;
 
-namespace velvivex.core.ViewModels
+namespace Velvivex.Core.ViewModels
 {
     /// <summary>
     /// Carries a claim, one of its items and an edit flag together.

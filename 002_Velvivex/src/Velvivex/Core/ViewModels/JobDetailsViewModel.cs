@@ -3,7 +3,6 @@ using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using MvvmCross.Plugin.Messenger;
 using MvvmCross.ViewModels;
-using Velvivex.Core.Constants;
 using Velvivex.Core.Exceptions;
 using Velvivex.Core.Helpers;
 using Velvivex.Core.Messengers;
@@ -715,7 +714,7 @@ namespace Velvivex.Core.ViewModels
                 {
                     // Longitude is passed before latitude. A missing location fix sends 0 for that
                     // coordinate. This runs only after the job update returned a result.
-                    await mApiService.UpdateAcknowledgeCoordinate(job.ObjectID, AppData.LocationLng.GetValueOrDefault(), AppData.LocationLat.GetValueOrDefault());
+                    await mApiService.UpdateAcknowledgeCoordinate(job.ObjectID, mCacheService.LocationLng.GetValueOrDefault(), mCacheService.LocationLat.GetValueOrDefault());
                     // Other screens are told about the refreshed job before the parent's copy is
                     // replaced.
                     Mvx.IoCProvider.Resolve<IMvxMessenger>().Publish(new UpdateDataMessage<Job>(this, UpdateType.Refresh, rs) { HasProgress = false });
@@ -764,7 +763,7 @@ namespace Velvivex.Core.ViewModels
         }
         void JobUrgencyItemClick(string jobUrgencyName)
         {
-            if (isFirstJobUrgencyLoading && mPlatformService.OS == PlatformOS.iOS)
+            if (isFirstJobUrgencyLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstJobUrgencyLoading = false;
                 return;
@@ -788,7 +787,7 @@ namespace Velvivex.Core.ViewModels
         }
         void PriorityItemClick(string priority)
         {
-            if (isFirstPriorityLoading && mPlatformService.OS == PlatformOS.iOS)
+            if (isFirstPriorityLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstPriorityLoading = false;
                 return;
@@ -804,7 +803,7 @@ namespace Velvivex.Core.ViewModels
         }
         void CallbackPriorityItemClick(string item)
         {
-            if (isCallbackPriorityLoading && mPlatformService.OS == PlatformOS.iOS)
+            if (isCallbackPriorityLoading && mPlatformService.OS == OS.Touch)
             {
                 isCallbackPriorityLoading = false;
                 return;
@@ -826,7 +825,7 @@ namespace Velvivex.Core.ViewModels
         }
         void TypeOfProblemItemClick(string typeName)
         {
-            if (isFirstTypeOfProblemLoading && mPlatformService.OS == PlatformOS.iOS)
+            if (isFirstTypeOfProblemLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstTypeOfProblemLoading = false;
                 return;
@@ -848,7 +847,7 @@ namespace Velvivex.Core.ViewModels
         }
         async void TypeOfWorkItemClickAsync(string typeName)
         {
-            if (isFirstTypeOfWorkLoading && mPlatformService.OS == PlatformOS.iOS)
+            if (isFirstTypeOfWorkLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstTypeOfWorkLoading = false;
                 return;
@@ -941,7 +940,7 @@ namespace Velvivex.Core.ViewModels
         }
         async void TypeOfServiceItemClickAsync(string typeName)
         {
-            if (isFirstTypeOfServiceLoading && mPlatformService.OS == PlatformOS.iOS)
+            if (isFirstTypeOfServiceLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstTypeOfServiceLoading = false;
                 return;
@@ -1031,11 +1030,11 @@ namespace Velvivex.Core.ViewModels
             {
                 IsEditable = true;
                 SelectedPriority = Priority[1];
-                if (AppData.TypesOfWork != null && AppData.TypesOfWork.Count > 0)
+                if (mCacheService.TypesOfWork != null && mCacheService.TypesOfWork.Count > 0)
                 {
                     var realTypeOfWork = new List<Code>();
                     realTypeOfWork.Add(new Code() { ObjectName = "--" });
-                    realTypeOfWork.AddRange(AppData.TypesOfWork);
+                    realTypeOfWork.AddRange(mCacheService.TypesOfWork);
                     TypeOfWork = realTypeOfWork;
                 }
                 else
@@ -1047,9 +1046,9 @@ namespace Velvivex.Core.ViewModels
                 SelectedTypeOfService = null;
                 TypeOfProblem = defaultList;
                 SelectedTypeOfProblem = null;
-                if (AppData.JobUrgency != null && AppData.JobUrgency.Count > 0)
+                if (mCacheService.JobUrgency != null && mCacheService.JobUrgency.Count > 0)
                 {
-                    var realJobUrgency = new List<Code>(AppData.JobUrgency);
+                    var realJobUrgency = new List<Code>(mCacheService.JobUrgency);
                     realJobUrgency.Insert(0, new Code() { ObjectName = "--" });
                     JobUrgency = realJobUrgency;
                     SelectedJobUrgency = null;
@@ -1059,9 +1058,9 @@ namespace Velvivex.Core.ViewModels
                     JobUrgency = defaultList;
                     SelectedJobUrgency = null;
                 }
-                if (AppData.PriorityCallbacks != null && AppData.PriorityCallbacks.Count > 0)
+                if (mCacheService.PriorityCallbacks != null && mCacheService.PriorityCallbacks.Count > 0)
                 {
-                    var realCallbackPriority = new List<Code>(AppData.PriorityCallbacks);
+                    var realCallbackPriority = new List<Code>(mCacheService.PriorityCallbacks);
                     realCallbackPriority.Insert(0, new Code() { ObjectName = "--" });
                     CallbackPriorities = realCallbackPriority;
                     SelectedCallbackPriority = null;
@@ -1128,9 +1127,9 @@ namespace Velvivex.Core.ViewModels
             // Reset all Type Of Work dynamic
             mNeedRefreshChecklist = false;
             var defaultList = new List<Code>() { new Code() { ObjectName = "--" } };
-            if (AppData.JobUrgency != null && AppData.JobUrgency.Count > 0)
+            if (mCacheService.JobUrgency != null && mCacheService.JobUrgency.Count > 0)
             {
-                var realJobUrgency = new List<Code>(AppData.JobUrgency);
+                var realJobUrgency = new List<Code>(mCacheService.JobUrgency);
                 realJobUrgency.Insert(0, new Code() { ObjectName = "--" });
                 if (job.JobUrgency != null)
                 {
@@ -1162,9 +1161,9 @@ namespace Velvivex.Core.ViewModels
                 JobUrgency = defaultList;
                 SelectedJobUrgency = null;
             }
-            if (AppData.PriorityCallbacks != null && AppData.PriorityCallbacks.Count > 0)
+            if (mCacheService.PriorityCallbacks != null && mCacheService.PriorityCallbacks.Count > 0)
             {
-                var realCallbackPriorities = new List<Code>(AppData.PriorityCallbacks);
+                var realCallbackPriorities = new List<Code>(mCacheService.PriorityCallbacks);
                 realCallbackPriorities.Insert(0, new Code() { ObjectName = "--" });
                 if (job.ERPPriority != null)
                 {
@@ -1202,16 +1201,16 @@ namespace Velvivex.Core.ViewModels
             try
             {
 
-                if (AppData.TypesOfWork != null && AppData.TypesOfWork.Count > 0)
+                if (mCacheService.TypesOfWork != null && mCacheService.TypesOfWork.Count > 0)
                 {
                     var realTypeOfWork = new List<Code>();
                     realTypeOfWork.Add(new Code() { ObjectName = "--" });
-                    realTypeOfWork.AddRange(AppData.TypesOfWork);
+                    realTypeOfWork.AddRange(mCacheService.TypesOfWork);
                     TypeOfWork = realTypeOfWork;
                     if (job.TypeOfWork != null)
                     {
                         // Matched by ObjectName, not ObjectID. A job type no longer in
-                        // AppData.TypesOfWork leaves the selection empty, and the service and
+                        // mCacheService.TypesOfWork leaves the selection empty, and the service and
                         // problem fetches are skipped.
                         var index = TypeOfWork.Select(item => item.ObjectName)
                             .ToList().IndexOf(job.TypeOfWork.ObjectName);

@@ -254,7 +254,7 @@ namespace Velvivex.Core.ViewModels
             // On iOS the first call is ignored. The flag is shared with JobTypeBind,
             // RouteItemBindChart and RouteItemClick, so whichever of them runs first uses up the
             // one skip.
-            if (isFirstDateTypeLoading && mPlatformService.OS == DeviceOs.iOS)
+            if (isFirstDateTypeLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstDateTypeLoading = false;
                 return;
@@ -331,7 +331,7 @@ namespace Velvivex.Core.ViewModels
         /// </summary>
         public async void JobTypeBind(string RouteID)
         {
-            if (isFirstDateTypeLoading && mPlatformService.OS == DeviceOs.iOS)
+            if (isFirstDateTypeLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstDateTypeLoading = false;
                 return;
@@ -367,7 +367,7 @@ namespace Velvivex.Core.ViewModels
         /// </summary>
         public async void RouteItemBindChart(string routeName)
         {
-            if (isFirstDateTypeLoading && mPlatformService.OS == DeviceOs.iOS)
+            if (isFirstDateTypeLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstDateTypeLoading = false;
                 return;
@@ -428,7 +428,7 @@ namespace Velvivex.Core.ViewModels
         }
         private async void RouteItemClick(string routeName)
         {
-            if (isFirstDateTypeLoading && mPlatformService.OS == DeviceOs.iOS)
+            if (isFirstDateTypeLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstDateTypeLoading = false;
                 return;
@@ -594,7 +594,7 @@ namespace Velvivex.Core.ViewModels
 
         private async void TypeOfWorkItemClickAsync(string typeName)
         {
-            if (isFirstTypeOfWorkLoading && mPlatformService.OS == DeviceOs.iOS)
+            if (isFirstTypeOfWorkLoading && mPlatformService.OS == OS.Touch)
             {
                 isFirstTypeOfWorkLoading = false;
                 return;

@@ -197,31 +197,31 @@ namespace Velvivex.Core.ViewModels
 
             try
             {
-                if (StaticUtility.JobFilter == null)
+                if (mCacheService.JobFilter == null)
                 {
-                    StaticUtility.JobFilter = new JobFilter();
+                    mCacheService.JobFilter = new JobFilter();
                 }
 
-                string status = StaticUtility.JobFilter.Status;
+                string status = mCacheService.JobFilter.Status;
                 string searchText = SearchText;
-                string route = StaticUtility.JobFilter.RouteID;
-                string equipment = StaticUtility.JobFilter.EquipmentID;
-                string location = StaticUtility.JobFilter.LocationID;
-                string typeOfWork = StaticUtility.JobFilter.TypeOfWorkID;
-                string typeOfService = StaticUtility.JobFilter.TypeOfServiceID;
-                string typeOfProblem = StaticUtility.JobFilter.TypeOfProblemID;
-                string causeOfProblem = StaticUtility.JobFilter.CauseOfProblemID;
-                string resolution = StaticUtility.JobFilter.ResolutionID;
-                string description = StaticUtility.JobFilter.Description;
-                var actualStartDateTimeFrom = StaticUtility.JobFilter.ActualStartDateTimeFrom;
-                var actualStartDateTimeTo = StaticUtility.JobFilter.ActualStartDateTimeTo;
-                var actualEndDateTimeFrom = StaticUtility.JobFilter.ActualEndDateTimeFrom;
-                var actualEndDateTimeTo = StaticUtility.JobFilter.ActualEndDateTimeTo;
-                var scheduledStartDateTimeFrom = StaticUtility.JobFilter.ScheduleStartDateTimeFrom;
-                var scheduledStartDateTimeTo = StaticUtility.JobFilter.ScheduleStartDateTimeTo;
-                var scheduledEndDateTimeFrom = StaticUtility.JobFilter.ScheduleEndDateTimeFrom;
-                var scheduledEndDateTimeTo = StaticUtility.JobFilter.ScheduleEndDateTimeTo;
-                bool isMyjobs = StaticUtility.IsAvailableJobTab;
+                string route = mCacheService.JobFilter.RouteID;
+                string equipment = mCacheService.JobFilter.EquipmentID;
+                string location = mCacheService.JobFilter.LocationID;
+                string typeOfWork = mCacheService.JobFilter.TypeOfWorkID;
+                string typeOfService = mCacheService.JobFilter.TypeOfServiceID;
+                string typeOfProblem = mCacheService.JobFilter.TypeOfProblemID;
+                string causeOfProblem = mCacheService.JobFilter.CauseOfProblemID;
+                string resolution = mCacheService.JobFilter.ResolutionID;
+                string description = mCacheService.JobFilter.Description;
+                var actualStartDateTimeFrom = mCacheService.JobFilter.ActualStartDateTimeFrom;
+                var actualStartDateTimeTo = mCacheService.JobFilter.ActualStartDateTimeTo;
+                var actualEndDateTimeFrom = mCacheService.JobFilter.ActualEndDateTimeFrom;
+                var actualEndDateTimeTo = mCacheService.JobFilter.ActualEndDateTimeTo;
+                var scheduledStartDateTimeFrom = mCacheService.JobFilter.ScheduleStartDateTimeFrom;
+                var scheduledStartDateTimeTo = mCacheService.JobFilter.ScheduleStartDateTimeTo;
+                var scheduledEndDateTimeFrom = mCacheService.JobFilter.ScheduleEndDateTimeFrom;
+                var scheduledEndDateTimeTo = mCacheService.JobFilter.ScheduleEndDateTimeTo;
+                bool isMyjobs = mCacheService.IsAvailableJobTab;
                 bool isCompletedJobs = !isMyjobs;
 
                 BaseListResponse<Job> data = await mApiService.GetJobs(
@@ -319,7 +319,7 @@ namespace Velvivex.Core.ViewModels
                         if (!string.IsNullOrEmpty(obj.MetaData))
                         {
                             SearchText = string.Empty;
-                            StaticUtility.JobFilter = new JobFilter();
+                            mCacheService.JobFilter = new JobFilter();
                         }
 
                         await GetJobsData(obj.HasProgress);

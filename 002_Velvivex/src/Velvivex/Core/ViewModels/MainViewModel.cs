@@ -123,43 +123,43 @@ namespace Velvivex.Core.ViewModels
                 // null checks.
                 if (jobStatuses != null)
                 {
-                    xu.JobStatuses = jobStatuses;
+                    mCacheService.JobStatuses = jobStatuses;
                 }
                 else
                 {
-                    xu.JobStatuses = new List<WorkflowStatus>();
+                    mCacheService.JobStatuses = new List<WorkflowStatus>();
                 }
 
                 if (claimStatuses != null)
                 {
-                    xu.ClaimStatuses = claimStatuses;
+                    mCacheService.ClaimStatuses = claimStatuses;
                 }
                 else
                 {
-                    xu.ClaimStatuses = new List<WorkflowStatus>();
+                    mCacheService.ClaimStatuses = new List<WorkflowStatus>();
                 }
 
                 if (otStatuses != null)
                 {
-                    xu.OTRequestStatuses = otStatuses;
+                    mCacheService.OTRequestStatuses = otStatuses;
                 }
                 else
                 {
-                    xu.OTRequestStatuses = new List<WorkflowStatus>();
+                    mCacheService.OTRequestStatuses = new List<WorkflowStatus>();
                 }
-                xu.TypesOfWork = HandleCodeTask(typesOfWorkTask);
-                xu.TypesOfService = HandleCodeTask(typesOfServiceTask);
-                xu.TypesOfProblem = HandleCodeTask(typesOfProblemTask);
-                xu.CausesOfProblem = HandleCodeTask(causesOfProblemTask);
-                xu.Resolutions = HandleCodeTask(resolutionsTask);
-                xu.JobTypes = HandleCodeTask(jobTypesTask);
-                xu.Reasons = HandleCodeTask(reasonsTask);
-                xu.TransportTypes = HandleCodeTask(transportTypesTask);
-                xu.AllowanceTypes = HandleCodeTask(allowanceTypesTask);
-                xu.JobUrgency = HandleCodeTask(jobUrgencyTask);
-                xu.BreakdownCodes = HandleCodeTask(breakdownCodesTask);
-                xu.BreakdownSubCodes = HandleCodeTask(breakdownSubCodesTask);
-                xu.PriorityCallbacks = HandleCodeTask(priorityCallbacksCodesTask);
+                mCacheService.TypesOfWork = HandleCodeTask(typesOfWorkTask);
+                mCacheService.TypesOfService = HandleCodeTask(typesOfServiceTask);
+                mCacheService.TypesOfProblem = HandleCodeTask(typesOfProblemTask);
+                mCacheService.CausesOfProblem = HandleCodeTask(causesOfProblemTask);
+                mCacheService.Resolutions = HandleCodeTask(resolutionsTask);
+                mCacheService.JobTypes = HandleCodeTask(jobTypesTask);
+                mCacheService.Reasons = HandleCodeTask(reasonsTask);
+                mCacheService.TransportTypes = HandleCodeTask(transportTypesTask);
+                mCacheService.AllowanceTypes = HandleCodeTask(allowanceTypesTask);
+                mCacheService.JobUrgency = HandleCodeTask(jobUrgencyTask);
+                mCacheService.BreakdownCodes = HandleCodeTask(breakdownCodesTask);
+                mCacheService.BreakdownSubCodes = HandleCodeTask(breakdownSubCodesTask);
+                mCacheService.PriorityCallbacks = HandleCodeTask(priorityCallbacksCodesTask);
 
                 mUserInfo = JsonConvert.DeserializeObject<UserInfo>(Settings.Get("KUserData", ""));
                 if (mUserInfo != null)
@@ -495,8 +495,8 @@ namespace Velvivex.Core.ViewModels
             // Only the stored copy is rounded to 5 decimal places, for example 10.7769213 becomes
             // 10.77692. The API call below receives the unrounded values. The stored values are
             // updated even when offline.
-            xu.LocationLat = Math.Round(lat, 5);
-            xu.LocationLng = Math.Round(lng, 5);
+            mCacheService.LocationLat = Math.Round(lat, 5);
+            mCacheService.LocationLng = Math.Round(lng, 5);
 
             if (!NetworkConnectivity.HasInternetAccess)
             {

@@ -261,7 +261,7 @@ namespace Velvivex.Core.ViewModels
 
             // Only on iOS, the switch waits 200 ms after HideMenu before the screen changes. Other
             // platforms continue at once.
-            if (mPlatformService.OS == OS.iOS)
+            if (mPlatformService.OS == OS.Touch)
                 await Task.Delay(200);
 
             mParentVm.Title = "MAP";
@@ -275,7 +275,7 @@ namespace Velvivex.Core.ViewModels
             // unfiltered.
             Mvx.IoCProvider.Resolve<ICacheService>().ClaimFilter = new ClaimFilter();
             Mvx.IoCProvider.Resolve<ICacheService>().OTRequestFilter = new OTRequestFilter();
-            StaticData.JobFilter = new JobFilter();
+            mCacheService.JobFilter = new JobFilter();
             await mNavigationService.Navigate<MapViewModel>();
         }
 
@@ -299,7 +299,7 @@ namespace Velvivex.Core.ViewModels
             if (SelectedMenu == MenuItem.Claim)
                 return;
 
-            if (mPlatformService.OS == OS.iOS)
+            if (mPlatformService.OS == OS.Touch)
                 await Task.Delay(200);
 
             mParentVm.Title = "CLAIM";
@@ -309,7 +309,7 @@ namespace Velvivex.Core.ViewModels
             mParentVm.HasNewJob = false;
             ShowCurrentSelected(false, false, true, false, false);
             Mvx.IoCProvider.Resolve<ICacheService>().ClaimFilter = new ClaimFilter();
-            StaticData.JobFilter = new JobFilter();
+            mCacheService.JobFilter = new JobFilter();
             // Set before navigating, so a second tap during navigation hits the early return
             // above.
             SelectedMenu = MenuItem.Claim;
@@ -327,7 +327,7 @@ namespace Velvivex.Core.ViewModels
             if (SelectedMenu == MenuItem.Job)
                 return;
 
-            if (mPlatformService.OS == OS.iOS)
+            if (mPlatformService.OS == OS.Touch)
                 await Task.Delay(200);
 
             mParentVm.Title = "MY JOBS";
@@ -338,7 +338,7 @@ namespace Velvivex.Core.ViewModels
             // being forced on or off.
             mParentVm.HasNewJob = mParentVm.mCanHasNewJob;
             // Set before the refresh message is published below, so receivers read the new tab.
-            StaticData.IsAvailableJobTab = false;
+            mCacheService.IsAvailableJobTab = false;
             ShowCurrentSelected(true, false, false, false, false);
 
             // SelectedMenu still holds the previous entry here because it is only updated at the
@@ -363,7 +363,7 @@ namespace Velvivex.Core.ViewModels
             if (SelectedMenu == MenuItem.AvailableJob)
                 return;
 
-            if (mPlatformService.OS == OS.iOS)
+            if (mPlatformService.OS == OS.Touch)
                 await Task.Delay(200);
 
             mParentVm.Title = "AVAILABLE JOBS";
@@ -371,7 +371,7 @@ namespace Velvivex.Core.ViewModels
             mParentVm.HasNewClaim = false;
             mParentVm.HasNewOTRequest = false;
             mParentVm.HasNewJob = mParentVm.mCanHasNewJob;
-            StaticData.IsAvailableJobTab = true;
+            mCacheService.IsAvailableJobTab = true;
             ShowCurrentSelected(false, false, false, false, true);
 
             // Mirror of JobClick: the refresh is tagged "AvailableJob". The IsAvailableJobTab flag
@@ -395,7 +395,7 @@ namespace Velvivex.Core.ViewModels
             if (SelectedMenu == MenuItem.OtRequest)
                 return;
 
-            if (mPlatformService.OS == OS.iOS)
+            if (mPlatformService.OS == OS.Touch)
                 await Task.Delay(200);
 
             mParentVm.Title = "OT REQUEST";
@@ -420,7 +420,7 @@ namespace Velvivex.Core.ViewModels
 
             ShowCurrentSelected(false, true, false, false, false);
             Mvx.IoCProvider.Resolve<ICacheService>().OTRequestFilter = new OTRequestFilter();
-            StaticData.JobFilter = new JobFilter();
+            mCacheService.JobFilter = new JobFilter();
             SelectedMenu = MenuItem.OtRequest;
             await mNavigationService.Navigate<OtRequestViewModel>();
         }
@@ -467,7 +467,7 @@ namespace Velvivex.Core.ViewModels
                 {
                     // A missing location sends 0 for longitude and latitude. The argument order is
                     // longitude first, then latitude.
-                    DutyResponse dutyResponse = await mApiService.SignOnDuty(mParentVm.mUserInfo.UserData.ObjectID, StaticData.LocationLng.GetValueOrDefault(), StaticData.LocationLat.GetValueOrDefault());
+                    DutyResponse dutyResponse = await mApiService.SignOnDuty(mParentVm.mUserInfo.UserData.ObjectID, mCacheService.LocationLng.GetValueOrDefault(), mCacheService.LocationLat.GetValueOrDefault());
                     if (dutyResponse != null)
                     {
                         if (dutyResponse.IsSignOnOffDutySuccessful)

@@ -171,14 +171,14 @@ namespace Velvivex.Core.ViewModels
             {
                 // A null shared filter is replaced with a new default one. The query fields below
                 // can then be read without null checks.
-                if (Syberix.OTRequestFilter == null)
-                    Syberix.OTRequestFilter = new OTRequestFilter();
+                if (mCacheService.OTRequestFilter == null)
+                    mCacheService.OTRequestFilter = new OTRequestFilter();
                 // OTType stays null when the filter type is empty or is not one of the listed
                 // codes. It is then passed to the API as null.
                 int? OTType = null;
-                if (!string.IsNullOrEmpty(Syberix.OTRequestFilter.OTType))
+                if (!string.IsNullOrEmpty(mCacheService.OTRequestFilter.OTType))
                 {
-                    switch (Syberix.OTRequestFilter.OTType)
+                    switch (mCacheService.OTRequestFilter.OTType)
                     {
                         case "PH":
                             OTType = 0;
@@ -198,12 +198,12 @@ namespace Velvivex.Core.ViewModels
                 }
 
                 // Each page holds at most 10 items.
-                var response = await mApiService.GetOTRequests(Syberix.OTRequestFilter.FromDateTime,
-                                                               Syberix.OTRequestFilter.EndDateTime,
+                var response = await mApiService.GetOTRequests(mCacheService.OTRequestFilter.FromDateTime,
+                                                               mCacheService.OTRequestFilter.EndDateTime,
                                                                SearchText,
-                                                               Syberix.OTRequestFilter.Status,
-                                                               Syberix.OTRequestFilter.JobTypeID,
-                                                               Syberix.OTRequestFilter.ReasonForOTID,
+                                                               mCacheService.OTRequestFilter.Status,
+                                                               mCacheService.OTRequestFilter.JobTypeID,
+                                                               mCacheService.OTRequestFilter.ReasonForOTID,
                                                                OTType,
                                                                mCurrentPage,
                                                                10);

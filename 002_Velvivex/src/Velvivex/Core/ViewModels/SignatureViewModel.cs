@@ -452,7 +452,7 @@ namespace Velvivex.Core.ViewModels
 
                     Is_EnableAdditionalSecond = Is_EnableAdditionalFirst = Is_EnableAdditionalThird = true;
                 }
-                else if (mPlatformService.OS == OS.Desktop)
+                else if (mPlatformService.OS == OS.Droid)
                 {
                     Is_spAdditionalFirstSignable = Is_EnableAdditionalFirst = true;
                     Is_civAdditionalFirstSignable = IsEditAdditionalFirstSignable = Is_frAdditionalFirstSignable = HasSignFirstBtn = true;
@@ -604,9 +604,9 @@ namespace Velvivex.Core.ViewModels
             }
         }
         /// <summary>
-        /// This is async void, so callers cannot await it or observe when the save finishes.
+        /// Callers do not await it, so they do not observe when the save finishes.
         /// </summary>
-        public async void UpdateJobAsync()
+        public async Task UpdateJobAsync()
         {
 
             if (!NetworkConnectivity.HasInternetAccess)

@@ -17,7 +17,7 @@ using System.Windows.Input;
 namespace Velvivex.Core.ViewModels
 {
     /// <summary>
-    /// Paged, searchable claim list filtered by the shared GlobalData.ClaimFilter. Pages load one
+    /// Paged, searchable claim list filtered by the shared mCacheService.ClaimFilter. Pages load one
     /// at a time through LoadMore, and refresh messages from other screens reload from page 1.
     /// </summary>
     public class WeeklyClaimsViewModel : BaseSubViewModel
@@ -210,13 +210,13 @@ namespace Velvivex.Core.ViewModels
             {
                 // A missing filter is created with defaults so the request always has a filter
                 // object.
-                if (GlobalData.ClaimFilter is null)
+                if (mCacheService.ClaimFilter is null)
                 {
-                    GlobalData.ClaimFilter = new ClaimFilter();
+                    mCacheService.ClaimFilter = new ClaimFilter();
                 }
 
-                var result = await mApiService.GetClaims(GlobalData.ClaimFilter.Status
-                    , SearchText, GlobalData.ClaimFilter.FromDateTime, GlobalData.ClaimFilter.EndDateTime, mCurrentPage);
+                var result = await mApiService.GetClaims(mCacheService.ClaimFilter.Status
+                    , SearchText, mCacheService.ClaimFilter.FromDateTime, mCacheService.ClaimFilter.EndDateTime, mCurrentPage);
                 if (result != null)
                 {
                     if (result.List != null && result.List.Count > 0)

@@ -597,7 +597,7 @@ namespace Velvivex.Core.ViewModels
 
         private void BreakdownItemClick(string item)
         {
-            if (isFirstBreakdownCodeLoading && mPlatformService.OS == OSType.Android)
+            if (isFirstBreakdownCodeLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstBreakdownCodeLoading = false;
                 return;
@@ -626,7 +626,7 @@ namespace Velvivex.Core.ViewModels
 
         private void BreakdownSubCodeItemClick(string item)
         {
-            if (isFirstBreakdownSubCodeLoading && mPlatformService.OS == OSType.Android)
+            if (isFirstBreakdownSubCodeLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstBreakdownSubCodeLoading = false;
                 return;
@@ -775,14 +775,14 @@ namespace Velvivex.Core.ViewModels
                     ObjectName = "--"
                 }
             };
-            if (CacheService.BreakdownCodes != null && CacheService.BreakdownCodes.Count > 0)
+            if (mCacheService.BreakdownCodes != null && mCacheService.BreakdownCodes.Count > 0)
             {
                 var arrTmp = new List<Code>();
                 arrTmp.Add(new Code()
                 {
                     ObjectName = "--"
                 });
-                arrTmp.AddRange(CacheService.BreakdownCodes);
+                arrTmp.AddRange(mCacheService.BreakdownCodes);
                 BreakdownCodes = arrTmp;
             }
             else
@@ -790,14 +790,14 @@ namespace Velvivex.Core.ViewModels
                 BreakdownCodes = arrBreakdownCodes;
             }
 
-            if (CacheService.BreakdownSubCodes != null && CacheService.BreakdownSubCodes.Count > 0)
+            if (mCacheService.BreakdownSubCodes != null && mCacheService.BreakdownSubCodes.Count > 0)
             {
                 var arrTmp = new List<Code>();
                 arrTmp.Add(new Code()
                 {
                     ObjectName = "--"
                 });
-                arrTmp.AddRange(CacheService.BreakdownSubCodes);
+                arrTmp.AddRange(mCacheService.BreakdownSubCodes);
                 BreakdownSubCodes = arrTmp;
             }
             else

@@ -1,11 +1,12 @@
 using System.Threading.Tasks;
-using velvivex.core.ViewModels;
-using MvvmCross.Core.ViewModels;
-using velvivex.core.Services;
-using velvivex.core.ViewModels.Items;
-using MvvmCross.Core.Navigation;
+using Velvivex.Core.ViewModels;
+using MvvmCross.ViewModels;
+using MvvmCross.Commands;
+using Velvivex.Core.Services;
+using Velvivex.Core.ViewModels.Items;
+using MvvmCross.Navigation;
 
-namespace velvivex.core.ViewModels
+namespace Velvivex.Core.ViewModels
 {
     /// <summary>
     /// Work cost tab of a job screen. It currently shows five blank rows, and every action only

@@ -1,14 +1,15 @@
-using MvvmCross.Core.ViewModels;
+using MvvmCross.ViewModels;
 using System;
 using System.Collections.Generic;
-using velvivex.core.Models;
-using velvivex.core.Exceptions;
-using velvivex.core.Services;
-using MvvmCross.Platform;
-using Plugin.Connectivity;
+using Velvivex.Core.Models;
+using Velvivex.Core.Exceptions;
+using Velvivex.Core.Services;
+using MvvmCross;
+using Velvivex.Core.Helpers;
+using MvvmCross.Commands;
 using Flurl.Http;
 
-namespace velvivex.core.ViewModels.Items
+namespace Velvivex.Core.ViewModels.Items
 {
     /// <summary>
     /// Row model for one attachment. Exactly one of ParentVm or ClaimParentVm is set, depending on
@@ -126,23 +127,23 @@ namespace velvivex.core.ViewModels.Items
         {
             // With no URL there is nothing to fetch, and no indicator has been shown yet.
             if (string.IsNullOrEmpty(Attachment.DownloadURL)) return;
-            if (!CrossConnectivity.Current.IsConnected)
+            if (!NetworkConnectivity.HasInternetAccess)
             {
-                Mvx.Resolve<IMessageboxService>().ShowToast("Cannot connect internet.\nPlease recheck your connection.", 1500);
+                Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("Cannot connect internet.\nPlease recheck your connection.", 1500);
                 return;
             }
             // Indicators are shown only after the early checks, so those returns have nothing to
             // hide.
-            Mvx.Resolve<IPlatformService>().ShowNetworkIndicator();
-            Mvx.Resolve<IProgressService>().ShowProgress();
+            Mvx.IoCProvider.Resolve<IPlatformService>().ShowNetworkIndicator();
+            Mvx.IoCProvider.Resolve<IProgressService>().ShowProgress();
             try
             {
-                string path = Mvx.Resolve<IPlatformService>().GetDowloadPath();
+                string path = Mvx.IoCProvider.Resolve<IPlatformService>().GetDownloadPath();
                 var file = await Attachment.DownloadURL.DownloadFileAsync(path);
                 if (!string.IsNullOrEmpty(file))
                 {
-                    Mvx.Resolve<IMessageboxService>().ShowToast("Download successfully", 1500);
-                    Mvx.Resolve<IPlatformService>().ShowPicture(file, string.IsNullOrEmpty(Attachment.ContentType) ? "image/*" : Attachment.ContentType);
+                    Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("Download successfully", 1500);
+                    Mvx.IoCProvider.Resolve<IPlatformService>().ShowPicture(file, string.IsNullOrEmpty(Attachment.ContentType) ? "image/*" : Attachment.ContentType);
                     // The gallery refresh goes through whichever parent owns this row.
                     if(ParentVm != null)
                         ParentVm.View.RefreshGalleryAndroid(file, Attachment.ContentType);
@@ -150,7 +151,7 @@ namespace velvivex.core.ViewModels.Items
                         ClaimParentVm.View.RefreshGalleryAndroid(file, Attachment.ContentType);
                 }
                 else
-                    Mvx.Resolve<IMessageboxService>().ShowToast("Download failed", 1500);
+                    Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("Download failed", 1500);
             }
             catch (SessionExpiredException)
             {
@@ -161,12 +162,12 @@ namespace velvivex.core.ViewModels.Items
             }
             catch (Exception)
             {
-                Mvx.Resolve<IMessageboxService>().ShowToast(string.Format("Sorry, we couln't download the file"), 1500);
+                Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast(string.Format("Sorry, we couln't download the file"), 1500);
             }
             // Reached on success and after both handled failures, because each catch returns
             // normally.
-            Mvx.Resolve<IPlatformService>().HideNetworkIndicator();
-            Mvx.Resolve<IProgressService>().HideProgress();
+            Mvx.IoCProvider.Resolve<IPlatformService>().HideNetworkIndicator();
+            Mvx.IoCProvider.Resolve<IProgressService>().HideProgress();
         }
 
         MvxCommand mDeleteClickCommand;
@@ -187,25 +188,25 @@ namespace velvivex.core.ViewModels.Items
         {
             if(ParentVm != null && !ParentVm.IsEditable)
             {
-                Mvx.Resolve<IMessageboxService>().ShowToast("You can't delete the attachment in this job state", 1500);
+                Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("You can't delete the attachment in this job state", 1500);
                 return;
             }
 
             // Connectivity is checked inside the "Yes" callback, so it reflects the moment of
             // confirmation, not when the dialog opened.
-            Mvx.Resolve<IMessageboxService>().ShowOptions("Delete Attachment", "Are you sure you want to delete this attachment?", "No", () => { }, "Yes", async () =>
+            Mvx.IoCProvider.Resolve<IMessageboxService>().ShowOptions("Delete Attachment", "Are you sure you want to delete this attachment?", "No", () => { }, "Yes", async () =>
             {
-                if (!CrossConnectivity.Current.IsConnected)
+                if (!NetworkConnectivity.HasInternetAccess)
                 {
-                    Mvx.Resolve<IMessageboxService>().ShowToast("Cannot connect internet.\nPlease recheck your connection.", 1500);
+                    Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("Cannot connect internet.\nPlease recheck your connection.", 1500);
                     return;
                 }
-                Mvx.Resolve<IPlatformService>().ShowNetworkIndicator();
-                Mvx.Resolve<IProgressService>().ShowProgress();
+                Mvx.IoCProvider.Resolve<IPlatformService>().ShowNetworkIndicator();
+                Mvx.IoCProvider.Resolve<IProgressService>().ShowProgress();
 
                 try
                 {
-                    var res = await Mvx.Resolve<IApiService>().DeleteAttachment(Attachment.ObjectID);
+                    var res = await Mvx.IoCProvider.Resolve<IApiService>().DeleteAttachment(Attachment.ObjectID);
                     // A null result leaves the row in place and shows no message.
                     if (res != null)
                     {
@@ -222,7 +223,7 @@ namespace velvivex.core.ViewModels.Items
                             ClaimParentVm.ItemsTotal = "" + ClaimParentVm.Attachments.Count;
                         }
                         
-                        Mvx.Resolve<IMessageboxService>().ShowToast("Deleted!", 1500);
+                        Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("Deleted!", 1500);
                     }
                 }
                 catch (SessionExpiredException)
@@ -236,8 +237,8 @@ namespace velvivex.core.ViewModels.Items
                 {
                     // The indicators are hidden even if the delete throws something other than
                     // SessionExpiredException.
-                    Mvx.Resolve<IPlatformService>().HideNetworkIndicator();
-                    Mvx.Resolve<IProgressService>().HideProgress();
+                    Mvx.IoCProvider.Resolve<IPlatformService>().HideNetworkIndicator();
+                    Mvx.IoCProvider.Resolve<IProgressService>().HideProgress();
                 }
             }, true);
         }

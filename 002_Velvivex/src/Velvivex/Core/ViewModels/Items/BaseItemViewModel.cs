@@ -1,8 +1,8 @@
-using MvvmCross.Core.Navigation;
-using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform;
+using MvvmCross.Navigation;
+using MvvmCross.ViewModels;
+using MvvmCross;
 
-namespace velvivex.core.ViewModels.Items
+namespace Velvivex.Core.ViewModels.Items
 {
     /// <summary>
     /// Common base for list-row view models. It adds no members of its own.

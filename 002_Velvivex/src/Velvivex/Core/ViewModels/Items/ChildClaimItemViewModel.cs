@@ -1,13 +1,14 @@
-using velvivex.core.Helpers;
-using velvivex.core.Models;
-using velvivex.core.Services;
-using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform;
+using Velvivex.Core.Helpers;
+using Velvivex.Core.Models;
+using Velvivex.Core.Services;
+using MvvmCross.ViewModels;
+using MvvmCross.Commands;
+using MvvmCross;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace velvivex.core.ViewModels.Items
+namespace Velvivex.Core.ViewModels.Items
 {
     /// <summary>
     /// List row for one line of a claim being edited; it keeps its own copy of the display strings
@@ -280,11 +281,11 @@ namespace velvivex.core.ViewModels.Items
                     // always keeps at least one line.
                     if (ParentVm.ClaimItems.Count <= 1)
                     {
-                        Mvx.Resolve<IMessageboxService>().ShowToast("Could't delete the item! Need at least 1 item be in place", 1500);
+                        Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("Could't delete the item! Need at least 1 item be in place", 1500);
                         return;
                     }
 
-                    Mvx.Resolve<IMessageboxService>().ShowOptions("Delete Claim Item", "Are you sure you want to delete this item?", "No",
+                    Mvx.IoCProvider.Resolve<IMessageboxService>().ShowOptions("Delete Claim Item", "Are you sure you want to delete this item?", "No",
                         delegate
                         {
                             return;
@@ -296,10 +297,10 @@ namespace velvivex.core.ViewModels.Items
                             if (result)
                             {
                                 ParentVm.ClaimItems.Remove(this);
-                                Mvx.Resolve<IMessageboxService>().ShowToast("Deleted!", 1500);
+                                Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("Deleted!", 1500);
                             }
                             return;
-                        }, cancelable: true);
+                        }, cancellable: true);
                 }
             }
         }

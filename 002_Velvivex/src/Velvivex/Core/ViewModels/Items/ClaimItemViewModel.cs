@@ -1,8 +1,8 @@
 using System;
-using velvivex.core.Helpers;
-using velvivex.core.Models;
+using Velvivex.Core.Helpers;
+using Velvivex.Core.Models;
 
-namespace velvivex.core.ViewModels.Items
+namespace Velvivex.Core.ViewModels.Items
 {
     /// <summary>
     /// List row summarising a claim: technician, dates, number, status and the colour of the status

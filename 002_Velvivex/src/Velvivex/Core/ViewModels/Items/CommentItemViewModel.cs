@@ -1,14 +1,14 @@
-using velvivex.core.Exceptions;
-using velvivex.core.Helpers;
-using velvivex.core.Models;
-using velvivex.core.Services;
-using MvvmCross.Core.ViewModels;
-using MvvmCross.Platform;
-using Plugin.Connectivity;
+using Velvivex.Core.Exceptions;
+using Velvivex.Core.Helpers;
+using Velvivex.Core.Models;
+using Velvivex.Core.Services;
+using MvvmCross.ViewModels;
+using MvvmCross;
+using MvvmCross.Commands;
 using System;
 using System.Collections.Generic;
 
-namespace velvivex.core.ViewModels.Items
+namespace Velvivex.Core.ViewModels.Items
 {
     /// <summary>
     /// List row for one comment. Exactly one of ParentVm or ClaimParentVm is set, depending on
@@ -119,10 +119,10 @@ namespace velvivex.core.ViewModels.Items
             // be deleted.
             if (ParentVm != null && !ParentVm.IsEditable)
             {
-                Mvx.Resolve<IMessageboxService>().ShowToast("You can't delete the comment in this job state", 1500);
+                Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("You can't delete the comment in this job state", 1500);
                 return;
             }
-            Mvx.Resolve<IMessageboxService>().ShowOptions("Delete Comment", "Are you sure you want to delete this comment?", "No",
+            Mvx.IoCProvider.Resolve<IMessageboxService>().ShowOptions("Delete Comment", "Are you sure you want to delete this comment?", "No",
                    delegate
                    {
                        return;
@@ -130,19 +130,19 @@ namespace velvivex.core.ViewModels.Items
                    {
                        // Connectivity is checked after the user confirms, so going offline while
                        // the dialog is open still stops the call.
-                       if (!CrossConnectivity.Current.IsConnected)
+                       if (!NetworkConnectivity.HasInternetAccess)
                        {
-                           Mvx.Resolve<IMessageboxService>().ShowToast("Cannot connect internet.\nPlease recheck your connection.", 1500);
+                           Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("Cannot connect internet.\nPlease recheck your connection.", 1500);
                            return;
                        }
 
                        // The finally block hides the indicator and progress on every path,
                        // including session expiry.
-                       Mvx.Resolve<IPlatformService>().ShowNetworkIndicator();
-                       Mvx.Resolve<IProgressService>().ShowProgress();
+                       Mvx.IoCProvider.Resolve<IPlatformService>().ShowNetworkIndicator();
+                       Mvx.IoCProvider.Resolve<IProgressService>().ShowProgress();
                        try
                        {
-                           var result = await Mvx.Resolve<IApiService>().DeleteComment(Comment.ObjectID);
+                           var result = await Mvx.IoCProvider.Resolve<IApiService>().DeleteComment(Comment.ObjectID);
                            // A null result is treated as failure: the row stays and nothing is
                            // shown.
                            if (result != null)
@@ -155,7 +155,7 @@ namespace velvivex.core.ViewModels.Items
                                {
                                    ClaimParentVm.Comments.Remove(this);
                                }
-                               Mvx.Resolve<IMessageboxService>().ShowToast("Deleted!", 1500);
+                               Mvx.IoCProvider.Resolve<IMessageboxService>().ShowToast("Deleted!", 1500);
                            }
                        }
                        catch (SessionExpiredException)
@@ -170,11 +170,11 @@ namespace velvivex.core.ViewModels.Items
                        }
                        finally
                        {
-                           Mvx.Resolve<IPlatformService>().HideNetworkIndicator();
-                           Mvx.Resolve<IProgressService>().HideProgress();
+                           Mvx.IoCProvider.Resolve<IPlatformService>().HideNetworkIndicator();
+                           Mvx.IoCProvider.Resolve<IProgressService>().HideProgress();
                        }
 
-                   }, cancelable: true);
+                   }, cancellable: true);
         }
         #endregion
         #endregion

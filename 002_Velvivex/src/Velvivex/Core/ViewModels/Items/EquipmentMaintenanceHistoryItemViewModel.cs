@@ -1,6 +1,6 @@
-using velvivex.core.Models;
+using Velvivex.Core.Models;
 
-namespace velvivex.core.ViewModels.Items
+namespace Velvivex.Core.ViewModels.Items
 {
     /// <summary>
     /// Row for one equipment maintenance record; text fields come straight from the model, so only

@@ -1,9 +1,9 @@
 using System;
-using velvivex.core.Helpers;
-using velvivex.core.Models;
-using MvvmCross.Core.ViewModels;
+using Velvivex.Core.Helpers;
+using Velvivex.Core.Models;
+using MvvmCross.ViewModels;
 
-namespace velvivex.core.ViewModels.Items
+namespace Velvivex.Core.ViewModels.Items
 {
     /// <summary>
     /// Row for one equipment movement; the date shown depends on IsCallback.

@@ -116,7 +116,7 @@ namespace Velvivex.Core.ViewModels.Items
                         Mvx.IoCProvider.Resolve<IPlatformService>().HideNetworkIndicator();
                         Mvx.IoCProvider.Resolve<IProgressService>().HideProgress();
                     }
-                }, isShow: true);
+                }, cancellable: true);
         }
     }
 }
