@@ -1,6 +1,8 @@
 #pragma warning disable 1591
 
-namespace velvivex.droid {
+[assembly: global::Android.Runtime.ResourceDesignerAttribute("Velvivex.Android.Resource", IsApplication=true)]
+
+namespace Velvivex.Android {
 	
 	
 	/// <summary>
@@ -11,6 +13,114 @@ namespace velvivex.droid {
 	/// </summary>
 	[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Android.Build.Tasks", "1.0.0.0")]
 	public partial class Resource {
+		
+		public partial class Animation {
+			
+			public const int abc_fade_in = 2130771968;
+			
+			public const int abc_fade_out = 2130771969;
+			
+			public const int anim_slide_in_left = 2130771970;
+			
+			public const int anim_slide_out_left = 2130771971;
+			
+			public const int bottom_in = 2130771972;
+			
+			public const int bottom_out = 2130771973;
+			
+			public const int fadein = 2130771974;
+			
+			public const int fadein_stop = 2130771975;
+			
+			public const int slide_in = 2130771976;
+			
+			public const int slide_out = 2130771977;
+			
+			public const int slideout_bottom = 2130771978;
+			
+			public const int slideout_bottom_backward = 2130771979;
+			
+			public const int top_in = 2130771980;
+			
+			public const int top_out = 2130771981;
+			
+			static Animation() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Animation() {
+			}
+		}
+		
+		public partial class Attribute {
+			
+			public const int image = 2130903040;
+			
+			static Attribute() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Attribute() {
+			}
+		}
+		
+		public partial class Color {
+			
+			public const int black = 2131034112;
+			
+			public const int blue_color_picker = 2131034113;
+			
+			public const int brown_color_picker = 2131034114;
+			
+			public const int conditionWordColor = 2131034115;
+			
+			public const int green_color_picker = 2131034116;
+			
+			public const int orange_color_picker = 2131034117;
+			
+			public const int red_color_picker = 2131034118;
+			
+			public const int red_orange_color_picker = 2131034119;
+			
+			public const int signature_color = 2131034120;
+			
+			public const int sky_blue_color_picker = 2131034121;
+			
+			public const int violet_color_picker = 2131034122;
+			
+			public const int watermark_color = 2131034123;
+			
+			public const int white = 2131034124;
+			
+			public const int yellow_color_picker = 2131034125;
+			
+			public const int yellow_green_color_picker = 2131034126;
+			
+			static Color() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Color() {
+			}
+		}
+		
+		public partial class Drawable {
+			
+			public const int icons8_photo_editor_64x64_eraser = 2131165184;
+			
+			public const int icons8_photo_editor_64x64_paint = 2131165185;
+			
+			public const int icons8_photo_editor_64x64_text = 2131165186;
+			
+			public const int pin = 2131165187;
+			
+			static Drawable() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Drawable() {
+			}
+		}
 		
 		public partial class Id {
 			
@@ -682,6 +792,202 @@ namespace velvivex.droid {
 			
 			public const int wrapper_messages_buttons = 2131296589;
 			
+			public const int brushOpacity = 2131296590;
+			
+			public const int brushSize = 2131296591;
+			
+			public const int btnAddItem = 2131296592;
+			
+			public const int btnAddMaterialItem = 2131296593;
+			
+			public const int btnBack = 2131296594;
+			
+			public const int btnCall = 2131296595;
+			
+			public const int btnCancel = 2131296596;
+			
+			public const int btnClose = 2131296597;
+			
+			public const int btnConfirmDate = 2131296598;
+			
+			public const int btnCopy = 2131296599;
+			
+			public const int btnCreate = 2131296600;
+			
+			public const int btnCreateClaims = 2131296601;
+			
+			public const int btnDone = 2131296602;
+			
+			public const int btnJobDetailsBack = 2131296603;
+			
+			public const int btnLastClaims = 2131296604;
+			
+			public const int btnSave = 2131296605;
+			
+			public const int btnSend = 2131296606;
+			
+			public const int btnSubmit = 2131296607;
+			
+			public const int button_container = 2131296608;
+			
+			public const int content_frame = 2131296609;
+			
+			public const int contentLayout = 2131296610;
+			
+			public const int drawer = 2131296611;
+			
+			public const int etEmail = 2131296612;
+			
+			public const int etRetypePassword = 2131296613;
+			
+			public const int frame_container = 2131296614;
+			
+			public const int imgCloseEditor = 2131296615;
+			
+			public const int imgSaveEditImage = 2131296616;
+			
+			public const int job_summary_frame_chart = 2131296617;
+			
+			public const int jsv_route = 2131296618;
+			
+			public const int list_container = 2131296619;
+			
+			public const int llKeyboardView = 2131296620;
+			
+			public const int llSave = 2131296621;
+			
+			public const int login_button_login = 2131296622;
+			
+			public const int login_password_text = 2131296623;
+			
+			public const int lvAttachments = 2131296624;
+			
+			public const int lvClaimHistory = 2131296625;
+			
+			public const int lvComments = 2131296626;
+			
+			public const int lvEquipmentHistorys = 2131296627;
+			
+			public const int lvJobs = 2131296628;
+			
+			public const int lvMasterClaimsList = 2131296629;
+			
+			public const int lvOTRequests = 2131296630;
+			
+			public const int lvWorkCost = 2131296631;
+			
+			public const int main_container_about_button = 2131296632;
+			
+			public const int main_container_alarm_button = 2131296633;
+			
+			public const int main_container_arrow_button = 2131296634;
+			
+			public const int main_container_button = 2131296635;
+			
+			public const int main_container_draw_button = 2131296636;
+			
+			public const int main_container_finish_button = 2131296637;
+			
+			public const int main_container_instruction_button = 2131296638;
+			
+			public const int main_container_menu = 2131296639;
+			
+			public const int main_container_my_job_button = 2131296640;
+			
+			public const int main_container_route_button = 2131296641;
+			
+			public const int main_container_scan_button = 2131296642;
+			
+			public const int main_container_settings_button = 2131296643;
+			
+			public const int main_container_summary_button = 2131296644;
+			
+			public const int map = 2131296645;
+			
+			public const int rootView = 2131296646;
+			
+			public const int sCausesOfProblem = 2131296647;
+			
+			public const int search_view_text = 2131296648;
+			
+			public const int signaturePadView = 2131296649;
+			
+			public const int signaturePadViewFirst = 2131296650;
+			
+			public const int signaturePadViewSecond = 2131296651;
+			
+			public const int signaturePadViewThird = 2131296652;
+			
+			public const int sJobTypes = 2131296653;
+			
+			public const int sOTTypes = 2131296654;
+			
+			public const int sp_checklists = 2131296655;
+			
+			public const int sp_jobType = 2131296656;
+			
+			public const int sp_otType = 2131296657;
+			
+			public const int spAllowanceTypes = 2131296658;
+			
+			public const int spCallbackPriorities = 2131296659;
+			
+			public const int spCausesOfProblem = 2131296660;
+			
+			public const int spClaimTypes = 2131296661;
+			
+			public const int spCompletes = 2131296662;
+			
+			public const int spinner_date_type = 2131296663;
+			
+			public const int spJobUrgent = 2131296664;
+			
+			public const int spOTRequests = 2131296665;
+			
+			public const int spPriorities = 2131296666;
+			
+			public const int spResolutions = 2131296667;
+			
+			public const int spRoutes = 2131296668;
+			
+			public const int spTransportTypes = 2131296669;
+			
+			public const int spTypeOfProblem = 2131296670;
+			
+			public const int spTypesOfProblem = 2131296671;
+			
+			public const int spTypesOfService = 2131296672;
+			
+			public const int spTypesOfWork = 2131296673;
+			
+			public const int sReasons = 2131296674;
+			
+			public const int sResolutions = 2131296675;
+			
+			public const int sRoute = 2131296676;
+			
+			public const int sTypesOfProblem = 2131296677;
+			
+			public const int sTypesOfService = 2131296678;
+			
+			public const int tabMenuBg = 2131296679;
+			
+			public const int tabMenuContent = 2131296680;
+			
+			public const int textview_name = 2131296681;
+			
+			public const int toolbar_container = 2131296682;
+			
+			public const int txtBody = 2131296683;
+			
+			public const int txtKeyword = 2131296684;
+			
+			public const int txtSearchBox = 2131296685;
+			
+			public const int v_color_picker = 2131296686;
+			
+			public const int viewAdd = 2131296687;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1024,6 +1330,104 @@ namespace velvivex.droid {
 			
 			public const int WorkflowActionsView = 2131427477;
 			
+			public const int action_change_password = 2131427478;
+			
+			public const int action_claim_details = 2131427479;
+			
+			public const int action_create_claim = 2131427480;
+			
+			public const int activity_edit_image = 2131427481;
+			
+			public const int activity_equipment_movement_history = 2131427482;
+			
+			public const int activity_filter_claim = 2131427483;
+			
+			public const int activity_filter_job = 2131427484;
+			
+			public const int activity_filter_ot_request = 2131427485;
+			
+			public const int activity_forgot_password = 2131427486;
+			
+			public const int add_claim_item_view = 2131427487;
+			
+			public const int AddTextView = 2131427488;
+			
+			public const int custom_toolbar_workflow = 2131427489;
+			
+			public const int HeaderFooterView = 2131427490;
+			
+			public const int item_properties_spacebefore = 2131427491;
+			
+			public const int item_workflow_button = 2131427492;
+			
+			public const int job_summary_view = 2131427493;
+			
+			public const int layout_checklist_item = 2131427494;
+			
+			public const int login_view = 2131427495;
+			
+			public const int main_view = 2131427496;
+			
+			public const int ot_request_details_view = 2131427497;
+			
+			public const int screen_map = 2131427498;
+			
+			public const int screen_work_order_job = 2131427499;
+			
+			public const int screen_work_order_job_details = 2131427500;
+			
+			public const int screen_work_order_ot_request = 2131427501;
+			
+			public const int search_view = 2131427502;
+			
+			public const int splash_view = 2131427503;
+			
+			public const int TechnicianListViewItemHeader = 2131427504;
+			
+			public const int TechnicianWorkTrackingHistoryListViewItemHeader = 2131427505;
+			
+			public const int view_attachment = 2131427506;
+			
+			public const int view_checklist = 2131427507;
+			
+			public const int view_checklist_for_safety = 2131427508;
+			
+			public const int view_claim_attachment = 2131427509;
+			
+			public const int view_claim_comment = 2131427510;
+			
+			public const int view_claim_details_tab = 2131427511;
+			
+			public const int view_claim_list = 2131427512;
+			
+			public const int view_color_item = 2131427513;
+			
+			public const int view_comment = 2131427514;
+			
+			public const int view_equipment_maintenance_history = 2131427515;
+			
+			public const int view_list_footer_claim_details = 2131427516;
+			
+			public const int view_list_footer_loading = 2131427517;
+			
+			public const int view_list_header_attachment = 2131427518;
+			
+			public const int view_list_header_claim_details = 2131427519;
+			
+			public const int view_list_header_comment = 2131427520;
+			
+			public const int view_list_header_equipment_history = 2131427521;
+			
+			public const int view_start = 2131427522;
+			
+			public const int ViewCreateJob = 2131427523;
+			
+			public const int ViewCreateOTRequest = 2131427524;
+			
+			public const int WorkAssignmentHistoryListViewItemHeader = 2131427525;
+			
+			public const int WorkCostListViewItemHeader = 2131427526;
+			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -1043,6 +1447,57 @@ namespace velvivex.droid {
 			private Mipmap() {
 			}
 		}
+		
+		public partial class String {
+			
+			public const int label_brush = 2131623936;
+			
+			public const int label_eraser = 2131623937;
+			
+			public const int label_filter = 2131623938;
+			
+			public const int label_text = 2131623939;
+			
+			static String() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private String() {
+			}
+		}
+		
+		public partial class Style {
+			
+			public const int progressingDialog = 2131689472;
+			
+			static Style() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Style() {
+			}
+		}
+		
+		public partial class Styleable {
+			
+			public static int[] CustomImageView = new int[] {
+					2130903040};
+			
+			public const int CustomImageView_image = 0;
+			
+			static Styleable() {
+				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
+			}
+			
+			private Styleable() {
+			}
+		}
+	}
+}
+namespace _Microsoft.Android.Resource.Designer {
+	
+	// The namespace .NET for Android gives its resource designer assembly (Controls/CustomImageView.cs imports it).
+	public partial class ResourceConstant {
 	}
 }
 #pragma warning restore 1591

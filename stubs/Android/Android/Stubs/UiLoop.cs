@@ -1,0 +1,64 @@
+// The device's one UI thread: a single-threaded SynchronizationContext (the main looper) that the device runs.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace Android.Stubs
+{
+    public sealed class UiLoop : SynchronizationContext
+    {
+        readonly BlockingCollection<(SendOrPostCallback, object)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
+
+        public Thread Thread { get; private set; }
+        public bool IsUiThread => Thread == null || Thread == Thread.CurrentThread;
+
+        // Makes the calling thread the UI thread.
+        public void Attach()
+        {
+            Thread = Thread.CurrentThread;
+            SetSynchronizationContext(this);
+        }
+
+        public override void Post(SendOrPostCallback d, object state) => queue.Add((d, state));
+
+        public override void Send(SendOrPostCallback d, object state)
+        {
+            if (IsUiThread)
+            {
+                d(state);
+                return;
+            }
+            using var done = new ManualResetEventSlim();
+            Exception error = null;
+            Post(s => { try { d(s); } catch (Exception e) { error = e; } finally { done.Set(); } }, state);
+            done.Wait();
+            if (error != null)
+                throw error;
+        }
+
+        public override SynchronizationContext CreateCopy() => this;
+
+        public void Post(Action action) => Post(_ => action(), null);
+
+        // Runs what is queued now, and what that queues, until nothing is left.
+        public void RunPending()
+        {
+            while (queue.TryTake(out var work))
+                work.Item1(work.Item2);
+        }
+
+        // Runs queued work until `done` holds or the time is up; false when the time ran out.
+        public bool RunUntil(Func<bool> done, TimeSpan timeout)
+        {
+            var end = DateTime.UtcNow + timeout;
+            while (!done())
+            {
+                if (queue.TryTake(out var work, 20))
+                    work.Item1(work.Item2);
+                else if (DateTime.UtcNow > end)
+                    return false;
+            }
+            return true;
+        }
+    }
+}

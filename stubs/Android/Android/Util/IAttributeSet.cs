@@ -1,0 +1,16 @@
+// Stand-in for Android.Util.IAttributeSet of .NET for Android: the attributes of one layout element.
+using Android.Runtime;
+
+namespace Android.Util
+{
+    public interface IAttributeSet : IJavaObject
+    {
+        int AttributeCount { get; }
+        string GetAttributeName(int index);
+        string GetAttributeValue(int index);
+
+        // namespace null matches any namespace.
+        string GetAttributeValue(string namespaceURI, string name);
+        int GetAttributeResourceValue(string namespaceURI, string attribute, int defaultValue);
+    }
+}

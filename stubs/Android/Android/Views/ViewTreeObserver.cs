@@ -1,0 +1,10 @@
+// Stand-in for Android.Views.ViewTreeObserver of .NET for Android (no layout passes run here).
+using System;
+
+namespace Android.Views
+{
+    public sealed class ViewTreeObserver : Java.Lang.Object
+    {
+        public event EventHandler GlobalLayout;
+    }
+}

@@ -1,0 +1,78 @@
+// Stand-in for Android.Widget.Spinner of .NET for Android: shows its selected row; SetSelection (the device's
+// pick) fires ItemSelected when the selection changes, and a filled adapter selects its first row, as on Android.
+using System;
+using Android.Content;
+using Android.Runtime;
+using Android.Stubs;
+using Android.Util;
+
+namespace Android.Widget
+{
+    public class Spinner : AdapterView, IDialogInterfaceOnClickListener
+    {
+        public Spinner(Context context) : base(context, null)
+        {
+        }
+
+        public Spinner(Context context, IAttributeSet attrs) : base(context, attrs)
+        {
+        }
+
+        public Spinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs)
+        {
+        }
+
+        protected Spinner(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
+        {
+        }
+
+        public int SelectedItemPosition { get; private set; } = InvalidPosition;
+
+        public virtual ISpinnerAdapter Adapter
+        {
+            get => (ISpinnerAdapter)RawAdapter;
+            set => RawAdapter = value;
+        }
+
+        public Java.Lang.Object SelectedItem => SelectedItemPosition < 0 ? null : GetItemAtPosition(SelectedItemPosition);
+
+        public void SetSelection(int position) => SetSelection(position, false);
+
+        public void SetSelection(int position, bool animate)
+        {
+            if (position < 0 || position >= Count || position == SelectedItemPosition)
+                return;
+            SelectedItemPosition = position;
+            ShowSelected();
+            OnItemSelected(position);
+        }
+
+        public virtual void OnClick(IDialogInterface dialog, int which)
+        {
+            SetSelection(which);
+            dialog.Dismiss();
+        }
+
+        protected override void OnDataChanged()
+        {
+            if (Count == 0)
+            {
+                SelectedItemPosition = InvalidPosition;
+                RemoveAllViews();
+                return;
+            }
+            if (SelectedItemPosition >= Count || SelectedItemPosition < 0)
+            {
+                SelectedItemPosition = 0;
+                DeviceHost.Loop.Post(() => OnItemSelected(SelectedItemPosition));
+            }
+            ShowSelected();
+        }
+
+        void ShowSelected()
+        {
+            RemoveAllViews();
+            AddView(RawAdapter.GetView(SelectedItemPosition, null, this));
+        }
+    }
+}

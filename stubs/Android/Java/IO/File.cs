@@ -1,0 +1,34 @@
+// Stand-in for Java.IO.File of .NET for Android (Mono.Android): a path on the device's disk.
+using System.IO;
+
+namespace Java.IO
+{
+    public class File : Java.Lang.Object
+    {
+        public static readonly string Separator = "/";
+
+        public File(string path)
+        {
+            AbsolutePath = Path.GetFullPath(path);
+        }
+
+        public File(File dir, string name) : this(Path.Combine(dir.AbsolutePath, name))
+        {
+        }
+
+        public string AbsolutePath { get; }
+        public string Name => Path.GetFileName(AbsolutePath);
+        public bool Exists() => System.IO.File.Exists(AbsolutePath) || Directory.Exists(AbsolutePath);
+        public bool Mkdirs() => Directory.CreateDirectory(AbsolutePath).Exists;
+
+        public bool Delete()
+        {
+            if (!System.IO.File.Exists(AbsolutePath))
+                return false;
+            System.IO.File.Delete(AbsolutePath);
+            return true;
+        }
+
+        public override string ToString() => AbsolutePath;
+    }
+}

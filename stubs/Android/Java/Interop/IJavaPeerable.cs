@@ -1,0 +1,8 @@
+// Stand-in for Java.Interop.IJavaPeerable: a managed object that stands for a Java object.
+namespace Java.Interop
+{
+    public interface IJavaPeerable
+    {
+        JniObjectReference PeerReference { get; }
+    }
+}

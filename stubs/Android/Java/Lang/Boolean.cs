@@ -1,0 +1,16 @@
+// Stand-in for Java.Lang.Boolean of .NET for Android (Mono.Android).
+using System;
+using Android.Runtime;
+using Android.Stubs;
+
+namespace Java.Lang
+{
+    public sealed class Boolean : Object
+    {
+        public Boolean(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
+        {
+        }
+
+        public bool BooleanValue() => (bool)Jni.Target(Handle);
+    }
+}
