@@ -6,7 +6,7 @@ namespace JA.Dralazo.Photoeditor
 {
 	// Metadata.xml XPath interface reference: path="/api/package[@name='ja.dralazo.photoeditor']/interface[@name='OnPhotoEditorListener']"
 	[global::Android.Runtime.Register ("ja/dralazo/photoeditor/OnPhotoEditorListener", DoNotGenerateAcw=true)]
-	internal class IOnPhotoEditorListenerInvoker : global::Java.Lang.Object, global::JA.Dralazo.Photoeditor.IOnPhotoEditorListener {
+	internal partial class IOnPhotoEditorListenerInvoker : global::Java.Lang.Object, global::JA.Dralazo.Photoeditor.IOnPhotoEditorListener {
 		/// <summary>
 		/// Names the Java interface this wrapper stands for. Validate checks handles against it,
 		/// and ThresholdType reports its managed peer type.

@@ -6,7 +6,7 @@ namespace JA.Dralazo.Photoeditor
 {
 	// Metadata.xml XPath interface reference: path="/api/package[@name='ja.dralazo.photoeditor']/interface[@name='OnSaveBitmap']"
 	[global::Android.Runtime.Register ("ja/dralazo/photoeditor/OnSaveBitmap", DoNotGenerateAcw=true)]
-	internal class IOnSaveBitmapInvoker : global::Java.Lang.Object, global::JA.Dralazo.Photoeditor.IOnSaveBitmap {
+	internal partial class IOnSaveBitmapInvoker : global::Java.Lang.Object, global::JA.Dralazo.Photoeditor.IOnSaveBitmap {
 		/// <summary>
 		/// The same wrapping pattern as the listener invoker, for the single-method OnSaveBitmap
 		/// interface.

@@ -63,7 +63,7 @@ namespace JA.Dralazo.Photoeditor {
 					global::Java.Interop.JniArgumentValue* __args = stackalloc global::Java.Interop.JniArgumentValue [1];
 					// A null managed exception becomes a zero handle, so the Java constructor
 					// receives null.
-					__args [0] = new global::Java.Interop.JniArgumentValue ((exception == null) ? IntPtr.Zero : ((global::Java.Lang.Object) exception).Handle);
+					__args [0] = new global::Java.Interop.JniArgumentValue ((exception == null) ? IntPtr.Zero : ((global::Java.Lang.Throwable) exception).Handle);
 					// This creates the Java object with the (IOException) constructor signature.
 					// The managed runtime type is passed so a derived peer type can be recorded.
 					global::Java.Interop.JniObjectReference __result = _members.InstanceMethods.StartCreateInstance ("(Ljava/io/IOException;)V", ((object) this).GetType (), __args);

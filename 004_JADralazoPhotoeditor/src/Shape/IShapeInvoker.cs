@@ -8,7 +8,7 @@ namespace JA.Dralazo.Photoeditor.Shape {
 	/// this type.
 	/// </summary>
 	[global::Android.Runtime.Register ("ja/dralazo/photoeditor/shape/Shape", DoNotGenerateAcw=true)]
-	internal class IShapeInvoker : global::Java.Lang.Object, global::JA.Dralazo.Photoeditor.Shape.IShape {
+	internal partial class IShapeInvoker : global::Java.Lang.Object, global::JA.Dralazo.Photoeditor.Shape.IShape {
 		static readonly global::Java.Interop.JniPeerMembers _members = new global::Android.Runtime.XAPeerMembers ("ja/dralazo/photoeditor/shape/Shape", typeof (IShapeInvoker));
 
 		/// <summary>
