@@ -28,7 +28,7 @@ namespace Android.App
         public bool IsFinishing { get; private set; }
         public bool IsDestroyed { get; private set; }
         public View CurrentFocus => Window.CurrentFocus;
-        public LayoutInflater LayoutInflater => LayoutInflater.From(this);
+        public LayoutInflater LayoutInflater => LayoutInflater.FromContext(this);
 
         public virtual void SetContentView(int layoutResID) => SetContentView(LayoutInflater.Inflate(layoutResID, Window.Content, false));
         public virtual void SetContentView(View view) => Window.SetContentView(view);

@@ -32,7 +32,7 @@ namespace Android.App
 
         public bool RequestWindowFeature(int featureId) => true;
         public void SetContentView(View view) => Window.SetContentView(view);
-        public void SetContentView(int layoutResID) => Window.SetContentView(LayoutInflater.From(Context).Inflate(layoutResID, Window.Content, false));
+        public void SetContentView(int layoutResID) => Window.SetContentView(LayoutInflater.FromContext(Context).Inflate(layoutResID, Window.Content, false));
         public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
         public void SetCancelable(bool flag) => cancelable = flag;
 

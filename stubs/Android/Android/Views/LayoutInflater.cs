@@ -28,7 +28,7 @@ namespace Android.Views
         public Context Context { get; }
         public IFactory2 Factory2 { get; set; }
 
-        public static LayoutInflater From(Context context) => new LayoutInflater(context);
+        public static LayoutInflater FromContext(Context context) => new LayoutInflater(context);
 
         public LayoutInflater CloneInContext(Context newContext) => new LayoutInflater(newContext) { Factory2 = Factory2 };
 

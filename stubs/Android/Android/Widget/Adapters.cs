@@ -69,7 +69,7 @@ namespace Android.Widget
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            var view = convertView ?? LayoutInflater.From(context).Inflate(resource, parent, false);
+            var view = convertView ?? LayoutInflater.FromContext(context).Inflate(resource, parent, false);
             var text = (TextView)(textViewResourceId == 0 ? view : view.FindViewById(textViewResourceId))
                 ?? throw new Java.Lang.Exception("ArrayAdapter requires the resource ID to be a TextView");
             text.Text = objects[position]?.ToString();

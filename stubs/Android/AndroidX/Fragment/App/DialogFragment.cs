@@ -53,7 +53,7 @@ namespace AndroidX.Fragment.App
             dialog.SetCancelable(Cancelable);
             dialog.CancelEvent += (s, e) => OnCancel(dialog);
             dialog.DismissEvent += (s, e) => OnDismiss(dialog);
-            View = OnCreateView(LayoutInflater.From(dialog.Context), null, null);
+            View = OnCreateView(LayoutInflater.FromContext(dialog.Context), null, null);
             if (View == null)
                 return;
             dialog.SetContentView(View);

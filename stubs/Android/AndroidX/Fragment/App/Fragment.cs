@@ -32,7 +32,7 @@ namespace AndroidX.Fragment.App
         public FragmentManager ChildFragmentManager => child ??= new FragmentManager(activity, this);
         public Fragment ParentFragment { get; internal set; }
         public Resources Resources => activity.Resources;
-        public LayoutInflater LayoutInflater => LayoutInflater.From(activity);
+        public LayoutInflater LayoutInflater => LayoutInflater.FromContext(activity);
         public View View { get; internal set; }
         public string Tag { get; internal set; }
         public int Id { get; internal set; }
