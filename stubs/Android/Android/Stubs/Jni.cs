@@ -24,7 +24,7 @@ namespace Android.Stubs
         static readonly ConcurrentDictionary<string, IntPtr> named = new ConcurrentDictionary<string, IntPtr>();
         static readonly ConcurrentDictionary<Type, bool> bound = new ConcurrentDictionary<Type, bool>();
         static long next = 0x10000;
-        static bool librariesLoaded;
+        static readonly HashSet<Assembly> scanned = new HashSet<Assembly>();
 
         // A Java class written in C#: instances of `type` are the Java objects of class `jniName`.
         public static void Register(string jniName, Type type)
@@ -100,13 +100,8 @@ namespace Android.Stubs
         internal static Type JavaType(string jniName)
         {
             lock (gate)
-            {
                 if (javaTypes.TryGetValue(jniName, out var t))
                     return t;
-                if (librariesLoaded)
-                    return null;
-                librariesLoaded = true;
-            }
             LoadLibraries();
             lock (gate)
                 return javaTypes.TryGetValue(jniName, out var t) ? t : null;
@@ -116,9 +111,14 @@ namespace Android.Stubs
         // module initializers, which register their classes.
         static void LoadLibraries()
         {
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies().ToList())
+            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                lock (gate)
+                    if (!scanned.Add(asm))
+                        continue;
                 foreach (var lib in asm.GetCustomAttributes<JavaLibraryAttribute>())
                     RuntimeHelpers.RunModuleConstructor(Assembly.Load(lib.AssemblyName).ManifestModule.ModuleHandle);
+            }
         }
 
         internal static IntPtr Named(string key, Func<object> make) => named.GetOrAdd(key, _ => Add(make(), null));

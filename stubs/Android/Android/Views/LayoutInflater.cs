@@ -92,7 +92,10 @@ namespace Android.Views
         // with the Java VM stand-in; made through its (Context, IAttributeSet) constructor.
         public View CreateView(string name, string prefix, IAttributeSet attrs)
         {
-            var type = types.GetOrAdd((prefix ?? "") + name, FindType) ?? throw new InflateException("Binary XML: Error inflating class " + name);
+            if (!types.TryGetValue((prefix ?? "") + name, out var type) && (type = FindType((prefix ?? "") + name)) != null)
+                types[(prefix ?? "") + name] = type;
+            if (type == null)
+                throw new InflateException("Binary XML: Error inflating class " + name);
             return (View)Activator.CreateInstance(type, Context, attrs);
         }
 
