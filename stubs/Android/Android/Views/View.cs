@@ -136,7 +136,11 @@ namespace Android.Views
         public T FindViewById<T>(int id) where T : View
         {
             var view = FindViewById(id);
-            return view as T ?? (view == null ? null : (T)GetObject(view.Handle, JniHandleOwnership.DoNotTransfer, typeof(T)));
+            if (view == null || view is T)
+                return (T)view;
+            if (!Jni.IsBound(typeof(T)))
+                throw new InvalidCastException("Unable to convert instance of type '" + view.GetType().FullName + "' to type '" + typeof(T).FullName + "'.");
+            return (T)GetObject(view.Handle, JniHandleOwnership.DoNotTransfer, typeof(T));
         }
 
         public virtual bool RequestFocus()
