@@ -31,7 +31,7 @@ namespace ApiServer
             api.MapDelete("/Comment/{id}", (string id) =>
             {
                 var c = Find(s.Comments, id) ?? throw Bad("Comment not found");
-                if (S(c, "_createdBy") != s.ActorId && !IsManager(s.Actor)) throw Bad("Only the writer can delete a comment");
+                if (!s.IsMe(S(c, "_createdBy")) && !IsManager(s.Actor)) throw Bad("Only the writer can delete a comment");
                 s.Comments.Remove(c);
                 var o = CommentOut(c);
                 o["IsDeleted"] = 1;

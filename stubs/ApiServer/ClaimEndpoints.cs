@@ -25,7 +25,7 @@ namespace ApiServer
                 var statuses = Q(r, "statusCode")?.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
                 return Page(s.Claims.Where(c => Visible(s, c) && (statuses == null || statuses.Contains(S(c, "_status")))
                         && Has(S(c, "ObjectNumber"), Q(r, "ClaimNumber")) && InRange(D(c, "DateOfClaims"), QD(r, "claimDateFrom"), QD(r, "claimDateTo")))
-                    .OrderByDescending(c => D(c, "CreatedDateTime")).Select(c => (JsonNode)ClaimOut(s, c)), r);
+                    .OrderByDescending(c => D(c, "CreatedDateTime")).ThenByDescending(c => S(c, "ObjectNumber")).Select(c => (JsonNode)ClaimOut(s, c)), r);
             });
 
             api.MapPost("/DailyClaims", (JsonObject b) =>
@@ -143,7 +143,7 @@ namespace ApiServer
                         && (Q(r, "otJobTypeID") == null || S(o, "OTJobTypeID") == Q(r, "otJobTypeID"))
                         && (Q(r, "reasonForOTID") == null || S(o, "ReasonForOTID") == Q(r, "reasonForOTID"))
                         && (Q(r, "otType") == null || S(o, "OTType") == Q(r, "otType")))
-                    .OrderByDescending(o => D(o, "CreatedDateTime")).Select(o => (JsonNode)OTOut(s, o)), r);
+                    .OrderByDescending(o => D(o, "CreatedDateTime")).ThenByDescending(o => S(o, "ObjectNumber")).Select(o => (JsonNode)OTOut(s, o)), r);
             });
 
             api.MapGet("/otrequest/technicians", () =>
@@ -215,7 +215,7 @@ namespace ApiServer
         static JsonObject Claim(Store s, string id) => Find(s.Claims, id) ?? throw Bad("Claim not found");
         static JsonObject OT(Store s, string id) => Find(s.OTRequests, id) ?? throw Bad("OT request not found");
         static List<JsonObject> Items(JsonObject c) => (c["Items"] as JsonArray ?? new JsonArray()).Select(i => i.AsObject()).ToList();
-        static bool Owner(Store s, JsonObject o) => s.ActorId != null && (S(o, "TechnicianID") == s.ActorId || S(o, "_createdBy") == s.ActorId);
+        static bool Owner(Store s, JsonObject o) => s.IsMe(S(o, "TechnicianID")) || s.IsMe(S(o, "_createdBy"));
 
         /// <summary>A technician-only caller sees their own claims and OT requests; others see all.</summary>
         static bool Visible(Store s, JsonObject o) => !TechOnly(s.Actor) || Owner(s, o);

@@ -28,12 +28,11 @@ namespace ApiServer
             // on the caller's route when signed on to one (starting such a job takes it).
             api.MapGet("/jobs", (HttpRequest r) =>
             {
-                var me = s.ActorId;
                 var statuses = Q(r, "statusCode")?.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
                 var route = S(s.Actor, "RouteID");
                 var jobs = s.Jobs.Where(j =>
                 {
-                    bool mine = Techs(j).Any(t => S(t, "TechnicianID") == me) || S(j, "_createdBy") == me;
+                    bool mine = Techs(j).Any(t => s.IsMe(S(t, "TechnicianID"))) || s.IsMe(S(j, "_createdBy"));
                     if (QB(r, "GetMyJob") == true && !mine) return false;
                     if (QB(r, "showAvailableJob") == true && (mine || Techs(j).Any() || !new[] { "PendingAssignment", "PendingExecution" }.Contains(S(j, "_status"))
                         || route != null && S(j, "RouteID") != route)) return false;
@@ -46,7 +45,7 @@ namespace ApiServer
                         && InRange(D(j, "ScheduledStartDateTime"), QD(r, "scheduleStartDateTimeFrom"), QD(r, "scheduleStartDateTimeTo"))
                         && InRange(D(j, "ScheduledEndDateTime"), QD(r, "scheduleEndDateTimeFrom"), QD(r, "scheduleEndDateTimeTo"));
                 });
-                return Page(jobs.OrderByDescending(j => D(j, "CreatedDateTime")).Select(j => (JsonNode)JobOut(s, j)), r);
+                return Page(jobs.OrderByDescending(j => D(j, "CreatedDateTime")).ThenByDescending(j => S(j, "ObjectNumber")).Select(j => (JsonNode)JobOut(s, j)), r);
             });
 
             api.MapGet("/job/{jobId}", (string jobId) => JobOut(s, s.Job(jobId)));
@@ -100,7 +99,7 @@ namespace ApiServer
                 if (action == "SubmitForExecution" && !Techs(j).Any()) throw Bad("Please assign a technician first");
                 if (action == "SubmitForClosure" && !B(j, "_final")) throw Bad("Final End is required before closure");
                 bool reopen = action == "WorkReject" && S(j, "_status") == "PendingClosure";
-                s.Move(j, JobFlow, action, S(j, "_createdBy") == s.ActorId, Urgent(s, j));
+                s.Move(j, JobFlow, action, s.IsMe(S(j, "_createdBy")), Urgent(s, j));
                 if (reopen)
                 {
                     // Sent back from closure: the technicians may start work again.
@@ -135,7 +134,7 @@ namespace ApiServer
                 var j = Staffable(s, s.Job(jobId));
                 var t = s.Tech(Q(r, "technicianID"));
                 if (Techs(j).Any(x => S(x, "TechnicianID") == S(t, "ObjectID"))) throw Bad("Technician is already assigned");
-                ((JsonArray)j["_techs"]).Add(new JsonObject { ["TechnicianID"] = S(t, "ObjectID") });
+                TechArray(j).Add(new JsonObject { ["TechnicianID"] = S(t, "ObjectID") });
                 s.Touch(j);
                 return JobOut(s, j);
             });
@@ -145,7 +144,7 @@ namespace ApiServer
                 var j = Staffable(s, s.Job(jobId));
                 var t = Techs(j).FirstOrDefault(x => S(x, "TechnicianID") == technicianId) ?? throw Bad("Technician is not assigned");
                 if (Working.Contains(S(t, "CurrentStatus"))) throw Bad("The technician is working on this job");
-                ((JsonArray)j["_techs"]).Remove(t);
+                TechArray(j).Remove(t);
                 s.Touch(j);
                 return JobOut(s, j);
             });
@@ -269,7 +268,13 @@ namespace ApiServer
             });
         }
 
-        public static IEnumerable<JsonObject> Techs(JsonObject j) => (j["_techs"] as JsonArray ?? new JsonArray()).Select(t => t.AsObject());
+        static JsonArray TechArray(JsonObject j)
+        {
+            if (j["_techs"] is not JsonArray a) j["_techs"] = a = new JsonArray();
+            return a;
+        }
+
+        public static IEnumerable<JsonObject> Techs(JsonObject j) => TechArray(j).Select(t => t.AsObject());
 
         static string TechList(Store s, JsonObject j, string field) =>
             string.Join(", ", Techs(j).Select(t => S(s.User(S(t, "TechnicianID")), field)));
@@ -317,7 +322,7 @@ namespace ApiServer
             };
             if (!ok) throw Bad($"Cannot record {status} while {now ?? "not started"}");
             if (status == "OMS" && string.IsNullOrEmpty(S(j, "DefectCause"))) throw Bad("Defect Cause is required");
-            if (t == null) ((JsonArray)j["_techs"]).Add(t = new JsonObject { ["TechnicianID"] = S(u, "ObjectID") });
+            if (t == null) TechArray(j).Add(t = new JsonObject { ["TechnicianID"] = S(u, "ObjectID") });
             t["CurrentStatus"] = status;
             if (status == "Start")
             {
@@ -457,7 +462,7 @@ namespace ApiServer
             o["IsFinalEnd"] = B(j, "_final");
             o["CurrentStatus"] = S(s.Movements.Where(m => S(m, "JobID") == S(j, "ObjectID")).OrderBy(m => D(m, "Time")).LastOrDefault(), "Status");
             var code = S(j, "_status");
-            bool owner = S(j, "_createdBy") == s.ActorId;
+            bool owner = s.IsMe(S(j, "_createdBy"));
             o["CurrentActivity"] = s.Activity("OWork", JobFlow, code, owner, Urgent(s, j));
             o["CurrentActivityName"] = s.StatusName("OWork", code);
             o["IsDeletable"] = code == "Draft" && (owner || IsManager(s.Actor));

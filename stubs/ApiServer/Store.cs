@@ -242,6 +242,7 @@ namespace ApiServer
         public JsonObject Me => Actor ?? throw new ApiError(401, "Session expired");
         public string ActorId => S(Actor, "ObjectID");
         public string ActorName => S(Actor, "FullName");
+        public bool IsMe(string userId) => userId != null && userId == ActorId;
 
         // ---- workflows ----
         public string StatusName(string type, string code) =>
