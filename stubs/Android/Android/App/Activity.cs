@@ -25,7 +25,7 @@ namespace Android.App
 
         public Intent Intent { get; set; }
         public Window Window { get; }
-        public bool IsFinishing { get; private set; }
+        public bool IsFinishing { get; internal set; }
         public bool IsDestroyed { get; private set; }
         public View CurrentFocus => Window.CurrentFocus;
         public LayoutInflater LayoutInflater => LayoutInflater.FromContext(this);

@@ -7,7 +7,7 @@ namespace Android.App
 {
     public class DatePickerDialog : AlertDialog
     {
-        int year, month, day;
+        internal int year, month, day;
 
         public DatePickerDialog(Context context, EventHandler<DateSetEventArgs> callBack, int year, int monthOfYear, int dayOfMonth) : base(context)
         {

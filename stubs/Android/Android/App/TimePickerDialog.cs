@@ -7,7 +7,7 @@ namespace Android.App
 {
     public class TimePickerDialog : AlertDialog
     {
-        int hour, minute;
+        internal int hour, minute;
 
         public TimePickerDialog(Context context, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView) : base(context)
         {

@@ -1,13 +1,18 @@
 // The device's one UI thread: a single-threaded SynchronizationContext (the main looper) that the device runs.
+// It counts the async operations in flight (async void methods report theirs) and the tasks stand-ins track.
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 
 namespace Android.Stubs
 {
     public sealed class UiLoop : SynchronizationContext
     {
         readonly BlockingCollection<(SendOrPostCallback, object)> queue = new BlockingCollection<(SendOrPostCallback, object)>();
+        readonly ConcurrentDictionary<Task, bool> tracked = new ConcurrentDictionary<Task, bool>();
+        int operations;
 
         public Thread Thread { get; private set; }
         public bool IsUiThread => Thread == null || Thread == Thread.CurrentThread;
@@ -37,6 +42,24 @@ namespace Android.Stubs
         }
 
         public override SynchronizationContext CreateCopy() => this;
+        public override void OperationStarted() => Interlocked.Increment(ref operations);
+        public override void OperationCompleted() => Interlocked.Decrement(ref operations);
+
+        public int Pending => queue.Count;
+        public int Operations => Volatile.Read(ref operations);
+
+        // A task the app waits on that no async void method counts (kept until it completes).
+        public void Track(Task task) => tracked[task] = true;
+
+        public bool HasTrackedWork
+        {
+            get
+            {
+                foreach (var t in tracked.Keys.Where(t => t.IsCompleted))
+                    tracked.TryRemove(t, out _);
+                return !tracked.IsEmpty;
+            }
+        }
 
         public void Post(Action action) => Post(_ => action(), null);
 
