@@ -39,7 +39,7 @@ namespace Device
             try
             {
                 var wait = Command(words[0], words.Skip(1).ToArray(), line.Trim());
-                RunFor(wait, true);
+                Settle(wait);
             }
             catch (CommandException e)
             {
@@ -219,10 +219,11 @@ namespace Device
         }
 
         // The nth row: a spinner selects it, a list or recycler gets an item click (or, with childId, a tap on that
-        // view in the row), an autocomplete box takes the suggestion, a map gets a click on its nth marker.
+        // view in the row), an autocomplete box takes the suggestion, a map (or the frame of a map fragment) gets a
+        // click on its nth marker.
         void Item(View view, int n, string childId)
         {
-            if (view is MapView map)
+            if ((view as MapView ?? (view is ViewGroup && !(view is AdapterView) ? Shown(view).OfType<MapView>().FirstOrDefault() : null)) is MapView map)
             {
                 var marker = map.Map.Markers.ElementAtOrDefault(n) ?? throw new CommandException("no marker " + n);
                 Run(() => map.Map.PerformMarkerClick(marker));

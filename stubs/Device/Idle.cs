@@ -1,7 +1,7 @@
 // Part of the device stand-in: runs the UI loop until the app is idle: nothing queued, no HTTP request out (nor
-// its answer still being read), no view model still initializing, no tracked task, and no async operation left
-// (one that has waited quietly for a second, or while the app waits on the user in a dialog with something to tap,
-// a permission request or another app, counts as waiting on the user).
+// its answer still being read), no tracked task, and no async operation or view model initialization left, unless
+// it waits on the user (a dialog with something to tap, a permission request, another app) or has waited quietly
+// for a second.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -26,10 +26,8 @@ namespace Device
                 Run(Loop.RunPending);
         }
 
-        void Settle() => RunFor(TimeSpan.Zero, true);
-
-        // Runs the loop for `time`, then (if asked) until idle; false when the cap ran out first.
-        bool RunFor(TimeSpan time, bool untilIdle)
+        // Runs the loop for `time`, then until the app is idle; false when the cap ran out first.
+        bool Settle(TimeSpan time = default)
         {
             var clock = Stopwatch.StartNew();
             var lastWork = TimeSpan.Zero;
@@ -41,10 +39,11 @@ namespace Device
                     lastWork = clock.Elapsed;
                     continue;
                 }
-                if (http.InFlight > 0 || http.SinceLastAnswer < AfterHttp || Loop.HasTrackedWork || Initializing())
+                if (http.InFlight > 0 || http.SinceLastAnswer < AfterHttp || Loop.HasTrackedWork)
                     lastWork = clock.Elapsed;
+                bool awaiting = Loop.Operations > 0 || Initializing();
                 var quiet = clock.Elapsed - lastWork;
-                if (clock.Elapsed >= time && (!untilIdle || quiet >= (Loop.Operations == 0 || WaitingOnUser() ? Quiet : Patience)))
+                if (clock.Elapsed >= time && quiet >= (awaiting && !WaitingOnUser() ? Patience : Quiet))
                     return true;
                 if (clock.Elapsed > time + Cap)
                 {
