@@ -4,11 +4,14 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using MvvmCross;
 using MvvmCross.Core;
 using MvvmCross.IoC;
 using MvvmCross.Presenters;
 using MvvmCross.ViewModels;
+using Newtonsoft.Json;
 using Velvivex.Core;
+using Velvivex.Core.Helpers;
 using Velvivex.Core.Services;
 using Xunit;
 
@@ -18,18 +21,36 @@ namespace Velvivex.Tests
 {
     /// <summary>
     /// The core app started through the MvvmCross setup, with a fresh device data folder, a
-    /// presenter that records what it is asked to show, and recording platform services.
+    /// presenter that records what it is asked to show, and recording platform services. Given an
+    /// API service (the app's own ApiService), it talks to the test server; else the API records.
     /// </summary>
     public sealed class CoreApp : MvxSetup
     {
         public readonly List<MvxViewModelRequest> Shown = new List<MvxViewModelRequest>();
         public readonly Recorder Messagebox = new Recorder();
+        public readonly Recorder Progress = new Recorder();
+        private readonly IApiService mApi;
 
-        public CoreApp()
+        public CoreApp(IApiService api = null)
         {
+            mApi = api ?? Recorder.Create<IApiService>(new Recorder());
             var dataDir = Path.Combine(Path.GetTempPath(), "velvivex-tests", Guid.NewGuid().ToString("N"));
             Environment.SetEnvironmentVariable("DEVICE_DATA_DIR", dataDir);
             Initialize();
+        }
+
+        /// <summary>Logs in through the API and stores the answer under "KUserData", as LoginViewModel does.</summary>
+        public async Task SignIn(string userName, string password)
+        {
+            var info = await Mvx.IoCProvider.Resolve<IApiService>().Login(userName, password, null, "not_available", null);
+            info.Password = password;
+            Settings.Set("KUserData", JsonConvert.SerializeObject(info));
+        }
+
+        /// <summary>Waits until a command has shown and hidden its progress, i.e. its work is done.</summary>
+        public async Task ProgressDone()
+        {
+            for (var i = 0; i < 500 && Progress.Calls.Count < 2; i++) await Task.Delay(20);
         }
 
         public IEnumerable<string> Toasts => Messagebox.Calls.Where(c => c.Name == "ShowToast").Select(c => (string)c.Args[0]);
@@ -38,8 +59,8 @@ namespace Velvivex.Tests
         {
             iocProvider.RegisterSingleton(Recorder.Create<IMessageboxService>(Messagebox));
             iocProvider.RegisterSingleton(Recorder.Create<IPlatformService>(new Recorder()));
-            iocProvider.RegisterSingleton(Recorder.Create<IProgressService>(new Recorder()));
-            iocProvider.RegisterSingleton(Recorder.Create<IApiService>(new Recorder()));
+            iocProvider.RegisterSingleton(Recorder.Create<IProgressService>(Progress));
+            iocProvider.RegisterSingleton(mApi);
             iocProvider.RegisterSingleton<ICacheService>(new CacheService());
             return new App();
         }
