@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using Android.Content.PM;
 using Android.Content.Res;
+using Android.Locations;
 using Android.Runtime;
 using Android.Stubs;
 using Android.Util;
@@ -14,6 +15,7 @@ namespace Android.Content
     public abstract class Context : Java.Lang.Object
     {
         public const string InputMethodService = "input_method";
+        public const string LocationService = "location";
 
         protected Context()
         {
@@ -30,7 +32,20 @@ namespace Android.Content
         public virtual ContentResolver ContentResolver => ContentResolver.Device;
         public virtual PackageManager PackageManager => PackageManager.Device;
 
-        public virtual Java.Lang.Object GetSystemService(string name) => name == InputMethodService ? InputMethodManager.Device : null;
+        public virtual Java.Lang.Object GetSystemService(string name) => name switch
+        {
+            InputMethodService => InputMethodManager.Device,
+            LocationService => LocationManager.Device,
+            _ => null,
+        };
+
+        // The app's own files folder for `type` (e.g. Pictures) on shared storage, in the device's data folder.
+        public Java.IO.File GetExternalFilesDir(string type)
+        {
+            var dir = Path.Combine(DeviceHost.DataDir, "files", type ?? "");
+            Directory.CreateDirectory(dir);
+            return new Java.IO.File(dir);
+        }
 
         public string GetString(int resId) => Resources.GetString(resId);
 

@@ -11,6 +11,9 @@ namespace Android.Content
         public const string ActionView = "android.intent.action.VIEW";
         public const string ActionPick = "android.intent.action.PICK";
         public const string ActionGetContent = "android.intent.action.GET_CONTENT";
+        public const string ActionSendto = "android.intent.action.SENDTO";
+        public const string ActionDial = "android.intent.action.DIAL";
+        public const string ExtraSubject = "android.intent.extra.SUBJECT";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryBrowsable = "android.intent.category.BROWSABLE";
 

@@ -1,4 +1,4 @@
-// Stand-in for Android.Provider (MediaStore, OpenableColumns, Settings) of .NET for Android (Mono.Android).
+// Stand-in for Android.Provider (MediaStore, OpenableColumns, Settings, Settings.Secure) of .NET for Android (Mono.Android).
 namespace Android.Provider
 {
     public static class MediaStore
@@ -33,5 +33,23 @@ namespace Android.Provider
     public static class Settings
     {
         public const string ActionApplicationDetailsSettings = "android.settings.APPLICATION_DETAILS_SETTINGS";
+        public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
+
+        // The device's settings: its id (made once, kept in the device's data folder).
+        public static class Secure
+        {
+            public const string AndroidId = "android_id";
+
+            public static string GetString(Android.Content.ContentResolver resolver, string name)
+            {
+                var file = System.IO.Path.Combine(Android.Stubs.DeviceHost.DataDir, name);
+                if (!System.IO.File.Exists(file))
+                {
+                    System.IO.Directory.CreateDirectory(Android.Stubs.DeviceHost.DataDir);
+                    System.IO.File.WriteAllText(file, System.Guid.NewGuid().ToString("N").Substring(0, 16));
+                }
+                return System.IO.File.ReadAllText(file);
+            }
+        }
     }
 }
