@@ -84,7 +84,7 @@ namespace Velvivex.Android
             if (request.PresentationValues != null && request.PresentationValues.ContainsKey("CUSTOM_PRESENTATION"))
             {
                 PresentationData data = request.PresentationValues.PresentationOptions();
-                if (data.Option == PresentationOption.OpenPage)
+                if (data.Option == PresentationOption.ClearStackAndShow)
                 {
                     var intent = CreateIntentForRequest(request);
                     // NewTask together with ClearTask wipes the entire activity stack, so the
@@ -93,7 +93,7 @@ namespace Velvivex.Android
                     CurrentActivity.StartActivity(intent);
                     return Task.FromResult(true);
                 }
-                else if (data.Option == PresentationOption.ClearAndPage)
+                else if (data.Option == PresentationOption.BackToPrevious)
                 {
                     var intent = CreateIntentForRequest(request);
                     // ClearTop only pops the activities above an existing instance of the target
@@ -102,7 +102,7 @@ namespace Velvivex.Android
                     CurrentActivity.StartActivity(intent);
                     return Task.FromResult(true);
                 }
-                else if (data.Option == PresentationOption.ClearAndLogin)
+                else if (data.Option == PresentationOption.CloseCurrentAndShow)
                 {
                     var intent = CreateIntentForRequest(request);
                     intent.SetFlags(ActivityFlags.ClearTop);

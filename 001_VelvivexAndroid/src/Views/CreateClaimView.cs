@@ -32,7 +32,6 @@ using Stream = System.IO.Stream;
 using Uri = Android.Net.Uri;
 using Object = Java.Lang.Object;
 using MvvmCross.Plugin.Messenger;
-using Velvivex.Core.Messages;
 using Velvivex.Core.Models;
 using AndroidX.CoordinatorLayout.Widget;
 using AndroidX.AppCompat.App;

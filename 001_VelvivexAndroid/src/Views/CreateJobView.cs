@@ -441,13 +441,13 @@ namespace Velvivex.Android.Views
 
             switch (tab)
             {
-                case TabType.JobDetail:
+                case TabType.Details:
                     fragment = new Fragments.JobDetailsFragment() { ViewModel = ViewModel.DetailsVm };
                     break;
-                case TabType.WarrantyResolution:
+                case TabType.Resolution:
                     fragment = new Fragments.ResolutionFragment() { ViewModel = ViewModel.ResolutionVm };
                     break;
-                case TabType.Technician:
+                case TabType.Technicians:
                     fragment = new Fragments.TechniciansFragment() { ViewModel = ViewModel.TechniciansVm };
                     break;
                 case TabType.WorkAssignmentHistory:
@@ -459,10 +459,10 @@ namespace Velvivex.Android.Views
                 case TabType.Checklist:
                     fragment = new Fragments.ChecklistFragment() { ViewModel = ViewModel.ChecklistVm };
                     break;
-                case TabType.ChecklistSafety:
+                case TabType.ChecklistForSafety:
                     fragment = new Fragments.ChecklistForSafetyFragment() { ViewModel = ViewModel.ChecklistForSafetyVm };
                     break;
-                case TabType.Document:
+                case TabType.Signature:
                     fragment = new Fragments.SignatureFragment() { ViewModel = ViewModel.SignatureVm };
                     break;
                 case TabType.Comment:

@@ -7,16 +7,13 @@ using Android.Views;
 
 using Velvivex.Core;
 using Velvivex.Core.Enums;
-using Velvivex.Core.FormErrors;
 using Velvivex.Core.Helpers;
-using Velvivex.Core.Messages;
 using Velvivex.Core.Models;
 using Velvivex.Core.ViewModels;
 
 using MvvmCross;
 using MvvmCross.Platforms.Android.Views;
 
-using Velvivex.Android.Helpers;
 using Android.Content;
 
 namespace Velvivex.Android.Views

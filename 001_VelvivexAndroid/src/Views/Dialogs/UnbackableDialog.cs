@@ -3,7 +3,7 @@ using Android.Content;
 using Android.OS;
 using Android.Runtime;
 
-namespace velvivex.droid.Views.Dialogs
+namespace Velvivex.Android.Views.Dialogs
 {
     [Register("velvivex.droid.Views.Dialogs.UnbackableDialog")]
     public class UnbackableDialog : Dialog

@@ -110,7 +110,7 @@ namespace Velvivex.Android.Views.Fragments
                     // The file goes straight into the public Pictures folder under the given name,
                     // and any file already there with that name is overwritten. Any IO exception
                     // is swallowed and reported only as false.
-                    System.IO.File.WriteAllBytes(global::Android.OS.Environment.GetExternalStoragePublicDirectory($"{global::Android.OS.Environment.DirectoryPictures}").AbsolutePath + $"/{name}", file);
+                    System.IO.File.WriteAllBytes(global::Android.OS.Environment.GetExternalStoragePublicDirectory($"{(global::Android.OS.Environment.DirectoryPictures)}").AbsolutePath + $"/{name}", file);
                     return true;
                 }
                 catch (Exception) { }

@@ -5,7 +5,6 @@ using Android.Graphics;
 using Android.OS;
 using Android.Provider;
 using Android.Views;
-using Velvivex.Android.Adapters;
 using Velvivex.Android.Controls;
 using Velvivex.Android.Extensions;
 using Velvivex.Android.Views.Dialogs;

@@ -47,7 +47,7 @@ public class JobDetailsFragment : BaseFragment<JobDetailsViewModel>
         {
             switch (e.PropertyName)
             {
-                case nameof(WorkOrderMainViewModel.SelectedRoute):
+                case nameof(CreateJobViewModel.SelectedRoute):
                     // A null selection maps to row 0. A selection missing from Routes gives
                     // IndexOf -1, which is passed straight to SetSelection.
                     int routeIndex = ViewModel.ParentVm.SelectedRoute == null ? 0 : ViewModel.ParentVm.Routes.IndexOf(ViewModel.ParentVm.SelectedRoute);

@@ -1,4 +1,5 @@
 using Velvivex.Core.Helpers;
+using Velvivex.Core.Infrastructure.Auth;
 using Velvivex.Core.Models;
 using Velvivex.Core.Navigation;
 using Velvivex.Core.Services;
@@ -202,6 +203,27 @@ namespace Velvivex.Core.ViewModels
         private void ShowPasswordClick()
         {
             IsShowPassword = !IsShowPassword;
+        }
+
+        /// <summary>
+        /// The browser sign-in's redirect (LoginView.OnNewIntent): the code is exchanged for a token
+        /// and the signed-in account's e-mail becomes the user name. An unknown state or a failed
+        /// exchange leaves the screen as it is.
+        /// </summary>
+        public async Task HandleOidcCallbackAsync(string code, string state)
+        {
+            var oidcHelper = new OidcHelper(OidcOptions.Create());
+            var token = await oidcHelper.GetTokenAsync(code, state);
+            if (token?.AccessToken == null)
+            {
+                return;
+            }
+
+            var userInfo = await oidcHelper.GetUserInfoAsync(token.AccessToken);
+            if (!string.IsNullOrEmpty(userInfo?.Email))
+            {
+                UserName = userInfo.Email;
+            }
         }
     }
 }
