@@ -107,7 +107,7 @@ namespace Velvivex.Android
                     var intent = CreateIntentForRequest(request);
                     intent.SetFlags(ActivityFlags.ClearTop);
                     CurrentActivity.StartActivity(intent);
-                    // This is the same as ClearAndPage, but it also finishes the calling activity
+                    // This is the same as BackToPrevious, but it also finishes the calling activity
                     // so the user cannot go back to it.
                     CurrentActivity.Finish();
                     return Task.FromResult(true);
