@@ -836,6 +836,14 @@ namespace Velvivex.Android {
 			
 			public const int drawer = 2131296611;
 			
+			public const int emh_date_from = 2131317256;
+			
+			public const int emh_date_to = 2131317257;
+			
+			public const int emh_generate_report = 2131317258;
+			
+			public const int emh_site_block_unit = 2131317259;
+			
 			public const int etEmail = 2131296612;
 			
 			public const int etRetypePassword = 2131296613;
@@ -873,6 +881,8 @@ namespace Velvivex.Android {
 			public const int lvMasterClaimsList = 2131296629;
 			
 			public const int lvOTRequests = 2131296630;
+			
+			public const int lvTechnicians = 2131317260;
 			
 			public const int lvWorkCost = 2131296631;
 			

@@ -25,5 +25,7 @@ namespace Velvivex.Core.Models
         public DateTime? CreatedDateTime { get; set; }
 
         public string HandledName => ObjectName ?? "--";
+
+        public override string ToString() => HandledName;
     }
 }

@@ -24,11 +24,8 @@ namespace Velvivex.Core.ViewModels.Items
         public EquipmentMovementHistoryItemViewModel(EquipmentMovementHistoryViewModel viewModel, EquipmentMovementHistory history, bool isCallback)
         {
             ParentVm = viewModel;
-            // History is set before IsCallback, so inside the History setter IsCallback is still
-            // false and Date comes from ScheduledStartDateTime. Swapping these two lines would
-            // make callback rows show CreatedDateTime.
-            History = history;
             IsCallback = isCallback;
+            History = history;
         }
 
         public EquipmentMovementHistoryViewModel ParentVm { get; set; }
