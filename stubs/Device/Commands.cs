@@ -63,7 +63,12 @@ namespace Device
                     });
                     break;
                 case "tap":
-                    Tap(Find<View>(Arg(a, 0)));
+                    var target = Find<View>(Arg(a, 0));
+                    // A map (or the frame of a map fragment) is tapped on its my-location button, shown while its layer is on.
+                    if (MapOf(target) is MapView shown && shown.Map.MyLocationEnabled)
+                        Run(() => shown.Map.PerformMyLocationButtonClick());
+                    else
+                        Tap(target);
                     break;
                 case "item":
                     Item(Find<View>(Arg(a, 0)), Number(Arg(a, 1)), a.ElementAtOrDefault(2));
@@ -223,7 +228,7 @@ namespace Device
         // click on its nth marker.
         void Item(View view, int n, string childId)
         {
-            if ((view as MapView ?? (view is ViewGroup && !(view is AdapterView) ? Shown(view).OfType<MapView>().FirstOrDefault() : null)) is MapView map)
+            if (MapOf(view) is MapView map)
             {
                 var marker = map.Map.Markers.ElementAtOrDefault(n) ?? throw new CommandException("no marker " + n);
                 Run(() => map.Map.PerformMarkerClick(marker));
@@ -262,6 +267,9 @@ namespace Device
             else if (view is RecyclerView)
                 Tap(child ?? row);
         }
+
+        static MapView MapOf(View view) =>
+            view as MapView ?? (view is ViewGroup && !(view is AdapterView) ? Shown(view).OfType<MapView>().FirstOrDefault() : null);
 
         // A dialog's button, a picker's OK/Cancel or a multi-choice item, by its text.
         void Button(string text)

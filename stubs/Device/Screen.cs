@@ -52,7 +52,7 @@ namespace Device
 
         static string DialogName(Activity activity, Dialog d)
         {
-            var fragment = (activity as FragmentActivity)?.SupportFragmentManager.Fragments.OfType<DialogFragment>().FirstOrDefault(f => f.Dialog == d);
+            var fragment = All((activity as FragmentActivity)?.SupportFragmentManager).OfType<DialogFragment>().FirstOrDefault(f => f.Dialog == d);
             var name = fragment?.GetType().Name ?? d.GetType().Name;
             return d switch
             {
@@ -61,6 +61,10 @@ namespace Device
                 _ => name,
             };
         }
+
+        // The fragments of a manager and, depth first, of their child managers.
+        static IEnumerable<Fragment> All(FragmentManager manager) =>
+            manager == null ? Enumerable.Empty<Fragment>() : manager.Fragments.SelectMany(f => All(f.ChildFragmentManager).Prepend(f));
 
         static void Print(StringBuilder sb, View view, int depth)
         {
