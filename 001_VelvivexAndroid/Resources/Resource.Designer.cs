@@ -838,6 +838,10 @@ namespace Velvivex.Android {
 			
 			public const int etEmail = 2131296612;
 			
+			public const int etNewPassword = 2131311256;
+			
+			public const int etPassword = 2131311257;
+			
 			public const int etRetypePassword = 2131296613;
 			
 			public const int frame_container = 2131296614;
@@ -858,7 +862,13 @@ namespace Velvivex.Android {
 			
 			public const int login_button_login = 2131296622;
 			
+			public const int login_forget_password = 2131311258;
+			
 			public const int login_password_text = 2131296623;
+			
+			public const int login_show_password = 2131311259;
+			
+			public const int login_user_text = 2131311260;
 			
 			public const int lvAttachments = 2131296624;
 			

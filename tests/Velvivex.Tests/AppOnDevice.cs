@@ -28,6 +28,10 @@ namespace Velvivex.Tests
             return device.Screen;
         }
 
+        // From the launcher: grants location, types the user name and password, taps Log in; gives the screen reached.
+        public string LogIn(string user, string password) =>
+            Send("perm grant", "type login_user_text " + user, "type login_password_text " + password, "tap login_button_login");
+
         // Ends the app's process and starts it again on the same data folder.
         public string Restart()
         {
