@@ -147,6 +147,10 @@ namespace Device
                     else
                         throw new CommandException("network takes on|off");
                     break;
+                case "open":
+                    // A link opened in the browser: a VIEW intent the system hands to whoever takes it.
+                    StartActivity(null, new Intent(Intent.ActionView, Uri.Parse(Arg(a, 0))), -1);
+                    break;
                 case "wait":
                     return TimeSpan.FromMilliseconds(Number(Arg(a, 0)));
                 default:
