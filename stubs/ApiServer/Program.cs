@@ -30,9 +30,9 @@ namespace ApiServer
             var app = builder.Build();
             var store = new Store(builder.Configuration["seed"] ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
             var gate = new SemaphoreSlim(1);
-            var api = app.MapGroup("/mws/api");
+            var root = app.MapGroup("");
             // One request at a time works on the store; ApiError becomes {"Message": ...} with its status.
-            api.AddEndpointFilter(async (ctx, next) =>
+            root.AddEndpointFilter(async (ctx, next) =>
             {
                 await gate.WaitAsync();
                 try
@@ -43,10 +43,12 @@ namespace ApiServer
                 catch (ApiError e) { return Results.Json(new { e.Message }, statusCode: e.Code); }
                 finally { gate.Release(); }
             });
+            var api = root.MapGroup("/mws/api");
             SessionEndpoints.Map(api, store);
             JobEndpoints.Map(api, store);
             ClaimEndpoints.Map(api, store);
             AttachmentEndpoints.Map(api, store);
+            OidcEndpoints.Map(root.MapGroup("/oidc"), store);
             return app;
         }
 
