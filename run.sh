@@ -15,5 +15,5 @@ for _ in $(seq 100); do
     (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null && break
     sleep 0.2
 done
-export VELVIVEX_API_ROOT="http://127.0.0.1:$port/mws/api"
+export VELVIVEX_API_ROOT="http://127.0.0.1:$port/mws/api" VELVIVEX_OIDC_ROOT="http://127.0.0.1:$port/oidc"
 dotnet "stubs/Device/$out/Device.dll" --data .device/data "$@"

@@ -78,12 +78,14 @@ public class OidcOptions
     /// <returns>Configuration model.</returns>
     public static OidcOptions Create(string? loginHint = null)
     {
+        // VELVIVEX_OIDC_ROOT, when set, points the sign-in at a provider on this machine.
+        var root = Environment.GetEnvironmentVariable("VELVIVEX_OIDC_ROOT");
         // Scope adds the email scope so the user info call can return the address and its verified
         // flag; UsePkce is on because a mobile app cannot keep a client secret.
         return new OidcOptions
         {
-            DiscoveryEndpoint = "https://accounts.google.com/.well-known/openid-configuration",
-            UserInfoEndpoint = "https://www.googleapis.com/oauth2/v1/userinfo",
+            DiscoveryEndpoint = (root ?? "https://accounts.google.com") + "/.well-known/openid-configuration",
+            UserInfoEndpoint = (root ?? "https://www.googleapis.com") + "/oauth2/v1/userinfo",
             ClientId = "YOUR_CLIENT_ID.apps.googleusercontent.com",
             RedirectUrl = "com.ixterio.simplicity.velvivex.live:/auth/callback",
             Scope = "openid https://www.googleapis.com/auth/userinfo.email",
