@@ -822,6 +822,8 @@ namespace Velvivex.Android {
 			
 			public const int btnLastClaims = 2131296604;
 			
+			public const int btnMenu = 2131312256;
+			
 			public const int btnSave = 2131296605;
 			
 			public const int btnSend = 2131296606;
@@ -841,6 +843,8 @@ namespace Velvivex.Android {
 			public const int etRetypePassword = 2131296613;
 			
 			public const int frame_container = 2131296614;
+			
+			public const int ibFilter = 2131312257;
 			
 			public const int imgCloseEditor = 2131296615;
 			
@@ -874,6 +878,8 @@ namespace Velvivex.Android {
 			
 			public const int lvOTRequests = 2131296630;
 			
+			public const int lvRoutes = 2131312258;
+			
 			public const int lvWorkCost = 2131296631;
 			
 			public const int main_container_about_button = 2131296632;
@@ -903,6 +909,8 @@ namespace Velvivex.Android {
 			public const int main_container_summary_button = 2131296644;
 			
 			public const int map = 2131296645;
+			
+			public const int refreshLayout = 2131312259;
 			
 			public const int rootView = 2131296646;
 			
