@@ -14,6 +14,7 @@ using Android.Provider;
 using Android.Runtime;
 using Android.Stubs;
 using AndroidX.Fragment.App;
+using Firebase.Iid;
 
 namespace Device
 {
@@ -75,6 +76,8 @@ namespace Device
                 application = (Application)Activator.CreateInstance(type, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance,
                     null, new object[] { IntPtr.Zero, JniHandleOwnership.DoNotTransfer }, null);
                 application.OnCreate();
+                if (!FirebaseInstanceId.HasToken)
+                    Loop.Post(() => Run(TokenRefresh));
                 var launcher = app.GetTypes().FirstOrDefault(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true)
                     ?? throw new InvalidOperationException("no MainLauncher activity in " + app.GetName().Name);
                 var intent = new Intent(application, launcher) { Action = "android.intent.action.MAIN" };
@@ -82,6 +85,16 @@ namespace Device
             });
             Settle();
             return Screen();
+        }
+
+        // The first start: Firebase makes the instance token and sends its event to the app's service that takes it.
+        void TokenRefresh()
+        {
+            FirebaseInstanceId.Instance.RefreshToken();
+            var service = app.GetTypes().FirstOrDefault(t => typeof(FirebaseInstanceIdService).IsAssignableFrom(t)
+                && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains("com.google.firebase.INSTANCE_ID_EVENT")));
+            if (service != null)
+                ((FirebaseInstanceIdService)Activator.CreateInstance(service)).OnTokenRefresh();
         }
 
         void Event(string line)

@@ -15,6 +15,9 @@ namespace Firebase.Iid
 
         public string Token => File.Exists(TokenFile) ? File.ReadAllText(TokenFile) : RefreshToken();
 
+        // No token made yet: the app's first start.
+        internal static bool HasToken => File.Exists(TokenFile);
+
         public string RefreshToken()
         {
             var token = Guid.NewGuid().ToString("N") + ":" + Guid.NewGuid().ToString("N");
