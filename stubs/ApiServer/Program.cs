@@ -27,8 +27,9 @@ namespace ApiServer
                 o.SerializerOptions.PropertyNamingPolicy = null;
                 o.SerializerOptions.PropertyNameCaseInsensitive = true;
             });
-            var app = builder.Build();
             var store = new Store(builder.Configuration["seed"] ?? Path.Combine(AppContext.BaseDirectory, "seed.json"));
+            builder.Services.AddSingleton(store);
+            var app = builder.Build();
             var gate = new SemaphoreSlim(1);
             var api = app.MapGroup("/mws/api");
             // One request at a time works on the store; ApiError becomes {"Message": ...} with its status.
