@@ -6,6 +6,7 @@ using System.Net.Http.Json;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Velvivex.Tests
@@ -19,8 +20,9 @@ namespace Velvivex.Tests
             Call("tech2", "tech2pass", HttpMethod.Post, "/work/updatelocationoftechnician", new { LocationLat = "1.3401", LocationLong = "103.9602" });
             using var app = new AppOnDevice();
 
-            Assert.Contains("marker \"u-tech2\" 1.3401,103.9602", app.LogIn("sup1", "sup1pass"));
-            var popup = app.Send("item map 0");
+            var marker = Regex.Match(app.LogIn("sup1", "sup1pass"), @"\[(\d+)\] marker ""u-tech2"" 1\.3401,103\.9602");
+            Assert.True(marker.Success);
+            var popup = app.Send("item map " + marker.Groups[1].Value);
             Assert.Contains("DIALOG: MapDetailDialog", popup);
             Assert.Contains("\"Bella Lim\"", popup);
             Assert.Contains("\"WO-000103\"", popup);
@@ -29,6 +31,7 @@ namespace Velvivex.Tests
             var found = app.Send("tap et_search", "type search_view_text bel", "ime search_view_text search", "item lvTechnicians 0");
             Assert.Contains("et_search TextView \"Bella Lim\"", found);
             Assert.Contains("camera=1.3401,103.9602 zoom=13", found);
+            Call("tech2", "tech2pass", HttpMethod.Post, "/work/updatelocationoftechnician", new { LocationLat = "1.3691", LocationLong = "103.9496" });
         }
 
         [Fact]
