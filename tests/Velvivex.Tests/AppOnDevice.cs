@@ -20,6 +20,9 @@ namespace Velvivex.Tests
 
         public string Screen => device.Screen;
 
+        // The device's data folder (preferences, tokens, files).
+        public string DataDir => dataDir;
+
         // Carries out the device commands in order and gives the screen after the last one.
         public string Send(params string[] commands)
         {
