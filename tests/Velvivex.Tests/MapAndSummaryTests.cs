@@ -17,7 +17,7 @@ namespace Velvivex.Tests
         [Fact]
         public void Map_shows_where_technicians_are_opens_ones_job_and_finds_one_by_search()
         {
-            Call("tech2", "tech2pass", HttpMethod.Post, "/work/updatelocationoftechnician", new { LocationLat = "1.3401", LocationLong = "103.9602" });
+            Post("tech2", "tech2pass", "/work/updatelocationoftechnician", new { LocationLat = "1.3401", LocationLong = "103.9602" });
             using var app = new AppOnDevice();
 
             var marker = Regex.Match(app.LogIn("sup1", "sup1pass"), @"\[(\d+)\] marker ""u-tech2"" 1\.3401,103\.9602");
@@ -31,13 +31,13 @@ namespace Velvivex.Tests
             var found = app.Send("tap et_search", "type search_view_text bel", "ime search_view_text search", "item lvTechnicians 0");
             Assert.Contains("et_search TextView \"Bella Lim\"", found);
             Assert.Contains("camera=1.3401,103.9602 zoom=13", found);
-            Call("tech2", "tech2pass", HttpMethod.Post, "/work/updatelocationoftechnician", new { LocationLat = "1.3691", LocationLong = "103.9496" });
+            Post("tech2", "tech2pass", "/work/updatelocationoftechnician", new { LocationLat = "1.3691", LocationLong = "103.9496" });
         }
 
         [Fact]
         public void Equipment_movement_report_lists_the_callbacks_the_server_dates_by_creation()
         {
-            Call("sup1", "sup1pass", HttpMethod.Post, "/job", new
+            Post("sup1", "sup1pass", "/job", new
             {
                 RouteID = "r-west", EquipmentID = "e-mw1", TypeOfWorkID = "tow-repair", TypeOfServiceID = "tos-cb",
                 WorkDescription = "Handrail stops (movement report)", ScheduledStartDateTime = DateTime.Today.AddDays(5).ToString("yyyy-MM-dd'T'09:00:00")
@@ -54,7 +54,7 @@ namespace Velvivex.Tests
         [Fact]
         public void Weekly_summary_chart_counts_the_servers_jobs_of_the_route_and_type()
         {
-            Call("sup1", "sup1pass", HttpMethod.Post, "/job", new
+            Post("sup1", "sup1pass", "/job", new
             {
                 RouteID = "r-west", EquipmentID = "e-mw1", TypeOfWorkID = "tow-maint", TypeOfServiceID = "tos-nlt",
                 WorkDescription = "No load test (summary)", ScheduledStartDateTime = DateTime.Today.ToString("yyyy-MM-dd'T'10:00:00")
@@ -71,13 +71,13 @@ namespace Velvivex.Tests
             Assert.Contains($"\"Final End: {Week(3)} 0, {Week(2)} 0, {Week(1)} 0, {Week(0)} 0\"", chart);
         }
 
-        // One call to the test server with a session of the given user, as the app makes it.
-        private static void Call(string user, string password, HttpMethod method, string path, object body)
+        // One post to the test server with a session of the given user, as the app makes it.
+        private static void Post(string user, string password, string path, object body)
         {
             using var http = new HttpClient();
             var login = http.PostAsJsonAsync(TestServer.ApiRoot + "/session/logon", new { UserName = user, Password = password }).Result
                 .Content.ReadFromJsonAsync<JsonNode>().Result;
-            var request = new HttpRequestMessage(method, TestServer.ApiRoot + path) { Content = JsonContent.Create(body, options: new JsonSerializerOptions()) };
+            var request = new HttpRequestMessage(HttpMethod.Post, TestServer.ApiRoot + path) { Content = JsonContent.Create(body, options: new JsonSerializerOptions()) };
             request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":" + login["UserData"]["SessionKey"])));
             http.Send(request).EnsureSuccessStatusCode();
         }
