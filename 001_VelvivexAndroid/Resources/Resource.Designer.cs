@@ -822,13 +822,19 @@ namespace Velvivex.Android {
 			
 			public const int btnLastClaims = 2131296604;
 			
+			public const int btnReset = 2131315258;
+			
 			public const int btnSave = 2131296605;
 			
 			public const int btnSend = 2131296606;
 			
 			public const int btnSubmit = 2131296607;
 			
+			public const int btnUploadFile = 2131315266;
+			
 			public const int button_container = 2131296608;
+			
+			public const int chkChargeable = 2131315269;
 			
 			public const int content_frame = 2131296609;
 			
@@ -970,6 +976,12 @@ namespace Velvivex.Android {
 			
 			public const int sTypesOfService = 2131296678;
 			
+			public const int tabAttachments = 2131315260;
+			
+			public const int tabComments = 2131315261;
+			
+			public const int tabDetails = 2131315259;
+			
 			public const int tabMenuBg = 2131296679;
 			
 			public const int tabMenuContent = 2131296680;
@@ -978,11 +990,51 @@ namespace Velvivex.Android {
 			
 			public const int toolbar_container = 2131296682;
 			
+			public const int txtAllowanceEnd = 2131315271;
+			
+			public const int txtAllowanceStart = 2131315270;
+			
+			public const int txtAmount = 2131315280;
+			
 			public const int txtBody = 2131296683;
+			
+			public const int txtClaimDateFrom = 2131315256;
+			
+			public const int txtClaimDateTo = 2131315257;
+			
+			public const int txtClaimNumber = 2131315262;
+			
+			public const int txtDateOfClaims = 2131315265;
+			
+			public const int txtDestinationFrom = 2131315277;
+			
+			public const int txtDestinationTo = 2131315278;
+			
+			public const int txtDistance = 2131315279;
+			
+			public const int txtEmployee = 2131315264;
+			
+			public const int txtFileDescription = 2131315268;
+			
+			public const int txtFileName = 2131315267;
 			
 			public const int txtKeyword = 2131296684;
 			
+			public const int txtOdometerFrom = 2131315275;
+			
+			public const int txtOdometerTo = 2131315276;
+			
+			public const int txtRemarks = 2131315281;
+			
 			public const int txtSearchBox = 2131296685;
+			
+			public const int txtStatus = 2131315263;
+			
+			public const int txtTransportEnd = 2131315273;
+			
+			public const int txtTransportStart = 2131315272;
+			
+			public const int txtVehicleNumber = 2131315274;
 			
 			public const int v_color_picker = 2131296686;
 			
