@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.Loader;
 using Android.Runtime;
 
 namespace Android.Stubs
@@ -249,7 +250,9 @@ namespace Android.Stubs
         {
             var parts = connector.Split(':');
             var typeName = parts[1].Split(',')[0].Trim().Replace('/', '+');
-            var type = AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(typeName)).First(t => t != null);
+            // Only this load context's assemblies: an earlier app "process" (the test harness's previous load
+            // context) may still be loaded, with a type of the same name.
+            var type = AssemblyLoadContext.GetLoadContext(typeof(Jni).Assembly).Assemblies.Select(a => a.GetType(typeName)).First(t => t != null);
             var d = (Delegate)type.GetMethod(parts[0], BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Invoke(null, null);
             var ps = d.Method.GetParameters();
             var call = new object[ps.Length];
