@@ -232,6 +232,8 @@ namespace Velvivex.Android {
 			
 			public const int btn_ot_request = 2131296316;
 			
+			public const int btn_ot_reset = 2131316256;
+			
 			public const int btn_pause = 2131296317;
 			
 			public const int btn_query = 2131296318;
@@ -273,6 +275,8 @@ namespace Velvivex.Android {
 			public const int calligraphy_tag_id = 2131296336;
 			
 			public const int cancel_action = 2131296337;
+			
+			public const int cb_ot_chargeable = 2131316257;
 			
 			public const int center = 2131296338;
 			
@@ -341,6 +345,10 @@ namespace Velvivex.Android {
 			public const int et_comment = 2131296369;
 			
 			public const int et_email = 2131296370;
+			
+			public const int et_ot_remarks = 2131316258;
+			
+			public const int et_ot_technician = 2131316259;
 			
 			public const int et_password = 2131296371;
 			
@@ -747,6 +755,28 @@ namespace Velvivex.Android {
 			public const int tv_all_tabs = 2131296566;
 			
 			public const int tv_header = 2131296567;
+			
+			public const int tv_ot_actual = 2131316260;
+			
+			public const int tv_ot_break = 2131316261;
+			
+			public const int tv_ot_date_from = 2131316262;
+			
+			public const int tv_ot_date_to = 2131316263;
+			
+			public const int tv_ot_employee = 2131316264;
+			
+			public const int tv_ot_end = 2131316265;
+			
+			public const int tv_ot_hours = 2131316266;
+			
+			public const int tv_ot_number = 2131316267;
+			
+			public const int tv_ot_start = 2131316268;
+			
+			public const int tv_ot_status = 2131316269;
+			
+			public const int tv_ot_total = 2131316270;
 			
 			public const int tv_title = 2131296568;
 			
