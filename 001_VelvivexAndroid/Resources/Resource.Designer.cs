@@ -852,6 +852,8 @@ namespace Velvivex.Android {
 			
 			public const int btnLastClaims = 2131296604;
 			
+			public const int btnMenu = 2131312256;
+			
 			public const int btnSave = 2131296605;
 			
 			public const int btnSend = 2131296606;
@@ -868,9 +870,15 @@ namespace Velvivex.Android {
 			
 			public const int etEmail = 2131296612;
 			
+			public const int etNewPassword = 2131311256;
+			
+			public const int etPassword = 2131311257;
+			
 			public const int etRetypePassword = 2131296613;
 			
 			public const int frame_container = 2131296614;
+			
+			public const int ibFilter = 2131312257;
 			
 			public const int imgCloseEditor = 2131296615;
 			
@@ -888,7 +896,13 @@ namespace Velvivex.Android {
 			
 			public const int login_button_login = 2131296622;
 			
+			public const int login_forget_password = 2131311258;
+			
 			public const int login_password_text = 2131296623;
+			
+			public const int login_show_password = 2131311259;
+			
+			public const int login_user_text = 2131311260;
 			
 			public const int lvAttachments = 2131296624;
 			
@@ -903,6 +917,8 @@ namespace Velvivex.Android {
 			public const int lvMasterClaimsList = 2131296629;
 			
 			public const int lvOTRequests = 2131296630;
+			
+			public const int lvRoutes = 2131312258;
 			
 			public const int lvWorkCost = 2131296631;
 			
@@ -933,6 +949,8 @@ namespace Velvivex.Android {
 			public const int main_container_summary_button = 2131296644;
 			
 			public const int map = 2131296645;
+			
+			public const int refreshLayout = 2131312259;
 			
 			public const int rootView = 2131296646;
 			
