@@ -223,8 +223,8 @@ namespace Device
         }
 
         // The nth row: a spinner selects it, a list or recycler gets an item click (or, with childId, a tap on that
-        // view in the row), an autocomplete box takes the suggestion, a map (or the frame of a map fragment) gets a
-        // click on its nth marker.
+        // view in the row), any other view group a tap on its nth child (or that view in it), an autocomplete box
+        // takes the suggestion, a map (or the frame of a map fragment) gets a click on its nth marker.
         void Item(View view, int n, string childId)
         {
             if ((view as MapView ?? (view is ViewGroup && !(view is AdapterView) ? Shown(view).OfType<MapView>().FirstOrDefault() : null)) is MapView map)
@@ -251,7 +251,7 @@ namespace Device
                 Run(() => spinner.SetSelection(n));
                 return;
             }
-            if (!(view is AdapterView) && !(view is RecyclerView))
+            if (!(view is ViewGroup))
                 throw new CommandException(AppResources.Name(view.Id) + " has no rows");
             var row = ((ViewGroup)view).GetChildAt(n) ?? throw new CommandException("no row " + n);
             View child = null;
@@ -263,7 +263,7 @@ namespace Device
             // A tap that no view in the row takes is the list's item click.
             if (view is AdapterView list && (child == null || !Tap(child)))
                 Run(() => list.PerformItemClick(row, n, (list as ListView)?.Adapter?.GetItemId(n) ?? n));
-            else if (view is RecyclerView)
+            else if (!(view is AdapterView))
                 Tap(child ?? row);
         }
 
