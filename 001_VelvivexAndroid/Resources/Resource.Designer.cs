@@ -792,6 +792,14 @@ namespace Velvivex.Android {
 			
 			public const int wrapper_messages_buttons = 2131296589;
 			
+			public const int bd_code = 2131313256;
+			
+			public const int bd_defect_cause = 2131313258;
+			
+			public const int bd_feedback = 2131313259;
+			
+			public const int bd_sub_code = 2131313257;
+			
 			public const int brushOpacity = 2131296590;
 			
 			public const int brushSize = 2131296591;
@@ -800,6 +808,8 @@ namespace Velvivex.Android {
 			
 			public const int btnAddMaterialItem = 2131296593;
 			
+			public const int btnAssignment = 2131313276;
+			
 			public const int btnBack = 2131296594;
 			
 			public const int btnCall = 2131296595;
@@ -807,6 +817,8 @@ namespace Velvivex.Android {
 			public const int btnCancel = 2131296596;
 			
 			public const int btnClose = 2131296597;
+			
+			public const int btnClosure = 2131313278;
 			
 			public const int btnConfirmDate = 2131296598;
 			
@@ -817,6 +829,8 @@ namespace Velvivex.Android {
 			public const int btnCreateClaims = 2131296601;
 			
 			public const int btnDone = 2131296602;
+			
+			public const int btnExecution = 2131313277;
 			
 			public const int btnJobDetailsBack = 2131296603;
 			
@@ -829,6 +843,14 @@ namespace Velvivex.Android {
 			public const int btnSubmit = 2131296607;
 			
 			public const int button_container = 2131296608;
+			
+			public const int cl_clients_feedback = 2131313312;
+			
+			public const int cl_job_done = 2131313314;
+			
+			public const int cl_part_replaced = 2131313315;
+			
+			public const int cl_site_observation = 2131313313;
 			
 			public const int content_frame = 2131296609;
 			
@@ -844,11 +866,55 @@ namespace Velvivex.Android {
 			
 			public const int etRetypePassword = 2131296613;
 			
+			public const int fj_actual_end_from = 2131313298;
+			
+			public const int fj_actual_end_to = 2131313299;
+			
+			public const int fj_actual_start_from = 2131313296;
+			
+			public const int fj_actual_start_to = 2131313297;
+			
+			public const int fj_description = 2131313291;
+			
+			public const int fj_equipment = 2131313290;
+			
+			public const int fj_reset = 2131313300;
+			
+			public const int fj_schedule_end_from = 2131313294;
+			
+			public const int fj_schedule_end_to = 2131313295;
+			
+			public const int fj_schedule_start_from = 2131313292;
+			
+			public const int fj_schedule_start_to = 2131313293;
+			
 			public const int frame_container = 2131296614;
 			
 			public const int imgCloseEditor = 2131296615;
 			
 			public const int imgSaveEditImage = 2131296616;
+			
+			public const int jd_arrive = 2131313311;
+			
+			public const int jd_description = 2131313308;
+			
+			public const int jd_email = 2131313305;
+			
+			public const int jd_equipment = 2131313301;
+			
+			public const int jd_mobile = 2131313306;
+			
+			public const int jd_name = 2131313304;
+			
+			public const int jd_phone = 2131313307;
+			
+			public const int jd_remarks = 2131313303;
+			
+			public const int jd_schedule_end = 2131313310;
+			
+			public const int jd_schedule_start = 2131313309;
+			
+			public const int jd_urgent = 2131313302;
 			
 			public const int job_summary_frame_chart = 2131296617;
 			
@@ -916,9 +982,39 @@ namespace Velvivex.Android {
 			
 			public const int rootView = 2131296646;
 			
+			public const int rs_actual_end = 2131313263;
+			
+			public const int rs_actual_start = 2131313262;
+			
+			public const int rs_description = 2131313261;
+			
+			public const int rs_equipment_down = 2131313260;
+			
 			public const int sCausesOfProblem = 2131296647;
 			
 			public const int search_view_text = 2131296648;
+			
+			public const int sg_clear_first = 2131313268;
+			
+			public const int sg_clear_second = 2131313271;
+			
+			public const int sg_clear_third = 2131313274;
+			
+			public const int sg_name = 2131313265;
+			
+			public const int sg_name_first = 2131313266;
+			
+			public const int sg_name_second = 2131313269;
+			
+			public const int sg_name_third = 2131313272;
+			
+			public const int sg_sign_first = 2131313267;
+			
+			public const int sg_sign_second = 2131313270;
+			
+			public const int sg_sign_third = 2131313273;
+			
+			public const int sg_verified = 2131313264;
 			
 			public const int signaturePadView = 2131296649;
 			
@@ -980,11 +1076,35 @@ namespace Velvivex.Android {
 			
 			public const int sTypesOfService = 2131296678;
 			
+			public const int tabAttachment = 2131313288;
+			
+			public const int tabChecklist = 2131313284;
+			
+			public const int tabChecklistForSafety = 2131313285;
+			
+			public const int tabComment = 2131313287;
+			
+			public const int tabDetails = 2131313279;
+			
+			public const int tabEquipmentMaintenanceHistory = 2131313289;
+			
 			public const int tabMenuBg = 2131296679;
 			
 			public const int tabMenuContent = 2131296680;
 			
+			public const int tabResolution = 2131313280;
+			
+			public const int tabSignature = 2131313286;
+			
+			public const int tabTechnicians = 2131313281;
+			
+			public const int tabTechnicianTrackingHistory = 2131313283;
+			
+			public const int tabWorkAssignmentHistory = 2131313282;
+			
 			public const int textview_name = 2131296681;
+			
+			public const int tf_technician = 2131313275;
 			
 			public const int toolbar_container = 2131296682;
 			

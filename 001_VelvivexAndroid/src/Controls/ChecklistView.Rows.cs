@@ -38,7 +38,7 @@ namespace Velvivex.Android.Controls
                         var radios = new List<RadioButton>();
                         foreach (var response in responses)
                         {
-                            var radio = new RadioButton(Context, null) { Text = response.ObjectName, Checked = response.ObjectID == item.SelectedItemID };
+                            var radio = new RadioButton(Context, null) { Id = Resource.Id.radio, Text = response.ObjectName, Checked = response.ObjectID == item.SelectedItemID };
                             radio.CheckedChange += (sender, e) =>
                             {
                                 if (!e.IsChecked)
@@ -56,6 +56,7 @@ namespace Velvivex.Android.Controls
                         item.SelectedItemID ??= saved.FirstOrDefault();
                         var spinner = new Spinner(Context)
                         {
+                            Id = Resource.Id.sp_dropdown,
                             Adapter = new ArrayAdapter<string>(Context, Resource.Layout.support_simple_spinner_dropdown_item, Resource.Id.textview_name, responses.Select(r => r.ObjectName).ToArray())
                         };
                         spinner.SetSelection(responses.FindIndex(r => r.ObjectID == item.SelectedItemID));
@@ -67,7 +68,7 @@ namespace Velvivex.Android.Controls
                         item.SelectedItemIDs ??= saved;
                         foreach (var response in responses)
                         {
-                            var checkBox = new CheckBox(Context) { Text = response.ObjectName, Checked = item.SelectedItemIDs.Contains(response.ObjectID) };
+                            var checkBox = new CheckBox(Context) { Id = Resource.Id.checkbox, Text = response.ObjectName, Checked = item.SelectedItemIDs.Contains(response.ObjectID) };
                             checkBox.CheckedChange += (sender, e) =>
                             {
                                 item.SelectedItemIDs.Remove(response.ObjectID);
@@ -94,7 +95,7 @@ namespace Velvivex.Android.Controls
         // A text box holding the item's Remarks.
         EditText TextBox(CheckListItem item, System.EventHandler<TextView.EditorActionEventArgs> editorAction)
         {
-            var textBox = new EditText(Context) { Text = item.Remarks, ImeOptions = ImeAction.Done };
+            var textBox = new EditText(Context) { Id = Resource.Id.single_text_box, Text = item.Remarks, ImeOptions = ImeAction.Done };
             textBox.TextChanged += (sender, e) => item.Remarks = textBox.Text;
             textBox.EditorAction += editorAction;
             return textBox;
