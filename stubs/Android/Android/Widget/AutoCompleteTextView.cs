@@ -1,5 +1,6 @@
 // Stand-in for Android.Widget.AutoCompleteTextView of .NET for Android: a text box with a suggestion list;
-// the device picks one (ListSelection + PerformCompletion), which fires ItemClick.
+// typing two or more characters into the focused box opens it, as on Android; the device picks one
+// (ListSelection + PerformCompletion), which fires ItemClick.
 using System;
 using Android.Content;
 using Android.Util;
@@ -10,6 +11,11 @@ namespace Android.Widget
     {
         public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
+            TextChanged += (s, e) =>
+            {
+                if (IsFocused && (Text?.Length ?? 0) >= 2)
+                    ShowDropDown();
+            };
         }
 
         public IListAdapter Adapter { get; set; }

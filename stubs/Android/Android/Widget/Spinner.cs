@@ -1,5 +1,6 @@
 // Stand-in for Android.Widget.Spinner of .NET for Android: shows its selected row; SetSelection (the device's
-// pick) fires ItemSelected when the selection changes, and a filled adapter selects its first row, as on Android.
+// pick) fires ItemSelected when the selection changes, and a filled adapter selects its first row, as on Android;
+// it is clickable, so a tap reaches PerformClick.
 using System;
 using Android.Content;
 using Android.Runtime;
@@ -12,18 +13,22 @@ namespace Android.Widget
     {
         public Spinner(Context context) : base(context, null)
         {
+            Clickable = true;
         }
 
         public Spinner(Context context, IAttributeSet attrs) : base(context, attrs)
         {
+            Clickable = true;
         }
 
         public Spinner(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs)
         {
+            Clickable = true;
         }
 
         protected Spinner(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
+            Clickable = true;
         }
 
         public int SelectedItemPosition { get; private set; } = InvalidPosition;
