@@ -99,9 +99,9 @@ namespace Velvivex.Core.ViewModels
         private MvxCommand mADhocUrgentClickCommand;
 
         /// <summary>
-        /// When true and running on iOS, the next item click from that picker is dropped and the
-        /// flag cleared. Later clicks go through. Other platforms never skip. The flags are public
-        /// so they can be reset from outside this class.
+        /// When true and running on Android, the next item click from that picker (the one its
+        /// adapter reports while loading) is dropped and the flag cleared. Later clicks go through.
+        /// The flags are public so the details fragment can set them before it binds.
         /// </summary>
         public bool isFirstJobUrgencyLoading = true;
         public bool isFirstPriorityLoading = true;
@@ -763,7 +763,7 @@ namespace Velvivex.Core.ViewModels
         }
         void JobUrgencyItemClick(string jobUrgencyName)
         {
-            if (isFirstJobUrgencyLoading && mPlatformService.OS == OS.Touch)
+            if (isFirstJobUrgencyLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstJobUrgencyLoading = false;
                 return;
@@ -787,7 +787,7 @@ namespace Velvivex.Core.ViewModels
         }
         void PriorityItemClick(string priority)
         {
-            if (isFirstPriorityLoading && mPlatformService.OS == OS.Touch)
+            if (isFirstPriorityLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstPriorityLoading = false;
                 return;
@@ -803,7 +803,7 @@ namespace Velvivex.Core.ViewModels
         }
         void CallbackPriorityItemClick(string item)
         {
-            if (isCallbackPriorityLoading && mPlatformService.OS == OS.Touch)
+            if (isCallbackPriorityLoading && mPlatformService.OS == OS.Droid)
             {
                 isCallbackPriorityLoading = false;
                 return;
@@ -825,7 +825,7 @@ namespace Velvivex.Core.ViewModels
         }
         void TypeOfProblemItemClick(string typeName)
         {
-            if (isFirstTypeOfProblemLoading && mPlatformService.OS == OS.Touch)
+            if (isFirstTypeOfProblemLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstTypeOfProblemLoading = false;
                 return;
@@ -847,7 +847,7 @@ namespace Velvivex.Core.ViewModels
         }
         async void TypeOfWorkItemClickAsync(string typeName)
         {
-            if (isFirstTypeOfWorkLoading && mPlatformService.OS == OS.Touch)
+            if (isFirstTypeOfWorkLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstTypeOfWorkLoading = false;
                 return;
@@ -940,7 +940,7 @@ namespace Velvivex.Core.ViewModels
         }
         async void TypeOfServiceItemClickAsync(string typeName)
         {
-            if (isFirstTypeOfServiceLoading && mPlatformService.OS == OS.Touch)
+            if (isFirstTypeOfServiceLoading && mPlatformService.OS == OS.Droid)
             {
                 isFirstTypeOfServiceLoading = false;
                 return;
