@@ -232,6 +232,8 @@ namespace Velvivex.Android {
 			
 			public const int btn_ot_request = 2131296316;
 			
+			public const int btn_ot_reset = 2131316256;
+			
 			public const int btn_pause = 2131296317;
 			
 			public const int btn_query = 2131296318;
@@ -273,6 +275,8 @@ namespace Velvivex.Android {
 			public const int calligraphy_tag_id = 2131296336;
 			
 			public const int cancel_action = 2131296337;
+			
+			public const int cb_ot_chargeable = 2131316257;
 			
 			public const int center = 2131296338;
 			
@@ -341,6 +345,10 @@ namespace Velvivex.Android {
 			public const int et_comment = 2131296369;
 			
 			public const int et_email = 2131296370;
+			
+			public const int et_ot_remarks = 2131316258;
+			
+			public const int et_ot_technician = 2131316259;
 			
 			public const int et_password = 2131296371;
 			
@@ -748,6 +756,28 @@ namespace Velvivex.Android {
 			
 			public const int tv_header = 2131296567;
 			
+			public const int tv_ot_actual = 2131316260;
+			
+			public const int tv_ot_break = 2131316261;
+			
+			public const int tv_ot_date_from = 2131316262;
+			
+			public const int tv_ot_date_to = 2131316263;
+			
+			public const int tv_ot_employee = 2131316264;
+			
+			public const int tv_ot_end = 2131316265;
+			
+			public const int tv_ot_hours = 2131316266;
+			
+			public const int tv_ot_number = 2131316267;
+			
+			public const int tv_ot_start = 2131316268;
+			
+			public const int tv_ot_status = 2131316269;
+			
+			public const int tv_ot_total = 2131316270;
+			
 			public const int tv_title = 2131296568;
 			
 			public const int txtBrushSize = 2131296569;
@@ -838,13 +868,19 @@ namespace Velvivex.Android {
 			
 			public const int btnMenu = 2131312256;
 			
+			public const int btnReset = 2131315258;
+			
 			public const int btnSave = 2131296605;
 			
 			public const int btnSend = 2131296606;
 			
 			public const int btnSubmit = 2131296607;
 			
+			public const int btnUploadFile = 2131315266;
+			
 			public const int button_container = 2131296608;
+			
+			public const int chkChargeable = 2131315269;
 			
 			public const int cl_clients_feedback = 2131313312;
 			
@@ -1086,13 +1122,17 @@ namespace Velvivex.Android {
 			
 			public const int tabAttachment = 2131313288;
 			
+			public const int tabAttachments = 2131315260;
+			
 			public const int tabChecklist = 2131313284;
 			
 			public const int tabChecklistForSafety = 2131313285;
 			
 			public const int tabComment = 2131313287;
 			
-			public const int tabDetails = 2131313279;
+			public const int tabComments = 2131315261;
+			
+			public const int tabDetails = 2131315259;
 			
 			public const int tabEquipmentMaintenanceHistory = 2131313289;
 			
@@ -1116,11 +1156,51 @@ namespace Velvivex.Android {
 			
 			public const int toolbar_container = 2131296682;
 			
+			public const int txtAllowanceEnd = 2131315271;
+			
+			public const int txtAllowanceStart = 2131315270;
+			
+			public const int txtAmount = 2131315280;
+			
 			public const int txtBody = 2131296683;
+			
+			public const int txtClaimDateFrom = 2131315256;
+			
+			public const int txtClaimDateTo = 2131315257;
+			
+			public const int txtClaimNumber = 2131315262;
+			
+			public const int txtDateOfClaims = 2131315265;
+			
+			public const int txtDestinationFrom = 2131315277;
+			
+			public const int txtDestinationTo = 2131315278;
+			
+			public const int txtDistance = 2131315279;
+			
+			public const int txtEmployee = 2131315264;
+			
+			public const int txtFileDescription = 2131315268;
+			
+			public const int txtFileName = 2131315267;
 			
 			public const int txtKeyword = 2131296684;
 			
+			public const int txtOdometerFrom = 2131315275;
+			
+			public const int txtOdometerTo = 2131315276;
+			
+			public const int txtRemarks = 2131315281;
+			
 			public const int txtSearchBox = 2131296685;
+			
+			public const int txtStatus = 2131315263;
+			
+			public const int txtTransportEnd = 2131315273;
+			
+			public const int txtTransportStart = 2131315272;
+			
+			public const int txtVehicleNumber = 2131315274;
 			
 			public const int v_color_picker = 2131296686;
 			
