@@ -631,8 +631,9 @@ namespace Velvivex.Core.ViewModels
                         mNeedBackToHistory = true;
                         mIsStart = true;
 
-                        // The short wait lets the tab switch finish before the popup is shown.
-                        await Task.Delay(200);
+                        // The wait outlasts the tab switch's own delay (300 ms), so the popup is
+                        // shown by the attachment tab.
+                        await Task.Delay(500);
                         UploadAttachmentClick();
                     }
                     else
@@ -675,7 +676,7 @@ namespace Velvivex.Core.ViewModels
                         mNeedBackToHistory = true;
                         mIsStart = false;
 
-                        await Task.Delay(200);
+                        await Task.Delay(500);
                         UploadAttachmentClick();
                     }
                     else
