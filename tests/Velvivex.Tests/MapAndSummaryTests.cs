@@ -26,7 +26,9 @@ namespace Velvivex.Tests
             Assert.Contains("DIALOG: MapDetailDialog", popup);
             Assert.Contains("\"Bella Lim\"", popup);
             Assert.Contains("\"WO-000103\"", popup);
-            Assert.Contains("SCREEN: CreateJobView", app.Send("tap btn_job"));
+            var job = app.Send("tap btn_job");
+            Assert.Contains("SCREEN: CreateJobView", job);
+            Assert.Contains("\"WO-000103\"", job);
             app.Send("back");
             var found = app.Send("tap et_search", "type search_view_text bel", "ime search_view_text search", "item lvTechnicians 0");
             Assert.Contains("et_search TextView \"Bella Lim\"", found);
