@@ -33,6 +33,8 @@ namespace Velvivex.Tests
         [Fact]
         public void A_technician_picks_a_route_signs_on_and_off_duty_signs_out_of_the_route_and_logs_out()
         {
+            // tech1 starts off duty and off any route, whatever an earlier test left.
+            (User("tech1")["IsSignedOnDuty"], User("tech1")["RouteID"]) = (0, null);
             using var app = new AppOnDevice();
             var main = app.LogIn("tech1", "tech1pass");
             Assert.Contains("main_container_alarm_button TextView \"SIGN ON DUTY\"", main);
