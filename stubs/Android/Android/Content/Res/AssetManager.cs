@@ -1,4 +1,5 @@
-// Stand-in for Android.Content.Res.AssetManager of .NET for Android: files in the Assets folder next to the app.
+// Stand-in for Android.Content.Res.AssetManager of .NET for Android: files in the Assets folder next to the app
+// (a missing one throws Java.IO.FileNotFoundException).
 using System.IO;
 using Android.Stubs;
 
@@ -10,6 +11,7 @@ namespace Android.Content.Res
 
         internal static string PathOf(string fileName) => Path.Combine(DeviceHost.AppDir, "Assets", fileName);
 
-        public Stream Open(string fileName) => File.OpenRead(PathOf(fileName));
+        public Stream Open(string fileName) =>
+            File.Exists(PathOf(fileName)) ? File.OpenRead(PathOf(fileName)) : throw new Java.IO.FileNotFoundException(fileName);
     }
 }
