@@ -133,6 +133,12 @@ namespace Device
                 case SignaturePadView pad:
                     parts.Add($"strokes={pad.Strokes.Count}");
                     break;
+                case SeekBar bar:
+                    parts.Add($"progress={bar.Progress}/{bar.Max}");
+                    break;
+                case PhotoEditorJava.DrawingView drawing:
+                    parts.Add($"strokes={drawing.Strokes.Count}");
+                    break;
                 default:
                     if (name == null)
                         return null;
