@@ -1,7 +1,7 @@
 // Part of the device stand-in: runs the UI loop until the app is idle: nothing queued, no HTTP request out (nor
 // its answer still being read), no tracked task, and no async operation or view model initialization left, unless
-// it waits on the user (a dialog with something to tap, a permission request, another app) or has waited quietly
-// for a second.
+// it waits on the user (a dialog with something to tap, a permission request, another app, a screen started for its
+// result) or has waited quietly for a second.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -54,7 +54,7 @@ namespace Device
             }
         }
 
-        bool WaitingOnUser() => permissions.Count > 0 || Top?.External != null || (TopDialog != null && Shown(TopDialog.Window.DecorView).Any(v => v.Clickable));
+        bool WaitingOnUser() => permissions.Count > 0 || Top?.External != null || Top?.RequestCode >= 0 || (TopDialog != null && Shown(TopDialog.Window.DecorView).Any(v => v.Clickable));
 
         // A view model whose Initialize has not finished, on an activity or fragment of the task.
         bool Initializing() => task.Where(r => r.Activity != null).SelectMany(r => Views(r.Activity))
