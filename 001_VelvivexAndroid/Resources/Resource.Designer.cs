@@ -896,6 +896,14 @@ namespace Velvivex.Android {
 			
 			public const int drawer = 2131296611;
 			
+			public const int emh_date_from = 2131317256;
+			
+			public const int emh_date_to = 2131317257;
+			
+			public const int emh_generate_report = 2131317258;
+			
+			public const int emh_site_block_unit = 2131317259;
+			
 			public const int etEmail = 2131296612;
 			
 			public const int etNewPassword = 2131311256;
@@ -991,6 +999,8 @@ namespace Velvivex.Android {
 			public const int lvOTRequests = 2131296630;
 			
 			public const int lvRoutes = 2131312258;
+			
+			public const int lvTechnicians = 2131317260;
 			
 			public const int lvWorkCost = 2131296631;
 			
