@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts the API server stand-in on a free local port and the app on the device stand-in against it.
-# Usage: ./run.sh [script]   (commands from the script, else typed on stdin; the device's data stays in .device/data)
+# Usage: ./run.sh [script...]   (commands from each script, the app restarted between scripts, all against one server;
+#        no script: commands typed on stdin; the device's data stays in .device/data)
 set -euo pipefail
 cd "$(dirname "$0")"
 out=bin/Debug/net10.0
@@ -16,4 +17,9 @@ for _ in $(seq 100); do
     sleep 0.2
 done
 export VELVIVEX_API_ROOT="http://127.0.0.1:$port/mws/api" VELVIVEX_OIDC_ROOT="http://127.0.0.1:$port/oidc"
-dotnet "stubs/Device/$out/Device.dll" --data .device/data "$@"
+if [ $# -eq 0 ]; then
+    dotnet "stubs/Device/$out/Device.dll" --data .device/data
+fi
+for script in "$@"; do
+    dotnet "stubs/Device/$out/Device.dll" --data .device/data "$script"
+done
