@@ -42,7 +42,5 @@ namespace MvvmCross.Commands
         }
 
         public async void Execute(object parameter) => await ExecuteAsync(parameter);
-
-        public void Execute() => Execute(null);
     }
 }

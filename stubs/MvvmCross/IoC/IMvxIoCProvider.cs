@@ -5,16 +5,12 @@ namespace MvvmCross.IoC
 {
     public interface IMvxIoCProvider
     {
-        bool CanResolve<T>() where T : class;
         bool CanResolve(Type type);
         T Resolve<T>() where T : class;
         object Resolve(Type type);
         bool TryResolve<T>(out T resolved) where T : class;
         bool TryResolve(Type type, out object resolved);
         void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class;
-        void RegisterSingleton<TInterface>(Func<TInterface> theConstructor) where TInterface : class;
-        void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom;
-        void RegisterType<TInterface>(Func<TInterface> constructor) where TInterface : class;
         T IoCConstruct<T>() where T : class;
         object IoCConstruct(Type type);
     }

@@ -21,8 +21,6 @@ namespace MvvmCross.IoC
             return provider;
         }
 
-        public bool CanResolve<T>() where T : class => CanResolve(typeof(T));
-
         public bool CanResolve(Type type)
         {
             lock (mLock)
@@ -57,22 +55,6 @@ namespace MvvmCross.IoC
         public void RegisterSingleton<TInterface>(TInterface theObject) where TInterface : class
         {
             Register(typeof(TInterface), () => theObject);
-        }
-
-        public void RegisterSingleton<TInterface>(Func<TInterface> theConstructor) where TInterface : class
-        {
-            var lazy = new Lazy<TInterface>(theConstructor);
-            Register(typeof(TInterface), () => lazy.Value);
-        }
-
-        public void RegisterType<TFrom, TTo>() where TFrom : class where TTo : class, TFrom
-        {
-            Register(typeof(TFrom), () => IoCConstruct(typeof(TTo)));
-        }
-
-        public void RegisterType<TInterface>(Func<TInterface> constructor) where TInterface : class
-        {
-            Register(typeof(TInterface), constructor);
         }
 
         public T IoCConstruct<T>() where T : class => (T)IoCConstruct(typeof(T));

@@ -11,11 +11,6 @@ namespace MvvmCross.ViewModels
 
     public class MvxBundle : IMvxBundle
     {
-        public MvxBundle()
-            : this(new Dictionary<string, string>())
-        {
-        }
-
         public MvxBundle(IDictionary<string, string> data)
         {
             Data = data ?? new Dictionary<string, string>();

@@ -14,10 +14,6 @@ namespace MvvmCross.ViewModels
         {
         }
 
-        public MvxObservableCollection(IEnumerable<T> items) : base(items)
-        {
-        }
-
         public void AddRange(IEnumerable<T> items)
         {
             var added = items.ToList();

@@ -7,10 +7,6 @@ namespace MvvmCross.ViewModels
 {
     public class MvxViewModelRequest
     {
-        public MvxViewModelRequest()
-        {
-        }
-
         public MvxViewModelRequest(Type viewModelType, IMvxBundle parameterBundle = null, IMvxBundle presentationBundle = null)
         {
             ViewModelType = viewModelType;

@@ -1,6 +1,6 @@
 // Stand-in for MvvmCross.Plugin.Messenger.MvxMessengerHub of MvvmCross 9.0: delivers each message to
-// the subscribers of its type, on the publishing thread or on the main thread; keeps the last
-// sticky message of each type and hands it to later subscribers.
+// the subscribers of its type on the main thread; keeps the last sticky message of each type and hands it to
+// later subscribers.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +14,6 @@ namespace MvvmCross.Plugin.Messenger
         {
             public Guid Id;
             public Type MessageType;
-            public bool OnMainThread;
             public Action<MvxMessage> Deliver;
         }
 
@@ -22,11 +21,8 @@ namespace MvvmCross.Plugin.Messenger
         private readonly Dictionary<Type, MvxMessage> mSticky = new Dictionary<Type, MvxMessage>();
         private readonly object mLock = new object();
 
-        public MvxSubscriptionToken Subscribe<TMessage>(Action<TMessage> deliveryAction) where TMessage : MvxMessage
-            => Add(deliveryAction, false);
-
         public MvxSubscriptionToken SubscribeOnMainThread<TMessage>(Action<TMessage> deliveryAction) where TMessage : MvxMessage
-            => Add(deliveryAction, true);
+            => Add(deliveryAction);
 
         public void Unsubscribe<TMessage>(MvxSubscriptionToken subscriptionId) where TMessage : MvxMessage
         {
@@ -49,13 +45,12 @@ namespace MvvmCross.Plugin.Messenger
                 Deliver(subscription, message);
         }
 
-        private MvxSubscriptionToken Add<TMessage>(Action<TMessage> deliveryAction, bool onMainThread) where TMessage : MvxMessage
+        private MvxSubscriptionToken Add<TMessage>(Action<TMessage> deliveryAction) where TMessage : MvxMessage
         {
             var subscription = new Subscription
             {
                 Id = Guid.NewGuid(),
                 MessageType = typeof(TMessage),
-                OnMainThread = onMainThread,
                 Deliver = message => deliveryAction((TMessage)message),
             };
             MvxMessage sticky;
@@ -76,11 +71,6 @@ namespace MvvmCross.Plugin.Messenger
         }
 
         private static void Deliver(Subscription subscription, MvxMessage message)
-        {
-            if (subscription.OnMainThread)
-                MvxInlineMainThreadDispatcher.Current.ExecuteOnMainThreadAsync(() => subscription.Deliver(message));
-            else
-                subscription.Deliver(message);
-        }
+            => MvxInlineMainThreadDispatcher.Current.ExecuteOnMainThreadAsync(() => subscription.Deliver(message));
     }
 }
