@@ -5,7 +5,6 @@
 // lifecycle goes on to the view model (created, appearing, appeared, disappearing, disappeared, destroy).
 using System;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
 using AndroidX.AppCompat.App;
 using MvvmCross.Binding.BindingContext;
@@ -29,18 +28,7 @@ namespace MvvmCross.Platforms.Android.Views
             BindingContext = new MvxAndroidBindingContext(this, this);
         }
 
-        protected MvxActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-            BindingContext = new MvxAndroidBindingContext(this, this);
-        }
-
         public IMvxBindingContext BindingContext { get; set; }
-
-        public object DataContext
-        {
-            get => BindingContext.DataContext;
-            set => BindingContext.DataContext = value;
-        }
 
         public IMvxViewModel ViewModel
         {
@@ -48,7 +36,7 @@ namespace MvvmCross.Platforms.Android.Views
             set
             {
                 mViewModel = value;
-                DataContext = value;
+                BindingContext.DataContext = value;
                 OnViewModelSet();
             }
         }
@@ -105,10 +93,6 @@ namespace MvvmCross.Platforms.Android.Views
     public class MvxActivity<TViewModel> : MvxActivity where TViewModel : class, IMvxViewModel
     {
         protected MvxActivity()
-        {
-        }
-
-        protected MvxActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
 

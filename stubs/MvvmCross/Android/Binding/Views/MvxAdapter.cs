@@ -19,7 +19,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
     {
         IEnumerable ItemsSource { get; set; }
         int ItemTemplateId { get; set; }
-        int DropDownItemTemplateId { get; set; }
         object GetRawItem(int position);
         int GetPosition(object item);
         void NotifyDataSetChanged();
@@ -64,8 +63,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             }
         }
 
-        public int DropDownItemTemplateId { get; set; }
-
         public override int Count => mItemsSource.Count();
         public object GetRawItem(int position) => mItemsSource.ElementAt(position);
         public int GetPosition(object item) => mItemsSource.GetPosition(item);
@@ -74,9 +71,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
 
         public override View GetView(int position, View convertView, ViewGroup parent)
             => GetBindableView(GetRawItem(position), parent, ItemTemplateId);
-
-        public override View GetDropDownView(int position, View convertView, ViewGroup parent)
-            => GetBindableView(GetRawItem(position), parent, DropDownItemTemplateId != 0 ? DropDownItemTemplateId : ItemTemplateId);
 
         protected virtual View GetBindableView(object item, ViewGroup parent, int templateId)
         {
@@ -120,8 +114,5 @@ namespace MvvmCross.Platforms.Android.Binding.Views
     {
         public static int ReadListItemTemplateId(Context context, IAttributeSet attrs)
             => attrs?.GetAttributeResourceValue(null, "MvxItemTemplate", 0) ?? 0;
-
-        public static int ReadDropDownListItemTemplateId(Context context, IAttributeSet attrs)
-            => attrs?.GetAttributeResourceValue(null, "MvxDropDownItemTemplate", 0) ?? 0;
     }
 }

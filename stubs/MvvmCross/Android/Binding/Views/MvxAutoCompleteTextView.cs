@@ -40,12 +40,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             set => Adapter.ItemsSource = value;
         }
 
-        public int ItemTemplateId
-        {
-            get => Adapter.ItemTemplateId;
-            set => Adapter.ItemTemplateId = value;
-        }
-
         public string PartialText
         {
             get => Text;

@@ -37,12 +37,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             set => Adapter.ItemsSource = value;
         }
 
-        public int ItemTemplateId
-        {
-            get => Adapter.ItemTemplateId;
-            set => Adapter.ItemTemplateId = value;
-        }
-
         public new ICommand ItemClick { get; set; }
 
         public new ICommand ItemLongClick { get; set; }

@@ -1,5 +1,5 @@
 // Stand-in for MvvmCross.Platforms.Android.Binding.Views.MvxSpinner of MvvmCross 9.0: a spinner over ItemsSource
-// (item and drop-down templates from the layout); picking a row sets SelectedItem (two-way, SelectedItemChanged)
+// (item template from the layout); picking a row sets SelectedItem (two-way, SelectedItemChanged)
 // and runs the HandleItemSelected command with the item; setting SelectedItem selects its row.
 using System;
 using System.Collections;
@@ -23,7 +23,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         public MvxSpinner(Context context, IAttributeSet attrs, IMvxAdapter adapter) : base(context, attrs)
         {
             adapter.ItemTemplateId = MvxAttributeHelpers.ReadListItemTemplateId(context, attrs);
-            adapter.DropDownItemTemplateId = MvxAttributeHelpers.ReadDropDownListItemTemplateId(context, attrs);
             Init(adapter);
         }
 
@@ -58,18 +57,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         {
             get => Adapter.ItemsSource;
             set => Adapter.ItemsSource = value;
-        }
-
-        public int ItemTemplateId
-        {
-            get => Adapter.ItemTemplateId;
-            set => Adapter.ItemTemplateId = value;
-        }
-
-        public int DropDownItemTemplateId
-        {
-            get => Adapter.DropDownItemTemplateId;
-            set => Adapter.DropDownItemTemplateId = value;
         }
 
         public new object SelectedItem

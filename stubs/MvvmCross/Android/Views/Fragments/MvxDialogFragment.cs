@@ -1,8 +1,6 @@
-// Stand-in for MvvmCross.Platforms.Android.Views.Fragments.MvxDialogFragment / MvxDialogFragment<T> of
-// MvvmCross 9.0: a dialog fragment bound to a view model (usually its screen's, set before Show); its layouts
-// inflate with binding (BindingInflate); the bindings go when it is destroyed.
-using System;
-using Android.Runtime;
+// Stand-in for MvvmCross.Platforms.Android.Views.Fragments.MvxDialogFragment of MvvmCross 9.0: a dialog fragment
+// bound to a view model (usually its screen's, set before Show); its layouts inflate with binding
+// (BindingInflate); the bindings go when it is destroyed.
 using AndroidX.Fragment.App;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android.Binding.BindingContext;
@@ -17,38 +15,18 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
             BindingContext = new MvxAndroidBindingContext(null, this);
         }
 
-        protected MvxDialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-            BindingContext = new MvxAndroidBindingContext(null, this);
-        }
-
         public IMvxBindingContext BindingContext { get; set; }
-
-        public object DataContext
-        {
-            get => BindingContext.DataContext;
-            set => BindingContext.DataContext = value;
-        }
 
         public virtual IMvxViewModel ViewModel
         {
-            get => DataContext as IMvxViewModel;
-            set => DataContext = value;
+            get => BindingContext.DataContext as IMvxViewModel;
+            set => BindingContext.DataContext = value;
         }
 
         public override void OnDestroy()
         {
             BindingContext.ClearAllBindings();
             base.OnDestroy();
-        }
-    }
-
-    public class MvxDialogFragment<TViewModel> : MvxDialogFragment where TViewModel : class, IMvxViewModel
-    {
-        public new TViewModel ViewModel
-        {
-            get => (TViewModel)base.ViewModel;
-            set => base.ViewModel = value;
         }
     }
 }

@@ -1,9 +1,7 @@
 // Stand-in for MvvmCross.Platforms.Android.Views.Fragments (IMvxFragmentView, MvxFragment, MvxFragment<T>,
 // MvxFragmentExtensions) of MvvmCross 9.0: a fragment whose view model (set by whoever shows it) is its binding
 // context's data context; BindingInflate binds its layouts; its lifecycle goes on to the view model.
-using System;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
 using AndroidX.Fragment.App;
 using MvvmCross.Binding.BindingContext;
@@ -24,25 +22,14 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
             BindingContext = new MvxAndroidBindingContext(null, this);
         }
 
-        protected MvxFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-            BindingContext = new MvxAndroidBindingContext(null, this);
-        }
-
         public IMvxBindingContext BindingContext { get; set; }
-
-        public object DataContext
-        {
-            get => BindingContext.DataContext;
-            set => BindingContext.DataContext = value;
-        }
 
         public virtual IMvxViewModel ViewModel
         {
-            get => DataContext as IMvxViewModel;
+            get => BindingContext.DataContext as IMvxViewModel;
             set
             {
-                DataContext = value;
+                BindingContext.DataContext = value;
                 OnViewModelSet();
             }
         }
@@ -96,14 +83,6 @@ namespace MvvmCross.Platforms.Android.Views.Fragments
 
     public class MvxFragment<TViewModel> : MvxFragment where TViewModel : class, IMvxViewModel
     {
-        public MvxFragment()
-        {
-        }
-
-        protected MvxFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-        }
-
         public new TViewModel ViewModel
         {
             get => (TViewModel)base.ViewModel;
