@@ -27,8 +27,6 @@ namespace PhotoEditorJava
     {
         BRUSH_DRAWING,
         TEXT,
-        IMAGE,
-        EMOJI,
     }
 
     public enum PhotoFilter

@@ -62,9 +62,6 @@ namespace PhotoEditorJava
             };
         }
 
-        public bool BrushDrawingMode => drawing.DrawingEnabled;
-        public IReadOnlyList<object> Added => added;
-
         public void setOnPhotoEditorListener(object onPhotoEditorListener) => listener = onPhotoEditorListener;
 
         void Notify(string name, string signature, params object[] args)
