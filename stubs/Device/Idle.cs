@@ -39,7 +39,7 @@ namespace Device
                     lastWork = clock.Elapsed;
                     continue;
                 }
-                if (http.InFlight > 0 || http.SinceLastAnswer < AfterHttp || Loop.HasTrackedWork)
+                if (http.InFlight > 0 || http.SinceLastAnswer < AfterHttp)
                     lastWork = clock.Elapsed;
                 bool awaiting = Loop.Operations > 0 || Initializing();
                 var quiet = clock.Elapsed - lastWork;

@@ -6,10 +6,7 @@ namespace Android
         public sealed class Id
         {
             public const int Button1 = 16908313;
-            public const int Button2 = 16908314;
-            public const int Button3 = 16908315;
             public const int Content = 16908290;
-            public const int Text1 = 16908308;
         }
 
         public sealed class Color

@@ -18,11 +18,6 @@ namespace Android.App
             Window = new Window(this);
         }
 
-        protected Activity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-            Window = new Window(this);
-        }
-
         public Intent Intent { get; set; }
         public Window Window { get; }
         public bool IsFinishing { get; internal set; }
@@ -126,7 +121,6 @@ namespace Android.App
     public enum Result
     {
         Canceled = 0,
-        FirstUser = 1,
         Ok = -1,
     }
 }

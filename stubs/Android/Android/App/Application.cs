@@ -3,12 +3,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Android.Content;
 using Android.Content.Res;
 using Android.OS;
 using Android.Runtime;
-using Android.Stubs;
 
 namespace Android.App
 {
@@ -29,7 +27,6 @@ namespace Android.App
         }
 
         public static Context Context => current ?? new Application();
-        public static SynchronizationContext SynchronizationContext => DeviceHost.Loop;
 
         public virtual void OnCreate()
         {

@@ -32,8 +32,6 @@ namespace Android.App
 
         public bool RequestWindowFeature(int featureId) => true;
         public void SetContentView(View view) => Window.SetContentView(view);
-        public void SetContentView(int layoutResID) => Window.SetContentView(LayoutInflater.FromContext(Context).Inflate(layoutResID, Window.Content, false));
-        public T FindViewById<T>(int id) where T : View => Window.DecorView.FindViewById<T>(id);
         public void SetCancelable(bool flag) => cancelable = flag;
 
         public void SetCanceledOnTouchOutside(bool cancel)

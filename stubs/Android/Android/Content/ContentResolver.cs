@@ -13,8 +13,6 @@ namespace Android.Content
         internal static readonly ContentResolver Device = new ContentResolver();
         readonly List<ContentValues> inserted = new List<ContentValues>();
 
-        public IReadOnlyList<ContentValues> Inserted => inserted;
-
         public Stream OpenInputStream(Uri uri) => File.OpenRead(uri.FilePath);
 
         public string GetType(Uri uri) => Path.GetExtension(uri.FilePath).ToLowerInvariant() switch

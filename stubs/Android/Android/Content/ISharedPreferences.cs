@@ -6,15 +6,12 @@ namespace Android.Content
     public interface ISharedPreferences : IJavaObject
     {
         string GetString(string key, string defValue);
-        bool Contains(string key);
         ISharedPreferencesEditor Edit();
     }
 
     public interface ISharedPreferencesEditor : IJavaObject
     {
         ISharedPreferencesEditor PutString(string key, string value);
-        ISharedPreferencesEditor Remove(string key);
         bool Commit();
-        void Apply();
     }
 }

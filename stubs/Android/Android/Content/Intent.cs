@@ -57,8 +57,6 @@ namespace Android.Content
         }
 
         public Intent PutExtra(string name, string value) => Put(name, value);
-        public Intent PutExtra(string name, int value) => Put(name, value);
-        public Intent PutExtra(string name, bool value) => Put(name, value);
         public Intent PutExtra(string name, IParcelable value) => Put(name, value);
 
         Intent Put(string name, object value)
@@ -68,8 +66,6 @@ namespace Android.Content
         }
 
         public string GetStringExtra(string name) => Extras.GetString(name);
-        public int GetIntExtra(string name, int defaultValue) => Extras.Get(name) is int i ? i : defaultValue;
-        public bool GetBooleanExtra(string name, bool defaultValue) => Extras.Get(name) is bool b ? b : defaultValue;
         public Java.Lang.Object GetParcelableExtra(string name) => Extras.Get(name) as Java.Lang.Object;
 
         // Every intent finds a handler here: the app's own activities, or the device for system screens.

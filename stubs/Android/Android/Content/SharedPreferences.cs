@@ -32,7 +32,6 @@ namespace Android.Content
             : new Dictionary<string, string>();
 
         public string GetString(string key, string defValue) => Values.TryGetValue(key, out var v) ? v : defValue;
-        public bool Contains(string key) => Values.ContainsKey(key);
 
         public ISharedPreferencesEditor Edit()
         {
@@ -43,12 +42,6 @@ namespace Android.Content
         public ISharedPreferencesEditor PutString(string key, string value)
         {
             edits[key] = value;
-            return this;
-        }
-
-        public ISharedPreferencesEditor Remove(string key)
-        {
-            edits[key] = null;
             return this;
         }
 
@@ -63,7 +56,5 @@ namespace Android.Content
             File.WriteAllText(path, JsonSerializer.Serialize(Values));
             return true;
         }
-
-        public void Apply() => Commit();
     }
 }

@@ -17,7 +17,6 @@ namespace Android.Graphics
         internal SKBitmap Skia { get; private set; }
         public int Width => Skia.Width;
         public int Height => Skia.Height;
-        public bool IsRecycled => Skia == null;
 
         public static Bitmap CreateBitmap(int width, int height, Config config) =>
             new Bitmap(new SKBitmap(new SKImageInfo(width, height, SKColorType.Rgba8888, SKAlphaType.Premul)), config);
@@ -35,12 +34,7 @@ namespace Android.Graphics
             return result;
         }
 
-        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter) =>
-            new Bitmap(src.Skia.Resize(new SKImageInfo(dstWidth, dstHeight), filter ? SKFilterQuality.Medium : SKFilterQuality.None), src.config);
-
         public Config GetConfig() => config;
-
-        public Color GetPixel(int x, int y) => new Color((int)(uint)Skia.GetPixel(x, y));
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {

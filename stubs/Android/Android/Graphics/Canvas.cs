@@ -14,12 +14,8 @@ namespace Android.Graphics
 
         public void DrawColor(Color color) => canvas.Clear((uint)color.ToArgb());
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint) => canvas.DrawBitmap(bitmap.Skia, left, top, paint?.Skia);
-        public void DrawBitmap(Bitmap bitmap, Rect src, Rect dst, Paint paint) => canvas.DrawBitmap(bitmap.Skia, src?.Skia ?? SKRect.Create(bitmap.Width, bitmap.Height), dst.Skia, paint?.Skia);
         public void DrawText(string text, float x, float y, Paint paint) => canvas.DrawText(text, x, y, paint.Skia);
         public void DrawPath(Path path, Paint paint) => canvas.DrawPath(path.Skia, paint.Skia);
-        public void DrawLine(float startX, float startY, float stopX, float stopY, Paint paint) => canvas.DrawLine(startX, startY, stopX, stopY, paint.Skia);
         public void DrawCircle(float cx, float cy, float radius, Paint paint) => canvas.DrawCircle(cx, cy, radius, paint.Skia);
-        public int SaveLayer(Rect bounds, Paint paint) => canvas.SaveLayer(paint?.Skia);
-        public void Restore() => canvas.Restore();
     }
 }

@@ -13,15 +13,6 @@ namespace Android.Graphics
             this.argb = argb;
         }
 
-        public Color(int r, int g, int b, int a = 255) : this((a << 24) | (r << 16) | (g << 8) | b)
-        {
-        }
-
-        public byte A => (byte)(argb >> 24);
-        public byte R => (byte)(argb >> 16);
-        public byte G => (byte)(argb >> 8);
-        public byte B => (byte)argb;
-
         public static Color Transparent => new Color(0);
         public static Color White => new Color(unchecked((int)0xFFFFFFFF));
         public static Color Black => new Color(unchecked((int)0xFF000000));

@@ -13,12 +13,6 @@ namespace Android.Graphics
             return true;
         }
 
-        public bool PostRotate(float degrees)
-        {
-            Skia = Skia.PostConcat(SKMatrix.CreateRotationDegrees(degrees));
-            return true;
-        }
-
         public bool PreRotate(float degrees)
         {
             Skia = Skia.PreConcat(SKMatrix.CreateRotationDegrees(degrees));

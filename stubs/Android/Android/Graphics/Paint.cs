@@ -11,11 +11,6 @@ namespace Android.Graphics
         {
         }
 
-        public Paint(Paint paint)
-        {
-            Skia = paint.Skia.Clone();
-        }
-
         public Color Color
         {
             get => new Color((int)(uint)Skia.Color);
@@ -49,18 +44,10 @@ namespace Android.Graphics
         public void SetStyle(Style style) => Skia.Style = style == Style.Stroke ? SKPaintStyle.Stroke : style == Style.Fill ? SKPaintStyle.Fill : SKPaintStyle.StrokeAndFill;
         public void SetXfermode(PorterDuffXfermode mode) => Skia.BlendMode = mode.Mode == PorterDuff.Mode.Clear ? SKBlendMode.Clear : SKBlendMode.SrcOver;
 
-        public void GetTextBounds(string text, int start, int end, Rect bounds)
-        {
-            var r = new SKRect();
-            Skia.MeasureText(text.Substring(start, end - start), ref r);
-            bounds.Set((int)r.Left, (int)r.Top, (int)r.Right, (int)r.Bottom);
-        }
-
         public sealed class Style : Java.Lang.Object
         {
             public static readonly Style Fill = new Style();
             public static readonly Style Stroke = new Style();
-            public static readonly Style FillAndStroke = new Style();
         }
     }
 }

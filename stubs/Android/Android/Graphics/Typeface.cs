@@ -11,7 +11,6 @@ namespace Android.Graphics
         }
 
         public string Name { get; }
-        public static Typeface Default { get; } = new Typeface("sans-serif");
 
         public static Typeface CreateFromAsset(AssetManager mgr, string path) => new Typeface(path);
     }
@@ -19,7 +18,5 @@ namespace Android.Graphics
     public enum TypefaceStyle
     {
         Normal = 0,
-        Bold = 1,
-        Italic = 2,
     }
 }

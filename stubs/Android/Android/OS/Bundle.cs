@@ -11,7 +11,6 @@ namespace Android.OS
         public void PutInt(string key, int value) => values[key] = value;
         public string GetString(string key) => Get(key) as string;
         public int GetInt(string key) => Get(key) is int i ? i : 0;
-        public bool ContainsKey(string key) => values.ContainsKey(key);
         internal void Put(string key, object value) => values[key] = value;
         internal object Get(string key) => values.TryGetValue(key, out var v) ? v : null;
     }

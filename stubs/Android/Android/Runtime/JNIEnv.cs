@@ -6,7 +6,6 @@ namespace Android.Runtime
 {
     public static unsafe class JNIEnv
     {
-        public static IntPtr FindClass(string classname) => Jni.FindClass(classname);
         public static IntPtr GetObjectClass(IntPtr jobject) => Jni.ClassOf(jobject);
         public static IntPtr GetMethodID(IntPtr kls, string name, string signature) => Jni.MethodId(kls, name, signature);
         public static string GetClassNameFromInstance(IntPtr jobject) => ((Jni.JavaClass)Jni.Target(Jni.ClassOf(jobject))).Name;
@@ -36,11 +35,8 @@ namespace Android.Runtime
         public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod) => Call(jobject, jmethod, null) != 0;
         public static bool CallBooleanMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => Call(jobject, jmethod, parms) != 0;
         public static int CallIntMethod(IntPtr jobject, IntPtr jmethod) => (int)Call(jobject, jmethod, null);
-        public static int CallIntMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => (int)Call(jobject, jmethod, parms);
         public static float CallFloatMethod(IntPtr jobject, IntPtr jmethod) => BitConverter.Int32BitsToSingle((int)Call(jobject, jmethod, null));
-        public static float CallFloatMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => BitConverter.Int32BitsToSingle((int)Call(jobject, jmethod, parms));
         public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod) => (IntPtr)Call(jobject, jmethod, null);
-        public static IntPtr CallObjectMethod(IntPtr jobject, IntPtr jmethod, JValue* parms) => (IntPtr)Call(jobject, jmethod, parms);
 
         static long Call(IntPtr jobject, IntPtr jmethod, JValue* parms)
         {

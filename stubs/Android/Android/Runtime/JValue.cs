@@ -9,9 +9,7 @@ namespace Android.Runtime
 
         public JValue(bool value) { raw = value ? 1 : 0; }
         public JValue(int value) { raw = value; }
-        public JValue(long value) { raw = value; }
         public JValue(float value) { raw = BitConverter.SingleToInt32Bits(value); }
-        public JValue(double value) { raw = BitConverter.DoubleToInt64Bits(value); }
         public JValue(IntPtr value) { raw = (long)value; }
         public JValue(IJavaObject value) { raw = (long)(value?.Handle ?? IntPtr.Zero); }
     }

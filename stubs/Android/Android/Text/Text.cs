@@ -11,7 +11,6 @@ namespace Android.Text
         ClassText = 1,
         ClassNumber = 2,
         ClassPhone = 3,
-        ClassDatetime = 4,
         TextVariationEmailAddress = 0x20,
         TextVariationPassword = 0x80,
         TextVariationVisiblePassword = 0x90,

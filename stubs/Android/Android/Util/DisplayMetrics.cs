@@ -3,7 +3,6 @@ namespace Android.Util
 {
     public sealed class DisplayMetrics : Java.Lang.Object
     {
-        public float Density { get; } = 3f;
         public float Xdpi { get; } = 480f;
         public int WidthPixels { get; } = 1080;
         public int HeightPixels { get; } = 1920;

@@ -5,10 +5,6 @@ namespace Android.Util
 {
     public interface IAttributeSet : IJavaObject
     {
-        int AttributeCount { get; }
-        string GetAttributeName(int index);
-        string GetAttributeValue(int index);
-
         // namespace null matches any namespace.
         string GetAttributeValue(string namespaceURI, string name);
         int GetAttributeResourceValue(string namespaceURI, string attribute, int defaultValue);

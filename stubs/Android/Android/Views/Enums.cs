@@ -32,7 +32,6 @@ namespace Android.Views
     [Flags]
     public enum SoftInput
     {
-        StateUnspecified = 0,
         StateHidden = 2,
         StateVisible = 4,
         AdjustResize = 0x10,
@@ -47,6 +46,5 @@ namespace Android.Views
         Right = 5,
         Start = 0x800003,
         End = 0x800005,
-        Center = 0x11,
     }
 }

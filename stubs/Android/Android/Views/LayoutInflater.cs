@@ -32,8 +32,6 @@ namespace Android.Views
 
         public LayoutInflater CloneInContext(Context newContext) => new LayoutInflater(newContext) { Factory2 = Factory2 };
 
-        public View Inflate(int resource, ViewGroup root) => Inflate(resource, root, root != null);
-
         public View Inflate(int resource, ViewGroup root, bool attachToRoot)
         {
             var path = AppResources.File(resource) ?? throw new InflateException("Layout resource not found: " + (AppResources.Name(resource) ?? "#0x" + resource.ToString("x")));
@@ -113,12 +111,7 @@ namespace Android.Views
                 ?? all.FirstOrDefault(t => string.Equals(t.FullName, name, StringComparison.OrdinalIgnoreCase));
         }
 
-        public interface IFactory : IJavaObject
-        {
-            View OnCreateView(string name, Context context, IAttributeSet attrs);
-        }
-
-        public interface IFactory2 : IFactory
+        public interface IFactory2 : IJavaObject
         {
             View OnCreateView(View parent, string name, Context context, IAttributeSet attrs);
         }
@@ -131,10 +124,6 @@ namespace Android.Views
             {
                 attributes = element.Attributes().Where(a => !a.IsNamespaceDeclaration).ToArray();
             }
-
-            public int AttributeCount => attributes.Length;
-            public string GetAttributeName(int index) => attributes[index].Name.LocalName;
-            public string GetAttributeValue(int index) => attributes[index].Value;
 
             public string GetAttributeValue(string namespaceURI, string name) =>
                 attributes.FirstOrDefault(a => a.Name.LocalName == name && (namespaceURI == null || a.Name.NamespaceName == namespaceURI))?.Value;

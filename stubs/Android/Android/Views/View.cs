@@ -1,7 +1,6 @@
 // Stand-in for Android.Views.View of .NET for Android: a view with real state (id, tag, visibility, enabled,
 // selected, focus, layout params, parent) that fires Click and Touch when the device touches it.
 using System;
-using System.Collections.Generic;
 using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -16,8 +15,6 @@ namespace Android.Views
     public class View : Java.Lang.Object
     {
         public const string AndroidNs = "http://schemas.android.com/apk/res/android";
-        static int nextId = 0x00f00000;
-        Dictionary<int, Java.Lang.Object> tags;
         IOnClickListener clickListener;
         EventHandler click;
         EventHandler<TouchEventArgs> touch;
@@ -57,10 +54,8 @@ namespace Android.Views
 
         public Context Context { get; }
         public int Id { get; set; }
-        public Java.Lang.Object Tag { get; set; }
         public virtual ViewStates Visibility { get; set; }
         public virtual bool Enabled { get; set; } = true;
-        public virtual bool Selected { get; set; }
         public bool Clickable { get; set; }
         public string ContentDescription { get; set; }
         public Drawable Background { get; set; }
@@ -69,17 +64,11 @@ namespace Android.Views
         public IViewParent Parent { get; internal set; }
         public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver();
         public Animation Animation { get; private set; }
-        public int Width => RootView == this ? Context.Resources.DisplayMetrics.WidthPixels : 0;
         public int Height => RootView == this ? Context.Resources.DisplayMetrics.HeightPixels : 0;
         public View RootView => Parent is View p ? p.RootView : this;
         public bool IsShown => Visibility == ViewStates.Visible && (Parent is not View p || p.IsShown);
         public bool IsFocused => Window.Of(this)?.CurrentFocus == this;
         public IBinder WindowToken => Window.Of(this)?.Token;
-
-        public static int GenerateViewId() => ++nextId;
-
-        public void SetTag(int key, Java.Lang.Object tag) => (tags ??= new Dictionary<int, Java.Lang.Object>())[key] = tag;
-        public Java.Lang.Object GetTag(int key) => tags != null && tags.TryGetValue(key, out var t) ? t : null;
 
         public event EventHandler Click
         {
@@ -152,13 +141,6 @@ namespace Android.Views
             return true;
         }
 
-        public void ClearFocus()
-        {
-            var window = Window.Of(this);
-            if (window?.CurrentFocus == this)
-                window.CurrentFocus = null;
-        }
-
         // Animations are not drawn: they end at once (on the UI loop, as after their frames).
         public void StartAnimation(Animation animation)
         {
@@ -166,24 +148,11 @@ namespace Android.Views
             animation.Start(this);
         }
 
-        public void ClearAnimation() => Animation = null;
-
         public void Invalidate()
         {
         }
 
-        public void RequestLayout()
-        {
-        }
-
-        public bool Post(Action action)
-        {
-            DeviceHost.Loop.Post(action);
-            return true;
-        }
-
         public void SetBackgroundColor(Color color) => Background = new ColorDrawable(color);
-        public void SetBackgroundResource(int resid) => Background = Context.Resources.GetDrawable(resid);
 
         public void GetWindowVisibleDisplayFrame(Rect outRect) =>
             outRect.Set(0, 0, Context.Resources.DisplayMetrics.WidthPixels, Context.Resources.DisplayMetrics.HeightPixels);

@@ -21,7 +21,6 @@ namespace Android.Views
         internal IBinder Token { get; } = new WindowToken();
         public View CurrentFocus { get; internal set; }
         public WindowManagerFlags Flags { get; private set; }
-        public SoftInput SoftInputMode { get; private set; }
         public Drawable Background { get; private set; }
 
         internal static Window Of(View view) => (view.RootView as Decor)?.Window;
@@ -33,8 +32,6 @@ namespace Android.Views
         }
 
         public void AddFlags(WindowManagerFlags flags) => Flags |= flags;
-        public void ClearFlags(WindowManagerFlags flags) => Flags &= ~flags;
-        public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
         public void SetBackgroundDrawable(Drawable drawable) => Background = drawable;
         public void SetBackgroundDrawableResource(int resId) => Background = Content.Context.Resources.GetDrawable(resId);
 

@@ -28,7 +28,6 @@ namespace Android.Widget
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 
         public int Count => adapter?.Count ?? 0;
 
@@ -44,8 +43,6 @@ namespace Android.Widget
             }
         }
 
-        public Java.Lang.Object GetItemAtPosition(int position) => adapter?.GetItem(position);
-
         public bool PerformItemClick(View view, int position, long id)
         {
             if (ItemClick == null)
@@ -54,17 +51,8 @@ namespace Android.Widget
             return true;
         }
 
-        public bool PerformItemLongClick(View view, int position, long id)
-        {
-            var args = new ItemLongClickEventArgs(true, this, view, position, id);
-            ItemLongClick?.Invoke(this, args);
-            return ItemLongClick != null && args.Handled;
-        }
-
         protected void OnItemSelected(int position) =>
             ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, GetChildAt(0), position, adapter?.GetItemId(position) ?? -1));
-
-        protected void OnNothingSelected() => NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
 
         // Every row as a child, in order.
         protected virtual void OnDataChanged()
@@ -117,16 +105,6 @@ namespace Android.Widget
             public ItemSelectedEventArgs(AdapterView parent, View view, int position, long id) : base(parent, view, position, id)
             {
             }
-        }
-
-        public class NothingSelectedEventArgs : EventArgs
-        {
-            public NothingSelectedEventArgs(AdapterView parent)
-            {
-                Parent = parent;
-            }
-
-            public AdapterView Parent { get; }
         }
     }
 }

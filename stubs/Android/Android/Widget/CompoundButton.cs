@@ -66,13 +66,6 @@ namespace Android.Widget
         }
     }
 
-    public class Switch : CompoundButton
-    {
-        public Switch(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
     public class RadioButton : CompoundButton
     {
         public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs)

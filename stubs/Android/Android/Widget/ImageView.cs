@@ -40,12 +40,4 @@ namespace Android.Widget
         public void SetColorFilter(Color color) => ColorFilter = color;
         public void ClearColorFilter() => ColorFilter = null;
     }
-
-    public class ImageButton : ImageView
-    {
-        public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-            Clickable = true;
-        }
-    }
 }

@@ -56,7 +56,6 @@ namespace Android.Widget
     {
         Idle = 0,
         TouchScroll = 1,
-        Fling = 2,
     }
 
     public class ListView : AbsListView
@@ -79,7 +78,6 @@ namespace Android.Widget
         }
 
         public int HeaderViewsCount => headers.Count;
-        public int FooterViewsCount => footers.Count;
 
         public void AddHeaderView(View v) => headers.Add(v);
         public void AddFooterView(View v) => footers.Add(v);

@@ -39,8 +39,6 @@ namespace Android.Widget
             set => RawAdapter = value;
         }
 
-        public Java.Lang.Object SelectedItem => SelectedItemPosition < 0 ? null : GetItemAtPosition(SelectedItemPosition);
-
         public void SetSelection(int position) => SetSelection(position, false);
 
         public void SetSelection(int position, bool animate)

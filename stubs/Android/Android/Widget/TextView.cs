@@ -83,8 +83,6 @@ namespace Android.Widget
         public ImeAction ImeOptions { get; set; }
         public Typeface Typeface { get; set; }
         public int CurrentTextColor { get; private set; } = Color.Black;
-        public float TextSize { get; set; } = 14f;
-        public GravityFlags Gravity { get; set; }
 
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;

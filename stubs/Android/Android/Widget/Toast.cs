@@ -14,7 +14,6 @@ namespace Android.Widget
         public string Text { get; }
 
         public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(text);
-        public static Toast MakeText(Context context, int resId, ToastLength duration) => new Toast(context.GetString(resId));
 
         public void Show() => DeviceHost.Current.ShowToast(Text);
     }

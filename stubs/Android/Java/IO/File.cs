@@ -12,14 +12,8 @@ namespace Java.IO
             AbsolutePath = Path.GetFullPath(path);
         }
 
-        public File(File dir, string name) : this(Path.Combine(dir.AbsolutePath, name))
-        {
-        }
-
         public string AbsolutePath { get; }
         public string Name => Path.GetFileName(AbsolutePath);
-        public bool Exists() => System.IO.File.Exists(AbsolutePath) || Directory.Exists(AbsolutePath);
-        public bool Mkdirs() => Directory.CreateDirectory(AbsolutePath).Exists;
 
         public bool Delete()
         {

@@ -9,9 +9,7 @@ namespace Java.Interop
 
         public JniArgumentValue(bool value) { raw = value ? 1 : 0; }
         public JniArgumentValue(int value) { raw = value; }
-        public JniArgumentValue(long value) { raw = value; }
         public JniArgumentValue(float value) { raw = BitConverter.SingleToInt32Bits(value); }
-        public JniArgumentValue(double value) { raw = BitConverter.DoubleToInt64Bits(value); }
         public JniArgumentValue(IntPtr value) { raw = (long)value; }
     }
 }

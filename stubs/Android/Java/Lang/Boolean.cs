@@ -1,7 +1,6 @@
 // Stand-in for Java.Lang.Boolean of .NET for Android (Mono.Android).
 using System;
 using Android.Runtime;
-using Android.Stubs;
 
 namespace Java.Lang
 {
@@ -10,7 +9,5 @@ namespace Java.Lang
         public Boolean(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer)
         {
         }
-
-        public bool BooleanValue() => (bool)Jni.Target(Handle);
     }
 }

@@ -6,10 +6,6 @@ namespace Java.Lang
 {
     public class Exception : Throwable
     {
-        public Exception()
-        {
-        }
-
         public Exception(string message) : base(message)
         {
         }

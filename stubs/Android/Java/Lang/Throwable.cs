@@ -9,10 +9,6 @@ namespace Java.Lang
     {
         IntPtr handle;
 
-        public Throwable()
-        {
-        }
-
         public Throwable(string message) : base(message)
         {
         }

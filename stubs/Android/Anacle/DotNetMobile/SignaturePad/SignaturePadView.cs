@@ -15,10 +15,6 @@ namespace Anacle.DotNetMobile.SignaturePad
     {
         readonly List<List<PointF>> strokes = new List<List<PointF>>();
 
-        public SignaturePadView(Context context) : base(context)
-        {
-        }
-
         public SignaturePadView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
@@ -29,7 +25,6 @@ namespace Anacle.DotNetMobile.SignaturePad
         public string SignaturePromptText { get; set; } = "X";
         public string CaptionText { get; set; } = "Sign here";
         public string ClearLabelText { get; set; } = "Clear";
-        public bool IsBlank => strokes.Count == 0;
         public IReadOnlyList<IReadOnlyList<PointF>> Strokes => strokes;
 
         public override bool OnTouchEvent(MotionEvent e)

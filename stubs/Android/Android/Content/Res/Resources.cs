@@ -11,7 +11,6 @@ namespace Android.Content.Res
         internal static readonly Resources App = new Resources();
 
         public DisplayMetrics DisplayMetrics { get; } = new DisplayMetrics();
-        public Configuration Configuration { get; } = new Configuration();
 
         public string GetString(int id) => AppResources.Value(id) ?? throw new NotFoundException("String resource ID #0x" + id.ToString("x"));
 

@@ -24,9 +24,5 @@ namespace Android.Content.Res
             var id = value == null ? 0 : AppResources.Id(value);
             return id == 0 ? null : Resources.App.GetDrawable(id);
         }
-
-        public void Recycle()
-        {
-        }
     }
 }

@@ -15,12 +15,5 @@ namespace Android.Gms.Common
     public class ConnectionResult : Java.Lang.Object
     {
         public const int Success = 0;
-
-        public ConnectionResult(int statusCode)
-        {
-            ErrorCode = statusCode;
-        }
-
-        public int ErrorCode { get; }
     }
 }

@@ -15,7 +15,6 @@ namespace Android.Gms.Location
         sealed class FusedLocationProvider : Java.Lang.Object, IFusedLocationProviderApi
         {
             readonly List<ILocationListener> listeners = new List<ILocationListener>();
-            Android.Locations.Location last;
 
             public void RequestLocationUpdates(GoogleApiClient client, LocationRequest request, ILocationListener listener)
             {
@@ -25,11 +24,8 @@ namespace Android.Gms.Location
 
             public void RemoveLocationUpdates(GoogleApiClient client, ILocationListener listener) => listeners.Remove(listener);
 
-            public Android.Locations.Location GetLastLocation(GoogleApiClient client) => last;
-
             public void SetMockLocation(GoogleApiClient client, Android.Locations.Location location)
             {
-                last = location;
                 foreach (var l in listeners.ToList())
                     l.OnLocationChanged(location);
             }
@@ -40,7 +36,6 @@ namespace Android.Gms.Location
     {
         void RequestLocationUpdates(GoogleApiClient client, LocationRequest request, ILocationListener listener);
         void RemoveLocationUpdates(GoogleApiClient client, ILocationListener listener);
-        Android.Locations.Location GetLastLocation(GoogleApiClient client);
 
         // The device's position changed (the device's "location" command).
         void SetMockLocation(GoogleApiClient client, Android.Locations.Location location);

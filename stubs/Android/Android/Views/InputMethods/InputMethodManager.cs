@@ -30,7 +30,6 @@ namespace Android.Views.InputMethods
     [Flags]
     public enum ShowFlags
     {
-        Implicit = 1,
         Forced = 2,
     }
 
@@ -44,7 +43,6 @@ namespace Android.Views.InputMethods
     public enum ImeAction
     {
         ImeNull = 0,
-        None = 1,
         Go = 2,
         Search = 3,
         Send = 4,

@@ -1,6 +1,4 @@
 // Stand-in for AndroidX.AppCompat.App.AppCompatActivity (Xamarin.AndroidX.AppCompat).
-using System;
-using Android.Runtime;
 using AndroidX.Fragment.App;
 
 namespace AndroidX.AppCompat.App
@@ -8,10 +6,6 @@ namespace AndroidX.AppCompat.App
     public class AppCompatActivity : FragmentActivity
     {
         public AppCompatActivity()
-        {
-        }
-
-        protected AppCompatActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
     }

@@ -1,14 +1,7 @@
-// Stand-in for AndroidX.AppCompat.Widget.Toolbar (Xamarin.AndroidX.AppCompat).
-using Android.Content;
-using Android.Util;
-using Android.Views;
-
+// Stand-in for AndroidX.AppCompat.Widget of Xamarin.AndroidX.AppCompat (ChecklistView imports the namespace).
 namespace AndroidX.AppCompat.Widget
 {
-    public class Toolbar : ViewGroup
+    public sealed class Toolbar : Java.Lang.Object
     {
-        public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
     }
 }

@@ -1,14 +1,8 @@
-// Stand-in for AndroidX.CoordinatorLayout.Widget.CoordinatorLayout (Xamarin.AndroidX.CoordinatorLayout).
-using Android.Content;
-using Android.Util;
-using Android.Views;
-
+// Stand-in for AndroidX.CoordinatorLayout.Widget of Xamarin.AndroidX.CoordinatorLayout (CreateClaimView imports
+// the namespace).
 namespace AndroidX.CoordinatorLayout.Widget
 {
-    public class CoordinatorLayout : ViewGroup
+    public sealed class CoordinatorLayout : Java.Lang.Object
     {
-        public CoordinatorLayout(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
     }
 }

@@ -1,10 +1,8 @@
 // Stand-in for AndroidX.Fragment.App.DialogFragment (Xamarin.AndroidX.Fragment): a fragment shown in its own
 // dialog (made by OnCreateDialog, its content the fragment's view), shown when the fragment starts.
-using System;
 using Android.App;
 using Android.Content;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
 
 namespace AndroidX.Fragment.App
@@ -17,15 +15,9 @@ namespace AndroidX.Fragment.App
         {
         }
 
-        protected DialogFragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-        }
-
         public Dialog Dialog { get; private set; }
         public bool Cancelable { get; set; } = true;
         public int Theme { get; private set; }
-
-        public void SetStyle(int style, int theme) => Theme = theme;
 
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity, Theme);
         public virtual void OnCancel(IDialogInterface dialog) { }

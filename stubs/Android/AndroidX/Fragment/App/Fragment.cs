@@ -4,7 +4,6 @@ using System;
 using Android.Content;
 using Android.Content.Res;
 using Android.OS;
-using Android.Runtime;
 using Android.Views;
 
 namespace AndroidX.Fragment.App
@@ -21,26 +20,17 @@ namespace AndroidX.Fragment.App
         {
         }
 
-        protected Fragment(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
-        }
-
         public FragmentActivity Activity => activity;
-        public Context Context => activity;
         public Bundle Arguments { get; set; }
         public FragmentManager FragmentManager => manager;
         public FragmentManager ChildFragmentManager => child ??= new FragmentManager(activity, this);
         public Fragment ParentFragment { get; internal set; }
         public Resources Resources => activity.Resources;
-        public LayoutInflater LayoutInflater => LayoutInflater.FromContext(activity);
         public View View { get; internal set; }
         public string Tag { get; internal set; }
         public int Id { get; internal set; }
         public bool RetainInstance { get; set; }
-        public bool IsAdded => manager != null;
         public bool IsDetached => manager == null && created;
-        public bool IsVisible => View?.IsShown == true;
-        public bool IsResumed => state == 3;
 
         public virtual void OnAttach(Context context) { }
         public virtual void OnCreate(Bundle savedInstanceState) { }
@@ -53,8 +43,6 @@ namespace AndroidX.Fragment.App
         public virtual void OnDestroyView() { }
         public virtual void OnDestroy() { }
         public virtual void OnDetach() { }
-
-        public void StartActivity(Intent intent) => activity.StartActivity(intent);
 
         internal void Create()
         {

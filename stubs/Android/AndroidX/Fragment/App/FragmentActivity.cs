@@ -1,9 +1,7 @@
 // Stand-in for AndroidX.Fragment.App.FragmentActivity (Xamarin.AndroidX.Fragment): an activity whose lifecycle
 // carries its fragments along; Back pops the fragment back stack first.
-using System;
 using Android.App;
 using Android.OS;
-using Android.Runtime;
 
 namespace AndroidX.Fragment.App
 {
@@ -12,10 +10,6 @@ namespace AndroidX.Fragment.App
         FragmentManager fragments;
 
         public FragmentActivity()
-        {
-        }
-
-        protected FragmentActivity(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
 

@@ -30,13 +30,10 @@ namespace AndroidX.Fragment.App
         }
 
         public IList<Fragment> Fragments => added.ToList();
-        public int BackStackEntryCount => backStack.Count;
 
         public FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
         public Fragment FindFragmentByTag(string tag) => added.LastOrDefault(f => f.Tag == tag);
         public Fragment FindFragmentById(int id) => added.LastOrDefault(f => f.Id == id);
-
-        public void PopBackStack() => PopBackStackImmediate();
 
         public bool PopBackStackImmediate()
         {

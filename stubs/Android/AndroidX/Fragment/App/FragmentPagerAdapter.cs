@@ -1,8 +1,6 @@
 // Stand-in for AndroidX.Fragment.App.FragmentPagerAdapter (Xamarin.AndroidX.Fragment): a page's fragment is
 // added to the pager (its container) the first time the page is shown.
-using System;
 using AndroidX.ViewPager.Widget;
-using Android.Runtime;
 using Android.Views;
 
 namespace AndroidX.Fragment.App
@@ -14,10 +12,6 @@ namespace AndroidX.Fragment.App
         protected FragmentPagerAdapter(FragmentManager fm)
         {
             manager = fm;
-        }
-
-        protected FragmentPagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
-        {
         }
 
         public abstract Fragment GetItem(int position);

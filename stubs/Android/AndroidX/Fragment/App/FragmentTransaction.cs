@@ -23,7 +23,6 @@ namespace AndroidX.Fragment.App
 
         public string BackStackName { get; private set; }
         public bool IsAddedToBackStack { get; private set; }
-        public IReadOnlyList<Fragment> AddedFragments => addedFragments;
 
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Op(() =>
         {
@@ -32,8 +31,6 @@ namespace AndroidX.Fragment.App
         });
 
         public FragmentTransaction Add(Fragment fragment, string tag) => Add(0, fragment, tag);
-
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Replace(containerViewId, fragment, null);
 
         public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Op(() =>
         {
@@ -71,8 +68,6 @@ namespace AndroidX.Fragment.App
             DeviceHost.Current.Commit(this);
             return 0;
         }
-
-        public int CommitAllowingStateLoss() => Commit();
 
         public void CommitNow() => Run();
 

@@ -2,7 +2,6 @@
 // other pages' views stay in it hidden.
 using System;
 using Android.Content;
-using Android.Runtime;
 using Android.Util;
 using Android.Views;
 
@@ -70,10 +69,6 @@ namespace AndroidX.ViewPager.Widget
     public abstract class PagerAdapter : Java.Lang.Object
     {
         protected PagerAdapter()
-        {
-        }
-
-        protected PagerAdapter(IntPtr javaReference, JniHandleOwnership transfer) : base(javaReference, transfer)
         {
         }
 

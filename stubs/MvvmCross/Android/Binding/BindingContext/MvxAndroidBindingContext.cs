@@ -51,8 +51,6 @@ namespace MvvmCross.Platforms.Android.Binding.BindingContext
                 mInflater = inflater;
             }
 
-            public View OnCreateView(string name, Context context, IAttributeSet attrs) => OnCreateView(null, name, context, attrs);
-
             public View OnCreateView(View parent, string name, Context context, IAttributeSet attrs)
             {
                 var view = mInflater.CreateView(name, null, attrs);

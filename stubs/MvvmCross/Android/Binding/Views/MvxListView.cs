@@ -1,6 +1,6 @@
 // Stand-in for MvvmCross.Platforms.Android.Binding.Views.MvxListView of MvvmCross 9.0: a list whose rows come from
-// ItemsSource through an MvxAdapter and the item template of the layout; a row tap (or long tap) runs the bound
-// ItemClick (ItemLongClick) command with the row's item.
+// ItemsSource through an MvxAdapter and the item template of the layout; a row tap runs the bound
+// ItemClick command with the row's item.
 using System.Collections;
 using System.Windows.Input;
 using Android.Content;
@@ -21,7 +21,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             adapter.ItemTemplateId = MvxAttributeHelpers.ReadListItemTemplateId(context, attrs);
             Adapter = adapter;
             base.ItemClick += (s, e) => Execute(ItemClick, e.Position);
-            base.ItemLongClick += (s, e) => e.Handled = Execute(ItemLongClick, e.Position);
         }
 
         public new IMvxAdapter Adapter
@@ -38,8 +37,6 @@ namespace MvvmCross.Platforms.Android.Binding.Views
         }
 
         public new ICommand ItemClick { get; set; }
-
-        public new ICommand ItemLongClick { get; set; }
 
         private bool Execute(ICommand command, int position)
         {

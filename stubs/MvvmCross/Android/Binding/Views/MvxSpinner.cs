@@ -59,7 +59,7 @@ namespace MvvmCross.Platforms.Android.Binding.Views
             set => Adapter.ItemsSource = value;
         }
 
-        public new object SelectedItem
+        public object SelectedItem
         {
             get => mSelectedItem;
             set

@@ -1,14 +1,7 @@
-// Stand-in for Google.Android.Material.Navigation.NavigationView (Xamarin.Google.Android.Material).
-using Android.Content;
-using Android.Util;
-using Android.Widget;
-
+// Stand-in for Google.Android.Material.Navigation of Xamarin.Google.Android.Material (MainView imports the namespace).
 namespace Google.Android.Material.Navigation
 {
-    public class NavigationView : FrameLayout
+    public sealed class NavigationView : Java.Lang.Object
     {
-        public NavigationView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
     }
 }

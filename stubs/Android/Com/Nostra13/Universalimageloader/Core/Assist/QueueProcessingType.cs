@@ -4,6 +4,5 @@ namespace Com.Nostra13.Universalimageloader.Core.Assist
     public enum QueueProcessingType
     {
         Fifo,
-        Lifo,
     }
 }

@@ -1,11 +1,9 @@
 // Stand-in for Com.Nostra13.Universalimageloader.Core.Process.IBitmapProcessor (Universal Image Loader binding).
-using Android.Graphics;
 using Android.Runtime;
 
 namespace Com.Nostra13.Universalimageloader.Core.Process
 {
     public interface IBitmapProcessor : IJavaObject
     {
-        Bitmap Process(Bitmap bitmap);
     }
 }
