@@ -3,11 +3,10 @@ using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
-using ApiServer;
-using Microsoft.Extensions.DependencyInjection;
 using SkiaSharp;
 using Xunit;
 using static ApiServer.Store;
+using static Velvivex.Tests.TestServer;
 
 namespace Velvivex.Tests
 {
@@ -17,8 +16,6 @@ namespace Velvivex.Tests
         static readonly string Yesterday = Day(-1);
 
         static string Day(int days) => DateTime.Today.AddDays(days).ToString("yyyy-MM-dd");
-
-        static Store Server => TestServer.App.Services.GetRequiredService<Store>();
 
         // The claim whose number the screen shows, as the server holds it.
         static JsonObject ClaimOn(string screen)

@@ -4,9 +4,9 @@ using System.Text;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using ApiServer;
-using Microsoft.Extensions.DependencyInjection;
 using SkiaSharp;
 using Xunit;
+using static Velvivex.Tests.TestServer;
 
 namespace Velvivex.Tests
 {
@@ -15,7 +15,6 @@ namespace Velvivex.Tests
     public class JobsTests
     {
         static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");
-        static Store Server => TestServer.App.Services.GetRequiredService<Store>();
         static JsonObject Job(string number) => Server.Jobs.Single(j => Store.S(j, "ObjectNumber") == number);
 
         // A job of sup1's on Lift A (North) or Lift A (East), with the given status, service and technicians.

@@ -1,34 +1,19 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Net.Http.Json;
-using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using ApiServer;
-using Microsoft.Extensions.DependencyInjection;
 using Xunit;
+using static Velvivex.Tests.TestServer;
 
 namespace Velvivex.Tests
 {
     /// <summary>The Main screen, its menu, duty and route, the three lists, location, app state and push token, on the device.</summary>
     public class MainAndListsTests
     {
-        static Store Server => TestServer.App.Services.GetRequiredService<Store>();
-
         static JsonObject User(string login) => Server.Users.First(u => Store.S(u, "LoginName") == login);
-
-        // A client of the test server signed in as the user.
-        static async Task<HttpClient> Api(string user, string password)
-        {
-            var http = new HttpClient { BaseAddress = new Uri(TestServer.ApiRoot + "/") };
-            var info = JsonNode.Parse(await (await http.PostAsJsonAsync("session/logon", new { UserName = user, Password = password })).Content.ReadAsStringAsync());
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic",
-                Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":" + info["UserData"]["SessionKey"])));
-            return http;
-        }
 
         [Fact]
         public void A_technician_picks_a_route_signs_on_and_off_duty_signs_out_of_the_route_and_logs_out()

@@ -1,11 +1,7 @@
 using System;
 using System.Globalization;
-using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Net.Http.Json;
-using System.Text;
 using System.Text.Json;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -17,7 +13,7 @@ namespace Velvivex.Tests
         [Fact]
         public void Map_shows_where_technicians_are_opens_ones_job_and_finds_one_by_search()
         {
-            Post("tech2", "tech2pass", "/work/updatelocationoftechnician", new { LocationLat = "1.3401", LocationLong = "103.9602" });
+            Post("tech2", "tech2pass", "work/updatelocationoftechnician", new { LocationLat = "1.3401", LocationLong = "103.9602" });
             using var app = new AppOnDevice();
 
             var marker = Regex.Match(app.LogIn("sup1", "sup1pass"), @"\[(\d+)\] marker ""u-tech2"" 1\.3401,103\.9602");
@@ -33,13 +29,13 @@ namespace Velvivex.Tests
             var found = app.Send("tap et_search", "type search_view_text bel", "ime search_view_text search", "item lvTechnicians 0");
             Assert.Contains("et_search TextView \"Bella Lim\"", found);
             Assert.Contains("camera=1.3401,103.9602 zoom=13", found);
-            Post("tech2", "tech2pass", "/work/updatelocationoftechnician", new { LocationLat = "1.3691", LocationLong = "103.9496" });
+            Post("tech2", "tech2pass", "work/updatelocationoftechnician", new { LocationLat = "1.3691", LocationLong = "103.9496" });
         }
 
         [Fact]
         public void Equipment_movement_report_lists_the_callbacks_the_server_dates_by_creation()
         {
-            Post("sup1", "sup1pass", "/job", new
+            Post("sup1", "sup1pass", "job", new
             {
                 RouteID = "r-west", EquipmentID = "e-mw1", TypeOfWorkID = "tow-repair", TypeOfServiceID = "tos-cb",
                 WorkDescription = "Handrail stops (movement report)", ScheduledStartDateTime = DateTime.Today.AddDays(5).ToString("yyyy-MM-dd'T'09:00:00")
@@ -56,7 +52,7 @@ namespace Velvivex.Tests
         [Fact]
         public void Weekly_summary_chart_counts_the_servers_jobs_of_the_route_and_type()
         {
-            Post("sup1", "sup1pass", "/job", new
+            Post("sup1", "sup1pass", "job", new
             {
                 RouteID = "r-west", EquipmentID = "e-mw1", TypeOfWorkID = "tow-maint", TypeOfServiceID = "tos-nlt",
                 WorkDescription = "No load test (summary)", ScheduledStartDateTime = DateTime.Today.ToString("yyyy-MM-dd'T'10:00:00")
@@ -76,12 +72,8 @@ namespace Velvivex.Tests
         // One post to the test server with a session of the given user, as the app makes it.
         private static void Post(string user, string password, string path, object body)
         {
-            using var http = new HttpClient();
-            var login = http.PostAsJsonAsync(TestServer.ApiRoot + "/session/logon", new { UserName = user, Password = password }).Result
-                .Content.ReadFromJsonAsync<JsonNode>().Result;
-            var request = new HttpRequestMessage(HttpMethod.Post, TestServer.ApiRoot + path) { Content = JsonContent.Create(body, options: new JsonSerializerOptions()) };
-            request.Headers.Authorization = new AuthenticationHeaderValue("Basic", Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":" + login["UserData"]["SessionKey"])));
-            http.Send(request).EnsureSuccessStatusCode();
+            using var http = TestServer.Api(user, password).Result;
+            http.PostAsync(path, JsonContent.Create(body, options: new JsonSerializerOptions())).Result.EnsureSuccessStatusCode();
         }
     }
 }

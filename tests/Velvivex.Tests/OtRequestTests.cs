@@ -5,7 +5,6 @@ using System.Net.Http.Json;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using ApiServer;
-using Microsoft.Extensions.DependencyInjection;
 using Xunit;
 
 namespace Velvivex.Tests
@@ -14,7 +13,7 @@ namespace Velvivex.Tests
     public class OtRequestTests
     {
         static JsonObject OnServer(string number) =>
-            TestServer.App.Services.GetRequiredService<Store>().OTRequests.Single(o => Store.S(o, "ObjectNumber") == number);
+            TestServer.Server.OTRequests.Single(o => Store.S(o, "ObjectNumber") == number);
 
         // The supervisor's OT request list, from the launcher.
         static AppOnDevice SupervisorOnOtRequests()

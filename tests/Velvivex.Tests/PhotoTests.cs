@@ -1,32 +1,23 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Net.Http.Json;
-using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
-using ApiServer;
-using Microsoft.Extensions.DependencyInjection;
 using SkiaSharp;
 using Xunit;
 using static ApiServer.Store;
+using static Velvivex.Tests.TestServer;
 
 namespace Velvivex.Tests
 {
     /// <summary>J10, J11: a job's attachments, and photos taken through the photo editor, on the device.</summary>
     public class PhotoTests
     {
-        static Store Server => TestServer.App.Services.GetRequiredService<Store>();
-
         // tech2's own draft job (deleted with its attachments at the end), opened on the device from My Jobs.
         static async Task OnNewJob(AppOnDevice app, Action<string> test)
         {
-            using var http = new HttpClient { BaseAddress = new Uri(TestServer.ApiRoot + "/") };
-            var info = JsonNode.Parse(await (await http.PostAsJsonAsync("session/logon", new { UserName = "tech2", Password = "tech2pass" })).Content.ReadAsStringAsync());
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic",
-                Convert.ToBase64String(Encoding.UTF8.GetBytes("tech2:" + info["UserData"]["SessionKey"])));
+            using var http = await Api("tech2", "tech2pass");
             var job = await (await http.PostAsJsonAsync("job", new { RouteID = "r-east", EquipmentID = "e-310a", TypeOfWorkID = "tow-repair", TypeOfServiceID = "tos-cb", WorkDescription = "Photos" }))
                 .Content.ReadFromJsonAsync<JsonObject>();
             try

@@ -1,6 +1,14 @@
 using System;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Net.Http.Json;
 using System.Runtime.CompilerServices;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using ApiServer;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 
 namespace Velvivex.Tests
 {
@@ -16,6 +24,19 @@ namespace Velvivex.Tests
         public static WebApplication App { get; private set; }
         public static string Url { get; private set; }
         public static string ApiRoot => Url + "/mws/api";
+
+        // The server's store, which tests read and seed.
+        public static Store Server => App.Services.GetRequiredService<Store>();
+
+        // A client of the server signed in as the user, as the app signs in.
+        public static async Task<HttpClient> Api(string user, string password)
+        {
+            var http = new HttpClient { BaseAddress = new Uri(ApiRoot + "/") };
+            var info = JsonNode.Parse(await (await http.PostAsJsonAsync("session/logon", new { UserName = user, Password = password })).Content.ReadAsStringAsync());
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Basic",
+                Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":" + info["UserData"]["SessionKey"])));
+            return http;
+        }
 
         [ModuleInitializer]
         internal static void Start()
