@@ -112,28 +112,21 @@ namespace PhotoEditorJava
             textView.SetTextColor(new Color(colorCode));
         }
 
-        public bool undo()
-        {
-            if (added.Count == 0)
-                return false;
-            var last = added[^1];
-            added.RemoveAt(added.Count - 1);
-            redone.Add(last);
-            Show(last, false);
-            Notify("onRemoveViewListener", "(" + Listener + "I)V", last is TextView ? ViewType.TEXT : ViewType.BRUSH_DRAWING, added.Count);
-            return added.Count != 0;
-        }
+        public bool undo() => Move(added, redone, false, "onRemoveViewListener") && added.Count != 0;
 
-        public bool redo()
+        public bool redo() => Move(redone, added, true, "onAddViewListener") && redone.Count != 0;
+
+        // The last stroke or text of one list goes to the other, shown or hidden, and the listener hears of it.
+        bool Move(List<object> from, List<object> to, bool visible, string callback)
         {
-            if (redone.Count == 0)
+            if (from.Count == 0)
                 return false;
-            var last = redone[^1];
-            redone.RemoveAt(redone.Count - 1);
-            added.Add(last);
-            Show(last, true);
-            Notify("onAddViewListener", "(" + Listener + "I)V", last is TextView ? ViewType.TEXT : ViewType.BRUSH_DRAWING, added.Count);
-            return redone.Count != 0;
+            var last = from[^1];
+            from.RemoveAt(from.Count - 1);
+            to.Add(last);
+            Show(last, visible);
+            Notify(callback, "(" + Listener + "I)V", last is TextView ? ViewType.TEXT : ViewType.BRUSH_DRAWING, added.Count);
+            return true;
         }
 
         void Show(object item, bool visible)
