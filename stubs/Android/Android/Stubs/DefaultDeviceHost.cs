@@ -1,5 +1,5 @@
-// The host used until a device program sets its own: runs fragment transactions at once, grants permissions
-// and prints toasts; starting activities is left to a device.
+// Part of the Android stand-in: the host used until a device program sets its own. It runs fragment transactions
+// at once, grants permissions and prints toasts; starting activities is left to a device.
 using System;
 using Android.App;
 using Android.Content;

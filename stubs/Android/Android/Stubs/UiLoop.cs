@@ -1,5 +1,6 @@
-// The device's one UI thread: a single-threaded SynchronizationContext (the main looper) that the device runs.
-// It counts the async operations in flight (async void methods report theirs).
+// Part of the Android stand-in, for the main looper: the device's one UI thread, a single-threaded
+// SynchronizationContext that the device runs; it counts the async operations in flight (async void methods
+// report theirs).
 using System;
 using System.Collections.Concurrent;
 using System.Threading;
