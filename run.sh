@@ -16,7 +16,8 @@ for _ in $(seq 100); do
     (exec 3<>"/dev/tcp/127.0.0.1/$port") 2>/dev/null && break
     sleep 0.2
 done
-export VELVIVEX_API_ROOT="http://127.0.0.1:$port/mws/api" VELVIVEX_OIDC_ROOT="http://127.0.0.1:$port/oidc"
+export VELVIVEX_API_ROOT="http://127.0.0.1:$port/mws/api" VELVIVEX_OIDC_ROOT="http://127.0.0.1:$port/oidc" \
+    VELVIVEX_MAPS_ROOT="http://127.0.0.1:$port"
 if [ $# -eq 0 ]; then
     dotnet "stubs/Device/$out/Device.dll" --data .device/data
 fi

@@ -50,6 +50,7 @@ namespace ApiServer
             ClaimEndpoints.Map(api, store);
             AttachmentEndpoints.Map(api, store);
             OidcEndpoints.Map(root.MapGroup("/oidc"), store);
+            MapsEndpoints.Map(root.MapGroup("/maps"), store);
             return app;
         }
 

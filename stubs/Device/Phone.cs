@@ -172,8 +172,10 @@ namespace Device
         {
             dialogs.Remove(dialog);
             dialogs.Add(dialog);
-            if (dialog is AlertDialog a && !(dialog is DatePickerDialog) && !(dialog is TimePickerDialog))
-                Event("ALERT: " + string.Join(": ", new[] { a.Title?.Text, a.Message?.Text }.Where(t => !string.IsNullOrEmpty(t))));
+            var text = dialog is AlertDialog a && !(dialog is DatePickerDialog) && !(dialog is TimePickerDialog)
+                ? string.Join(": ", new[] { a.Title?.Text, a.Message?.Text }.Where(t => !string.IsNullOrEmpty(t))) : "";
+            if (text != "")
+                Event("ALERT: " + text);
         }
 
         public void DismissDialog(Dialog dialog) => dialogs.Remove(dialog);

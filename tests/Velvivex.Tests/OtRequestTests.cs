@@ -71,7 +71,8 @@ namespace Velvivex.Tests
         public async Task Supervisor_rejects_a_pending_OT_request_opened_from_the_list()
         {
             var start = DateTime.Today.AddDays(9).AddHours(18);
-            var response = await new HttpClient().PostAsJsonAsync(TestServer.ApiRoot + "/otrequest", new
+            using var http = await TestServer.Api("sup1", "sup1pass");
+            var response = await http.PostAsJsonAsync("otrequest", new
             {
                 otJobTypeID = "otj-breakdown", technicianID = "u-tech1", otType = 1, startDateTime = start, endDateTime = start.AddHours(2),
                 reasonForOTID = "otr-urgent", CurrentActivity = "SubmitForApproval", Remarks = "", isChargeableToCustomer = 0

@@ -44,6 +44,7 @@ namespace Velvivex.Tests
             (App, Url) = ApiServer.ApiHost.StartAsync().GetAwaiter().GetResult();
             Environment.SetEnvironmentVariable("VELVIVEX_API_ROOT", ApiRoot);
             Environment.SetEnvironmentVariable("VELVIVEX_OIDC_ROOT", Url + "/oidc");
+            Environment.SetEnvironmentVariable("VELVIVEX_MAPS_ROOT", Url);
             AppDomain.CurrentDomain.ProcessExit += (_, _) => App.StopAsync().GetAwaiter().GetResult();
         }
     }

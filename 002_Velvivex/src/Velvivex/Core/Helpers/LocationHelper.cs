@@ -26,12 +26,16 @@ namespace Velvivex.Core.Helpers
         /// key.
         /// </summary>
         const string BrowserKey = "YOUR_GOOGLE_MAPS_API_KEY";
+        /// <summary>
+        /// VELVIVEX_MAPS_ROOT, when set, points the geocoding at a maps service on this machine.
+        /// </summary>
+        static readonly string MapsRoot = Environment.GetEnvironmentVariable("VELVIVEX_MAPS_ROOT") ?? "https://maps.googleapis.com";
 
         public static async Task<string> GetStreetByLatLng(double lat, double lng)
         {
             // Coordinates are formatted with en-US culture so the decimal separator is always a
             // dot; a comma-decimal culture would turn 1,5 into an extra query value.
-            var url = $"https://maps.googleapis.com/maps/api/geocode/json?latlng={lat.ToString(new CultureInfo("en-US"))},{lng.ToString(new CultureInfo("en-US"))}&key={BrowserKey}";
+            var url = $"{MapsRoot}/maps/api/geocode/json?latlng={lat.ToString(new CultureInfo("en-US"))},{lng.ToString(new CultureInfo("en-US"))}&key={BrowserKey}";
             try
             {
                 var result = await url.GetJsonAsync<AddressFromLatLngReponse>();
@@ -102,7 +106,7 @@ namespace Velvivex.Core.Helpers
         /// </summary>
         public static async Task<Tuple<string, string>> GetAddressesFromLatLng(double lat, double lng)
         {
-            var url = $"https://maps.googleapis.com/maps/api/geocode/json?latlng={lat.ToString(new CultureInfo("en-US"))},{lng.ToString(new CultureInfo("en-US"))}&key={BrowserKey}";
+            var url = $"{MapsRoot}/maps/api/geocode/json?latlng={lat.ToString(new CultureInfo("en-US"))},{lng.ToString(new CultureInfo("en-US"))}&key={BrowserKey}";
             try
             {
                 var result = await url.GetJsonAsync<AddressFromLatLngReponse>();
@@ -155,7 +159,7 @@ namespace Velvivex.Core.Helpers
 
         public static async Task<string> GetAddressFromLatLng(double lat, double lng)
         {
-            var url = $"https://maps.googleapis.com/maps/api/geocode/json?latlng={lat.ToString(new CultureInfo("en-US"))},{lng.ToString(new CultureInfo("en-US"))}&key={BrowserKey}";
+            var url = $"{MapsRoot}/maps/api/geocode/json?latlng={lat.ToString(new CultureInfo("en-US"))},{lng.ToString(new CultureInfo("en-US"))}&key={BrowserKey}";
             try
             {
                 var result = await url.GetJsonAsync<AddressFromLatLngReponse>();
@@ -184,7 +188,7 @@ namespace Velvivex.Core.Helpers
         /// </summary>
         public static async Task<Tuple<string, string>> GetUSAddresses(double lat, double lng)
         {
-            var url = $"https://maps.googleapis.com/maps/api/geocode/json?latlng={lat.ToString(new CultureInfo("en-US"))},{lng.ToString(new CultureInfo("en-US"))}&key={BrowserKey}";
+            var url = $"{MapsRoot}/maps/api/geocode/json?latlng={lat.ToString(new CultureInfo("en-US"))},{lng.ToString(new CultureInfo("en-US"))}&key={BrowserKey}";
             try
             {
                 var result = await url.GetJsonAsync<AddressFromLatLngReponse>();
