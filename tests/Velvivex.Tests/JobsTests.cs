@@ -97,13 +97,8 @@ namespace Velvivex.Tests
             var number = NewJob("PendingExecution", "tos-cb", true, "u-tech1");
             var job = Job(number);
             job["AcknowledgementDateTime"] = Store.Now;
-            foreach (var (type, action) in new[] { ("at-before", (string)null), ("at-after", "FinalEnd") })
-                Server.Attachments.Add(new JsonObject
-                {
-                    ["ObjectID"] = Server.NewId(), ["SourceID"] = Store.S(job, "ObjectID"), ["SourceType"] = "OWork", ["AttachmentTypeID"] = type,
-                    ["ContentType"] = "image/png", ["ActionType"] = action, ["CreatedDateTime"] = Store.Now
-                });
             using var app = new AppOnDevice();
+            var photo = PhotoTests.Png(app, "lift.png", 320, 240, SKColors.Gray);
             var main = app.LogIn("tech1", "tech1pass");
             if (main.Contains("SIGN ON DUTY"))
                 app.Send("tap main_container_alarm_button", "item lvRoutes 0", "tap btn_done");
@@ -111,15 +106,22 @@ namespace Velvivex.Tests
                 app.Send("tap main_container_my_job_button");
             Assert.Contains(number, app.Send("item lvJobs 0"));
 
-            app.Send("tap btn_start", "tap btn_pause", "tap btn_start", "tap btn_oms", "type bd_defect_cause Sensor worn", "tap btn_submit",
+            // With no Before Image, START opens the upload popup on that type; its upload starts the job.
+            Assert.Contains("[1]* \"Before Image\"", app.Send("tap btn_start"));
+            Assert.Contains("TOAST: Submitted!", app.Send("tap btnUploadFile", "perm grant", "camera " + photo, "tap imgSaveEditImage", "tap btn_done"));
+            app.Send("tap btn_pause", "tap btn_start", "tap btn_oms", "type bd_defect_cause Sensor worn", "tap btn_submit",
                 "tap btn_start", "tap btn_stop");
             Assert.Contains("TOAST: Breakdown Code is required", app.Send("type bd_defect_cause Sensor worn", "tap btn_submit"));
-            app.Send("item bd_code 1", "item bd_sub_code 1", "tap btn_submit", "button Confirm");
+            var popup = app.Send("item bd_code 1", "item bd_sub_code 1", "tap btn_submit", "button Confirm");
+            Assert.Contains("[2]* \"After Image\"", popup);
+            Assert.Contains("\"1 items total\"", popup);
+            app.Send("tap btnUploadFile", "camera " + photo, "tap imgSaveEditImage", "tap btn_done");
             Assert.Contains("\"Final End\"", app.Send("tap tv_all_tabs", "tap tabTechnicianTrackingHistory"));
 
             Assert.Contains("tv_title TextView \"Pending Closure\"", app.Send("tap button_container", "button Proceed"));
             Assert.Equal(new[] { "Start", "Break", "Start", "OMS", "Start", "Final End" },
                 Server.Movements.Where(m => Store.S(m, "JobID") == Store.S(job, "ObjectID")).Select(m => Store.S(m, "Status")));
+            Assert.Equal(new[] { "at-before", "at-after" }, Server.Attachments.Where(a => Store.S(a, "SourceID") == Store.S(job, "ObjectID")).Select(a => Store.S(a, "AttachmentTypeID")));
             Assert.Equal(("bd-mech", "bds-motor", "Sensor worn"), (Store.S(job, "BreakdownCodeID"), Store.S(job, "BreakdownSubCodeID"), Store.S(job, "DefectCause")));
         }
 

@@ -33,7 +33,7 @@ namespace Velvivex.Tests
         }
 
         // A picture for the camera or gallery, in the device's data folder (removed with it).
-        static string Png(AppOnDevice app, string name, int width, int height, SKColor color)
+        internal static string Png(AppOnDevice app, string name, int width, int height, SKColor color)
         {
             var path = Path.Combine(app.DataDir, name);
             using var bitmap = new SKBitmap(width, height);
@@ -49,7 +49,7 @@ namespace Velvivex.Tests
             Enumerable.Range(x, width).Any(i => Enumerable.Range(y, height).Any(j => like(image.GetPixel(i, j))));
 
         [Fact]
-        public async Task A_photo_edited_with_brush_eraser_text_undo_and_redo_is_saved_watermarked_to_the_job()
+        public async Task A_photo_edited_with_two_brush_colours_eraser_text_undo_and_redo_is_saved_as_a_watermarked_jpeg_to_the_job()
         {
             using var app = new AppOnDevice();
             var photo = Png(app, "photo.png", 640, 480, new SKColor(60, 60, 140));
@@ -65,19 +65,24 @@ namespace Velvivex.Tests
                 app.Send("item rvConstraintTools 2", "draw photoEditorView 320,40 320,160");
                 app.Send("item rvConstraintTools 1", "type add_text_edit_text Door", "tap add_text_done_tv");
                 Assert.Contains("tvPhotoEditorText TextView \"Door jammed\"", app.Send("tap tvPhotoEditorText", "type add_text_edit_text Door jammed", "tap add_text_done_tv"));
+                // Brush again: its sheet shows again, and the third stroke takes another colour.
+                app.Send("item rvConstraintTools 0", "item rvColors 2", "draw photoEditorView 40,400 600,400");
 
                 app.Send("tap imgSaveEditImage", "type txtFileDescription Lift door");
                 Assert.Contains("TOAST: Added!", app.Send("tap btn_done"));
                 var stored = Server.Attachments.Single(a => S(a, "SourceID") == job);
                 Assert.Equal("at-before", S(stored, "AttachmentTypeID"));
                 Assert.StartsWith("Lift door # ", S(stored, "FileDescription"));
-                using var image = SKBitmap.Decode(Server.Files[S(stored, "ObjectID")].Data);
+                var data = Server.Files[S(stored, "ObjectID")].Data;
+                Assert.Equal(new byte[] { 0xFF, 0xD8 }, data[..2]);
+                using var image = SKBitmap.Decode(data);
                 // "Low": 640x480 becomes 480x360, so the editor's pixels scale by 3/4.
                 Assert.Equal((480, 360), (image.Width, image.Height));
                 var (red, background) = (new SKColor(0xF4, 0x43, 0x36), new SKColor(60, 60, 140));
                 Assert.True(Near(image.GetPixel(150, 75), red), "the redone stroke");
                 Assert.True(Near(image.GetPixel(240, 75), background), "erased");
                 Assert.True(Near(image.GetPixel(150, 225), background), "the undone stroke");
+                Assert.True(Near(image.GetPixel(150, 300), new SKColor(0x4C, 0xAF, 0x50)), "the green stroke");
                 Assert.True(AnyIn(image, 10, 5, 140, 25, p => Near(p, SKColors.White)), "the white text at the top left");
                 Assert.True(AnyIn(image, 10, 320, 200, 40, p => p.Red > 200 && p.Green > 200 && p.Blue < 120), "the yellow watermark lines at the bottom");
             });

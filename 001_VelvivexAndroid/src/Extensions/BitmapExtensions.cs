@@ -47,12 +47,12 @@ namespace Velvivex.Android.Extensions
         }
 
         /// <summary>
-        /// The bitmap as PNG bytes.
+        /// The bitmap as JPEG bytes (the pictures are named and sent as .jpg, image/jpeg).
         /// </summary>
         public static byte[] Bytes(this Bitmap bitmap)
         {
             using var stream = new MemoryStream();
-            bitmap.Compress(Bitmap.CompressFormat.Png, 100, stream);
+            bitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, stream);
             return stream.ToArray();
         }
     }

@@ -574,8 +574,10 @@ namespace Velvivex.Core.ViewModels
                     }
                 }
 
-                Attachments.Clear();
                 var jobAttachments = await mApiService.GetAttachments("OWork", ParentVm.Job.ObjectID);
+                // Cleared once the list is back, so two loads running together (the tab's and
+                // RequireBeforeImage's) each replace the list rather than both adding to it.
+                Attachments.Clear();
                 if (jobAttachments != null && jobAttachments.List != null && jobAttachments.List.Count > 0)
                 {
                     Attachments.AddRange(jobAttachments.List.Select(item => new AttachmentItemViewModel(this, item)));

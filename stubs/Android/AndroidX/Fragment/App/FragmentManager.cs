@@ -58,7 +58,7 @@ namespace AndroidX.Fragment.App
             f.Id = containerId;
             f.Tag = tag ?? f.Tag;
             added.Add(f);
-            if (!f.created)
+            if (f.state == 0)
                 f.Create();
             f.CreateView(container);
             f.MoveTo(state);
