@@ -232,7 +232,7 @@ namespace ApiServer
 
         /// <summary>Checks and stores one claim line. OT lines take their times from an approved OT
         /// request of the claim's technician; mileage derives distance from the odometer and the
-        /// amount from MileageRate; other transport and allowances need their own figures.</summary>
+        /// amount from MileageRate; an allowance's amount is its type's; other transport needs its own figure.</summary>
         static void FillItem(Store s, JsonObject c, JsonObject item, JsonObject b)
         {
             int type = I(b, "ClaimItemType");
@@ -250,7 +250,7 @@ namespace ApiServer
             }
             else if (type == 1)
             {
-                s.CodeOf("AllowanceType", typeId);
+                amount = N(s.CodeOf("AllowanceType", typeId), "Amount");
                 if (start == null || end == null || end <= start) throw Bad("End Date Time must be after Start Date Time");
             }
             else if (S(s.CodeOf("TransportType", typeId), "Code").Contains("mileage", StringComparison.OrdinalIgnoreCase))

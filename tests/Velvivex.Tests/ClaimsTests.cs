@@ -41,7 +41,7 @@ namespace Velvivex.Tests
                 "tap sp_status", "button Pending Approval", "button Ok");
 
             var list = app.Send("tap llSave");
-            Assert.Contains("\"DC-000202\" \"Pending Approval\"", list);
+            Assert.Contains($"\"DC-000202\" \"Pending Approval\" \"Alan Tan\" \"{DateTime.Today.AddDays(-5):dd'/'MM'/'yyyy} 00:00\"", list);
             Assert.DoesNotContain("DC-000201", list);
             Assert.Contains("\"DC-000201\" \"Draft\"", app.Send("tap ibFilter", "tap btnReset", "tap llSave"));
         }
@@ -63,7 +63,7 @@ namespace Velvivex.Tests
             var claim = ClaimOn(screen);
             var items = claim["Items"].AsArray();
             Assert.Equal(new[] { "al-meal", "tt-mileage" }, items.Select(i => S(i, "ClaimTypeID")));
-            Assert.Equal(18, N(items[1], "Amount")); // 30 km at the mileage rate 0.6
+            Assert.Equal(new[] { 10.0, 18 }, items.Select(i => N(i, "Amount"))); // the meal allowance's; 30 km at the mileage rate 0.6
             Assert.Equal(Yesterday + "T23:00:00", S(items[0], "EndDateTime"));
 
             app.Send("tap txtDateOfClaims", "date " + Day(-3));

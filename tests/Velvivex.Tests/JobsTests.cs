@@ -52,7 +52,7 @@ namespace Velvivex.Tests
 
             var screen = app.Send("tap llSave");
             Assert.Contains("lvJobs MvxListView (1)", screen);
-            Assert.Contains("[0] \"WO-000101\" \"Pending Execution\"", screen);
+            Assert.Contains($"[0] \"WO-000101\" \"Pending Execution\" \"Lift door does not close on level 5\" \"{DateTime.Today:dd'/'MM'/'yyyy}\" \"TK-5001\" \"P1 - Within 1 hour\"", screen);
             Assert.DoesNotContain("lvJobs MvxListView (1)", app.Send("tap ibFilter", "tap fj_reset", "tap llSave"));
         }
 

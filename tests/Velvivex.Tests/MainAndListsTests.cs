@@ -103,7 +103,7 @@ namespace Velvivex.Tests
 
             var found = app.Send("type txtSearchBox OT-000302", "ime txtSearchBox search");
             Assert.Contains("lvOTRequests MvxListView (1)", found);
-            Assert.Contains("[0] \"OT-000302\"", found);
+            Assert.Contains($"[0] \"OT-000302\" \"Pending Approval\" \"Alan Tan\" \"{DateTime.Today.AddDays(-1):dd'/'MM'/'yyyy} 11:00\"", found);
             Assert.Contains("SCREEN: CreateOTRequestView", app.Send("item lvOTRequests 0"));
         }
 
