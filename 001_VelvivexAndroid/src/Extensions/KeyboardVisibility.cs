@@ -69,8 +69,8 @@ namespace Velvivex.Android.Extensions
         public static float ConvertDpToPx(Context context, float dp)
         {
             var resources = context.Resources;
-            // With Xdpi 320 and the default density of 160, density is 2, so 100dp gives 200px.
-            float density = resources.DisplayMetrics.Xdpi / (int)DisplayMetricsDensity.Default;
+            // With a density bucket of 320 and the default density of 160, density is 2, so 100dp gives 200px.
+            float density = resources.DisplayMetrics.Density;
             return dp * density;
         }
     }
