@@ -341,6 +341,11 @@ namespace Velvivex.Android.Views
                         // Gallery images get the same size limit as camera shots, but no rotation
                         // and no watermark.
                         var bitmap = BitmapFactory.DecodeStream(ContentResolver.OpenInputStream(data.Data));
+                        if (bitmap == null)
+                        {
+                            SetImageResult(null);
+                            return;
+                        }
 
                         int maxSize = 1080;
                         var matrix = new Matrix();
