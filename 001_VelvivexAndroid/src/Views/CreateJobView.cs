@@ -329,6 +329,11 @@ namespace Velvivex.Android.Views
                     try
                     {
                         Bitmap bitmap = BitmapFactory.DecodeStream(ContentResolver.OpenInputStream(data.Data));
+                        if (bitmap == null)
+                        {
+                            SetImageResult(null);
+                            return;
+                        }
 
                         var maxPictureSize = 1080;
                         var matrix = new Matrix();
