@@ -124,9 +124,8 @@ namespace Velvivex.Android.Views.Fragments
             try
             {
                 ContentValues values = new ContentValues();
-                // DateTaken gets .NET ticks, counted in 100 ns steps since year 1, and not Unix
-                // milliseconds.
-                values.Put(MediaStore.Images.ImageColumns.DateTaken, DateTime.Now.Ticks);
+                // DateTaken gets Unix milliseconds.
+                values.Put(MediaStore.Images.ImageColumns.DateTaken, DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
                 values.Put("mime_type", contentType);
                 values.Put(MediaStore.MediaColumns.Data, url);
                 // Failures while inserting into MediaStore are ignored, so the file stays on disk
