@@ -75,6 +75,12 @@ public class MapFragment : BaseFragment<MapViewModel>, IOnMapReadyCallback, IMap
                 movedToCurrentLocation = true;
             }
         }
+
+        // Draws technicians that were loaded before the map became available.
+        if (ViewModel.Technicians != null)
+        {
+            RefreshMarkers();
+        }
     }
 
     /// <summary>
