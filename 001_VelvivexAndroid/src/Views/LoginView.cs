@@ -71,7 +71,7 @@ namespace Velvivex.Android.Views
                         // Changing InputType resets the font and cursor, so both are set again
                         // below.
                         etPassword.InputType = ViewModel.IsShowPassword
-                            ? global::Android.Text.InputTypes.TextVariationVisiblePassword
+                            ? global::Android.Text.InputTypes.ClassText | global::Android.Text.InputTypes.TextVariationVisiblePassword
                             : global::Android.Text.InputTypes.ClassText | global::Android.Text.InputTypes.TextVariationPassword;
 
                         // Ensure cursor stays at the end and apply SF UI regular font
