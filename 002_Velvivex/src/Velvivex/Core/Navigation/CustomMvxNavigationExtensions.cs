@@ -49,16 +49,17 @@ namespace Velvivex.Core.Navigation
         /// </summary>
         public IMvxBundle CreatePresentationBundle()
         {
-            // ParentViewModel.ToString() throws when ParentViewModel is null, so callers must set
-            // it before navigating.
-            return new MvxBundle(new Dictionary<string, string> {
+            // ParentViewModel is optional; its key is left out of the bundle when it is null.
+            var values = new Dictionary<string, string> {
                 { "CUSTOM_PRESENTATION", "" },
                 { "PresentationOption", ((int)this.Option).ToString() },
                 { "Animated", this.Animated.ToString() },
                 { "TabbarOption", ((int)this.TabbarOption).ToString() },
-                { "ParentViewModel", this.ParentViewModel.ToString() },
                 { "TabbarIndex", this.TabbarIndex.ToString() }
-            });
+            };
+            if (this.ParentViewModel != null)
+                values.Add("ParentViewModel", this.ParentViewModel.ToString());
+            return new MvxBundle(values);
         }
     }
 }
