@@ -147,10 +147,8 @@ namespace velvivex.core.Services
 			{
 				try
 				{
-					// With query parameters this path uses ReceiveJson, so T of string is parsed
-					// as JSON here rather than returned raw as in the branches below.
-					if (queryPramas != null) return await url.SetQueryParams(queryPramas).PostJsonAsync(body).ReceiveJson<T>();
-					var response = await url.PostJsonAsync(body);
+					// Query parameters, when given, are added before the same raw read as above.
+					var response = queryPramas != null ? await url.SetQueryParams(queryPramas).PostJsonAsync(body) : await url.PostJsonAsync(body);
                     var result = await response.Content.ReadAsStringAsync();
 					if (typeof(T) == typeof(string)) return (T)(object)result;
 					return JsonConvert.DeserializeObject<T>(result);
