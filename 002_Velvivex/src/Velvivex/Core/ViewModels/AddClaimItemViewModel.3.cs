@@ -1208,19 +1208,29 @@ namespace velvivex.core.ViewModels
                         return;
 
                     mPlatformService.ShowNetworkIndicator();
-                    var defaultInfo = await mApiService.GetTransportClaimDefault(SelectedTransportType.CodeName);
-                    mProgressService.HideProgress();
-                    mPlatformService.HideNetworkIndicator();
-
-                    if (defaultInfo != null)
+                    try
                     {
-                        // A missing default odometer becomes "0". Because IsMileage is already
-                        // true, this assignment also recomputes Distance.
-                        OdometerFrom = defaultInfo.DefaultOdometer.GetValueOrDefault().ToString() ?? "";
-                        VehicleNumber = defaultInfo.DefaultVehicleNumber;
-                        // The default origin is kept in a field so that a later switch to a
-                        // non-mileage type can recognise and remove it.
-                        mDefaultDestinationFrom = defaultInfo.DestinationFrom;
+                        var defaultInfo = await mApiService.GetTransportClaimDefault(SelectedTransportType.CodeName);
+
+                        if (defaultInfo != null)
+                        {
+                            // A missing default odometer becomes "0". Because IsMileage is already
+                            // true, this assignment also recomputes Distance.
+                            OdometerFrom = defaultInfo.DefaultOdometer.GetValueOrDefault().ToString() ?? "";
+                            VehicleNumber = defaultInfo.DefaultVehicleNumber;
+                            // The default origin is kept in a field so that a later switch to a
+                            // non-mileage type can recognise and remove it.
+                            mDefaultDestinationFrom = defaultInfo.DestinationFrom;
+                        }
+                    }
+                    catch (SessionExpiredException)
+                    {
+                        HandleSessionExpiredAsync();
+                    }
+                    finally
+                    {
+                        mProgressService.HideProgress();
+                        mPlatformService.HideNetworkIndicator();
                     }
                 }
 
