@@ -1208,18 +1208,27 @@ namespace Velvivex.Core.ViewModels
                     mProgressService.ShowProgress();
                     mPlatformService.ShowNetworkIndicator();
 
-                    // Progress is shown only for this fetch and hidden as soon as it returns,
-                    // before its result is applied.
-                    var defaultInfo = await mApiService.GetTransportClaimDefault(SelectedTransportType.CodeName);
-
-                    mProgressService.HideProgress();
-                    mPlatformService.HideNetworkIndicator();
-
-                    if (defaultInfo != null)
+                    // Progress is shown only for this fetch and hidden once it has returned or
+                    // failed.
+                    try
                     {
-                        OdometerFrom = (defaultInfo.DefaultOdometer ?? 0).ToString();
-                        VehicleNumber = defaultInfo.DefaultVehicleNumber;
-                        mDefaultDestinationFrom = defaultInfo.DestinationFrom;
+                        var defaultInfo = await mApiService.GetTransportClaimDefault(SelectedTransportType.CodeName);
+
+                        if (defaultInfo != null)
+                        {
+                            OdometerFrom = (defaultInfo.DefaultOdometer ?? 0).ToString();
+                            VehicleNumber = defaultInfo.DefaultVehicleNumber;
+                            mDefaultDestinationFrom = defaultInfo.DestinationFrom;
+                        }
+                    }
+                    catch (SessionExpiredException)
+                    {
+                        HandleSessionExpiredAsync();
+                    }
+                    finally
+                    {
+                        mProgressService.HideProgress();
+                        mPlatformService.HideNetworkIndicator();
                     }
                 }
 
