@@ -439,8 +439,8 @@ namespace Velvivex.Core.ViewModels
                 RaisePropertyChanged("Routes");
                 RoutesText.Clear();
                 // Routes with a null or empty ObjectName are left out of RoutesText.
-                // RouteItemClick maps a name back to Routes by its position in RoutesText, so the
-                // positions line up only while every route has a name. The "--" placeholder at
+                // RouteItemClick maps a name back to Routes by searching Routes for that name, so
+                // the left-out routes do not shift the lookup. The "--" placeholder at
                 // index 0 keeps both lists starting at the same slot.
                 RoutesText.AddRange(mRoutes.Where(item => !String.IsNullOrEmpty(item.ObjectName)).Select(item => item.ObjectName));
                 RaisePropertyChanged(() => RoutesText);
@@ -1891,9 +1891,9 @@ namespace Velvivex.Core.ViewModels
             }
             else
             {
-                // Looks the route up by where the name sits in RoutesText. With duplicate names,
-                // IndexOf returns the first one.
-                var index = RoutesText.IndexOf(routeName);
+                // Looks the route up by its name in Routes. With duplicate names, FindIndex
+                // returns the first one.
+                var index = Routes.FindIndex(item => item.ObjectName == routeName);
                 SelectedRoute = Routes[index];
                 mProgressService.ShowProgress();
                 mPlatformService.ShowNetworkIndicator();
