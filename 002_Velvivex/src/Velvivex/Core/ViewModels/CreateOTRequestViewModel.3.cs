@@ -258,9 +258,9 @@ namespace velvivex.core.ViewModels
 			{
 				mSelectedOTType = value;
 				RaisePropertyChanged(() => SelectedOTType);
-				// Indices at or beyond the end of OTTypes show "--". The index is stored before
+				// Negative indices and indices at or beyond the end of OTTypes show "--". The index is stored before
 				// this check, so SelectedOTType can hold a value with no matching entry.
-				if (value >= OTTypes.Count)
+				if (value < 0 || value >= OTTypes.Count)
 				{
 					SelectedOTTypeText = "--";
 					return;
@@ -1154,8 +1154,8 @@ namespace velvivex.core.ViewModels
 			IsChargeableToCustomer = !(OTRequest.IsChargeableToCustomer ?? "No").Equals("No");
 
 			// OTRequest.OTType must already hold the display text such as "PH". If the text is not
-			// in OTTypes, IndexOf returns -1. The setter of SelectedOTType then indexes OTTypes
-			// with -1, because it only guards the upper bound.
+			// in OTTypes, IndexOf returns -1. The setter of SelectedOTType then shows "--" for it,
+			// and Validate rejects it like the placeholder.
 			SelectedOTType = OTTypes.IndexOf(OTRequest.OTType);
 			OTRequestNumber = OTRequest.ObjectNumber;
 			CurrentStatus = OTRequest.CurrentActivityName;
@@ -1380,7 +1380,7 @@ namespace velvivex.core.ViewModels
 			#endregion
 
 			#region checl OT type
-			if (SelectedOTType == 0)
+			if (SelectedOTType <= 0)
 			{
 				mMessageboxService.ShowToast("OT Type is required", 1500);
 				return false;
