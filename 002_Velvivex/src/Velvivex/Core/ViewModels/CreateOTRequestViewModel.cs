@@ -1296,7 +1296,7 @@ namespace Velvivex.Core.ViewModels
 			}
 
 			// Index 0 is the "--" placeholder in OTTypes.
-			if (SelectedOTType == 0)
+			if (SelectedOTType <= 0)
 			{
 				mMessageboxService.ShowToast("OT Type is required", 1500);
 				return false;
