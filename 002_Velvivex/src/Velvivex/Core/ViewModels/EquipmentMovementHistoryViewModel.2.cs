@@ -239,8 +239,8 @@ namespace velvivex.core.ViewModels
                 return;
             }
 
-            // The position in TypeOfWorkText is mapped to the same position in TypeOfWork.
-            var index = TypeOfWorkText.IndexOf(typeName);
+            // The picked name is mapped to the first code in TypeOfWork with that ObjectName.
+            var index = TypeOfWork.FindIndex(item => item.ObjectName == typeName);
             SelectedTypeOfWork = TypeOfWork[index];
         }
 
