@@ -619,6 +619,7 @@ namespace velvivex.core.ViewModels
             if (us.JobFilter.ActualStartDateTimeTo.HasValue) ActualStartTo = new DateTime(us.JobFilter.ActualStartDateTimeTo.Value.Ticks);
             if (us.JobFilter.ActualEndDateTimeFrom.HasValue) ActualEndFrom = new DateTime(us.JobFilter.ActualEndDateTimeFrom.Value.Ticks);
             if (us.JobFilter.ActualEndDateTimeTo.HasValue) ActualEndTo = new DateTime(us.JobFilter.ActualEndDateTimeTo.Value.Ticks);
+            ResolutionDescription = us.JobFilter.Description;
 
             // Initialization of collections
             List<Code> defaultList = new List<Code>();
