@@ -354,7 +354,10 @@ namespace velvivex.core.ViewModels
 					foreach (var item in mSelectedRequestStatuses)
 					{
 						int index = mRequestStatusCodes.IndexOf(item);
-						SelectedStatuses.Add(RequestStatuses[index]);
+						if (index >= 0)
+						{
+							SelectedStatuses.Add(RequestStatuses[index]);
+						}
 					}
 					// Items were added to the existing list in place, so the change is raised by
 					// hand for bindings to see it.
