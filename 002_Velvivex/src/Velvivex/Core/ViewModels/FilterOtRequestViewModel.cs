@@ -342,7 +342,10 @@ namespace Velvivex.Core.ViewModels
                     foreach (var code in statusCodes)
                     {
                         int index = tmpStatuses.IndexOf(code);
-                        SelectedStatuses.Add(RequestStatuses[index]);
+                        if (index >= 0)
+                        {
+                            SelectedStatuses.Add(RequestStatuses[index]);
+                        }
                     }
                     // Add changes the list in place, which the setter never sees, so the change is
                     // raised by hand.
