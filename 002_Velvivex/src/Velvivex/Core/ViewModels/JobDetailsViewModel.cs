@@ -1328,7 +1328,7 @@ namespace Velvivex.Core.ViewModels
 
             // Computed after the lists load, because it depends on the selections matched above.
             HasUrgentCheckbox = SelectedTypeOfWork != null && (SelectedTypeOfWork.CodeName ?? "").Equals("TOWRepair");
-            HasCallbackPriority = SelectedTypeOfService != null && SelectedTypeOfService.CodeName.Equals("CB");
+            HasCallbackPriority = SelectedTypeOfService != null && (SelectedTypeOfService.CodeName ?? "").Equals("CB");
             // This ANDs with the value the activity switch set above, so it must run after that
             // switch. The button stays only for a PendingAssignment or PendingExecution job with a
             // "CB" service and no acknowledgement time yet.
