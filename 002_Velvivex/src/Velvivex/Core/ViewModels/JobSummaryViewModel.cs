@@ -97,7 +97,7 @@ namespace Velvivex.Core.ViewModels
 
                 RoutesText.Clear();
                 // Unnamed routes are skipped, so RoutesText lines up with Routes by position only
-                // while every route has a non-empty ObjectName. RouteItemClick depends on that.
+                // while every route has a non-empty ObjectName. RouteItemClick skips them too.
                 RoutesText.AddRange(mRoutes.Where(item => !string.IsNullOrEmpty(item.ObjectName)).Select(item => item.ObjectName));
                 RaisePropertyChanged(() => RoutesText);
             }
@@ -434,11 +434,11 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            // routeName must be in RoutesText. Its position is used as an index into Routes, which
-            // holds only while no route is unnamed.
+            // routeName must be in RoutesText. Its position is used as an index into the named
+            // routes, which RoutesText lists in the same order.
             var index = RoutesText.IndexOf(routeName);
 
-            SelectedRoute = Routes[index];
+            SelectedRoute = Routes.Where(item => !string.IsNullOrEmpty(item.ObjectName)).ToList()[index];
 
             bool hasProgress = true;
 
