@@ -335,6 +335,9 @@ namespace velvivex.core.ViewModels
 					}
 				}
 
+				mProgressService.HideProgress();
+				mPlatformService.HideNetworkIndicator();
+
 				// The menu is shown on every successful path, including after the route popup has
 				// been set up.
 				if(View != null)
