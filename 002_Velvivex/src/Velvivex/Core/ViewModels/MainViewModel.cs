@@ -283,6 +283,8 @@ namespace Velvivex.Core.ViewModels
                     }
                 }
 
+                mProgressService.HideProgress();
+                mPlatformService.HideNetworkIndicator();
                 // The menu is shown after role setup on every successful load, including when no
                 // user data was stored.
                 if (View != null)
