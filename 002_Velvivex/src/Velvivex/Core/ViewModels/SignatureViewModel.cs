@@ -432,10 +432,10 @@ namespace Velvivex.Core.ViewModels
             HasSignBtn = false;
 
 
-            // This requires obj.TypeOfService to be set; the line runs before the try block. The
+            // A job with no type of service is treated like any other service type. The
             // comparison is ordinal and case-sensitive, and only this code enables the three
             // handover slots.
-            if (obj.TypeOfService.CodeName.Equals("LEP"))
+            if (obj.TypeOfService != null && obj.TypeOfService.CodeName.Equals("LEP"))
             {
                 Is_ClearThirdBtn = Is_SignThirdBtn = Is_SignSecondBtn = Is_ClearSecondBtn = Is_SignFirstBtn = Is_ClearFirstBtn = true;
                 // On touch, a slot's sign button shows only when that slot has no saved URL. On
