@@ -338,6 +338,12 @@ namespace velvivex.droid.Views
                     {
                         var bitmap = BitmapFactory.DecodeStream(ContentResolver.OpenInputStream(data.Data));
 
+                        if (bitmap == null)
+                        {
+                            SetImageResult(null);
+                            return;
+                        }
+
                         int maxSize = 1080;
 
                         var matrix = new Matrix();
