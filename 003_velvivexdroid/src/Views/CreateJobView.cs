@@ -327,6 +327,11 @@ namespace velvivex.droid.Views
                     try
                     {
                         var bm = BitmapFactory.DecodeStream(ContentResolver.OpenInputStream(data.Data));
+                        if (bm == null)
+                        {
+                            SetImageResult(null);
+                            return;
+                        }
 
                         int maxDimension = 1080;
                         Matrix matrix = new Matrix();
