@@ -85,7 +85,7 @@ namespace velvivex.droid.Views
             }
             if (ViewModel.OTTypes != null)
             {
-                spOTTypes.SetSelection(ViewModel.SelectedOTType);
+                spOTTypes.SetSelection(Math.Max(ViewModel.SelectedOTType, 0));
             }
             if(ViewModel.Reasons != null)
             {
