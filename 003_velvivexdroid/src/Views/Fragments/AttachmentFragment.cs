@@ -110,9 +110,8 @@ namespace velvivex.droid.Views.Fragments
             try
             {
                 var values = new Android.Content.ContentValues();
-                // The value stored is .NET ticks, in 100 ns units since year 1, and not Unix
-                // milliseconds.
-                values.Put("datetaken", DateTime.Now.Ticks);
+                // The value stored is Unix milliseconds.
+                values.Put("datetaken", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
                 values.Put("mime_type", contentType);
                 values.Put("_data", url);
 
