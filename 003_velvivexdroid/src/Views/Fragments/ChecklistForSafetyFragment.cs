@@ -21,6 +21,8 @@ namespace velvivex.droid.Views.Fragments
     [Register("velvivex.droid.Views.Fragments.ChecklistForSafetyFragment")]
     public class ChecklistForSafetyFragment : BaseFragment<ChecklistForSafetyViewModel>
     {
+        System.ComponentModel.PropertyChangedEventHandler _selectedChecklistHandler;
+
         void Init(View view)
         {
             List<View> buttons = new List<View>();
@@ -31,7 +33,9 @@ namespace velvivex.droid.Views.Fragments
 
             var spChecklists = view.FindViewById<MvxSpinner>(Resource.Id.spChecklists);
             // Keeps the spinner in step whenever the view model changes SelectedChecklist.
-            ViewModel.PropertyChanged += (sender, e) =>
+            if (_selectedChecklistHandler != null)
+                ViewModel.PropertyChanged -= _selectedChecklistHandler;
+            _selectedChecklistHandler = (sender, e) =>
             {
                 switch (e.PropertyName)
                 {
@@ -51,6 +55,7 @@ namespace velvivex.droid.Views.Fragments
                         break;
                 }
             };
+            ViewModel.PropertyChanged += _selectedChecklistHandler;
 
             // Initial sync for checklists that loaded before this view existed. The handler above
             // only sees later changes.
