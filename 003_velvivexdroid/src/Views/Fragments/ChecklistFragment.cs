@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using Android.OS;
 using Android.Views;
 using velvivex.core.ViewModels;
@@ -16,6 +17,8 @@ namespace velvivex.droid.Views.Fragments
     /// </summary>
     public class ChecklistFragment : BaseFragment<ChecklistViewModel>
     {
+        PropertyChangedEventHandler _propertyChangedHandler;
+
         void Init(View view)
         {
             // Init button color animation
@@ -28,7 +31,9 @@ namespace velvivex.droid.Views.Fragments
 
             var spChecklists = view.FindViewById<MvxSpinner>(Resource.Id.spChecklists);
 
-			ViewModel.PropertyChanged += (sender, e) =>
+			if (_propertyChangedHandler != null)
+				ViewModel.PropertyChanged -= _propertyChangedHandler;
+			_propertyChangedHandler = (sender, e) =>
 			{
 				switch (e.PropertyName)
 				{
@@ -46,6 +51,7 @@ namespace velvivex.droid.Views.Fragments
 						break;
 				}
 			};
+			ViewModel.PropertyChanged += _propertyChangedHandler;
 
 			// The guard is on Checklists, but the lookup uses ChecklistNames. The two must be
 			// populated together for this to work.
@@ -64,6 +70,14 @@ namespace velvivex.droid.Views.Fragments
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_propertyChangedHandler != null && ViewModel != null)
+                ViewModel.PropertyChanged -= _propertyChangedHandler;
+            _propertyChangedHandler = null;
+            base.OnDestroyView();
         }
 
         public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
