@@ -9,6 +9,7 @@ using MvvmCross.Binding.Droid.BindingContext;
 using MvvmCross.Binding.Droid.Views;
 using MvvmCross.Droid.Support.V4;
 using Android.Widget;
+using System.ComponentModel;
 
 namespace velvivex.droid.Views.Fragments
 {
@@ -18,6 +19,8 @@ namespace velvivex.droid.Views.Fragments
     /// </summary>
     public class JobDetailsFragment : BaseFragment<JobDetailsViewModel>
     {
+        PropertyChangedEventHandler _parentVmHandler;
+
         void Init(View view)
         {
             // These flags are raised before any spinner is positioned below. They are public
@@ -52,9 +55,9 @@ namespace velvivex.droid.Views.Fragments
 			var spCallbackPriorities = view.FindViewById<MvvmCross.Binding.Droid.Views.MvxSpinner>(Resource.Id.spCallbackPriorities);
 
 			// Route selection lives on the parent view model, not on this one, so the parent's
-			// PropertyChanged is watched as well. The handler is added on every Init and is never
-			// removed.
-			ViewModel.ParentVm.PropertyChanged += (sender, e) =>
+			// PropertyChanged is watched as well. The handler is added on every Init and is
+			// removed when the view is destroyed.
+			_parentVmHandler = (sender, e) =>
 			{
 				switch (e.PropertyName)
 				{
@@ -71,6 +74,7 @@ namespace velvivex.droid.Views.Fragments
 						break;
 				}
 			};
+			ViewModel.ParentVm.PropertyChanged += _parentVmHandler;
 
 			// Each case maps one selected item to its position in the matching list. The selected
 			// object must be the same instance, or an Equals match, of an item in that list for
@@ -226,6 +230,16 @@ namespace velvivex.droid.Views.Fragments
             var view = this.BindingInflate(Resource.Layout.fragment_joborder, null);
             Init(view);
             return view;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_parentVmHandler != null)
+            {
+                ViewModel.ParentVm.PropertyChanged -= _parentVmHandler;
+                _parentVmHandler = null;
+            }
+            base.OnDestroyView();
         }
     }
 }
