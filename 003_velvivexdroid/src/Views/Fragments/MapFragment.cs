@@ -72,6 +72,9 @@ namespace velvivex.droid.Views.Fragments
                     movedToCurrentLocation = true;
                 }
             }
+
+            if (ViewModel.Technicians != null)
+                RefreshMarkers();
         }
 
         /// <summary>
