@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using Android.OS;
 using Android.Views;
 using velvivex.core.ViewModels;
@@ -16,6 +17,8 @@ namespace velvivex.droid.Views.Fragments
     /// </summary>
     public class ResolutionFragment : BaseFragment<ResolutionViewModel>
     {
+        PropertyChangedEventHandler _propertyChangedHandler;
+
         void Init(View view)
         {
             // These flags are raised before the spinners are positioned. Only the view model reads
@@ -45,7 +48,7 @@ namespace velvivex.droid.Views.Fragments
 
 			// Each changed selection moves its spinner. A null selection selects position 0, and
 			// an item that is not in the list gives IndexOf -1, which is passed on unchanged.
-			ViewModel.PropertyChanged += (sender, e) =>
+			_propertyChangedHandler = (sender, e) =>
 			{
 				switch (e.PropertyName)
 				{
@@ -104,6 +107,7 @@ namespace velvivex.droid.Views.Fragments
                         break;
 				}
 			};
+			ViewModel.PropertyChanged += _propertyChangedHandler;
 
 
 			// Initial positioning for data that is already loaded. A list that is still null is
@@ -183,6 +187,16 @@ namespace velvivex.droid.Views.Fragments
             var view = this.BindingInflate(Resource.Layout.fragment_resolution, null);
             Init(view);
             return view;
+        }
+
+        public override void OnDestroyView()
+        {
+            if (_propertyChangedHandler != null)
+            {
+                ViewModel.PropertyChanged -= _propertyChangedHandler;
+                _propertyChangedHandler = null;
+            }
+            base.OnDestroyView();
         }
     }
 }
