@@ -41,7 +41,7 @@ namespace velvivex.droid.Views
 				{
 					// Switching visibility changes the input type; the cursor is then moved back
 					// to the end of the text.
-					etPassword.InputType = ViewModel.IsShowPassword ? InputTypes.TextVariationVisiblePassword : InputTypes.TextVariationPassword | InputTypes.ClassText;
+					etPassword.InputType = (ViewModel.IsShowPassword ? InputTypes.TextVariationVisiblePassword : InputTypes.TextVariationPassword) | InputTypes.ClassText;
 					etPassword.SetSelection(ViewModel.Password.Length);
 					etPassword.SetTypeface(regularTf, TypefaceStyle.Normal);
 				}
