@@ -17,10 +17,10 @@ using MvvmCross.Binding.BindingContext;
 namespace velvivex.droid.Views
 {
     /// <summary>
-    /// Launcher entry point. NoHistory drops this screen once it navigates away, so Back never
+    /// Launcher entry point. This screen finishes itself once it navigates away, so Back never
     /// returns to the permission gate.
     /// </summary>
-    [Activity(Theme = "@style/BackgroundAppTheme", LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.SensorPortrait, MainLauncher = true, NoHistory = true, WindowSoftInputMode = SoftInput.StateHidden)]
+    [Activity(Theme = "@style/BackgroundAppTheme", LaunchMode = LaunchMode.SingleTop, ScreenOrientation = ScreenOrientation.SensorPortrait, MainLauncher = true, NoHistory = false, WindowSoftInputMode = SoftInput.StateHidden)]
     public class StartView : BaseView<StartViewModel>
     {
         /// <summary>
@@ -44,6 +44,7 @@ namespace velvivex.droid.Views
             {
                 Intent intent = new Intent(Application.Context, typeof(SplashView));
                 StartActivity(intent);
+                Finish();
             }
         }
 
@@ -59,6 +60,7 @@ namespace velvivex.droid.Views
                 {
                     Intent intent = new Intent(Application.Context, typeof(SplashView));
                     StartActivity(intent);
+                    Finish();
                 }
                 else
                 {
@@ -66,6 +68,7 @@ namespace velvivex.droid.Views
                     Intent intent = new Intent(Android.Provider.Settings.ActionApplicationDetailsSettings);
                     intent.SetData(Android.Net.Uri.Parse("package:" + Application.Context.PackageName));
                     StartActivity(intent);
+                    Finish();
                 }
             }
         }
