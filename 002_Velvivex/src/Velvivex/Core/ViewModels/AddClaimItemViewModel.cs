@@ -391,9 +391,8 @@ namespace Velvivex.Core.ViewModels
                 RaisePropertyChanged(() => AllowanceType);
 
                 // The text list is refilled in place, so a picker bound to the same collection
-                // sees the change. Lookups elsewhere take an index from this text list and read
-                // AllowanceType at that index. The two line up only while no entry is skipped here
-                // for an empty ObjectName.
+                // sees the change. Lookups elsewhere find a picked name in AllowanceType by its
+                // ObjectName, so entries skipped here for an empty ObjectName do not shift them.
                 AllowanceTypeText.Clear();
 
                 if (mAllowanceType != null)
@@ -1147,13 +1146,13 @@ namespace Velvivex.Core.ViewModels
                 }
             }
 
-            // "--" clears the selection. Any other name is looked up by its index in the text
-            // list.
+            // "--" clears the selection. Any other name is looked up by its ObjectName in
+            // AllowanceType.
             if (item.Equals("--"))
                 SelectedAllowanceType = null;
             else
             {
-                var index = AllowanceTypeText.IndexOf(item);
+                var index = AllowanceType.FindIndex(code => code.ObjectName == item);
                 SelectedAllowanceType = AllowanceType[index];
             }
         }
@@ -1191,9 +1190,8 @@ namespace Velvivex.Core.ViewModels
             }
             else
             {
-                // The name is looked up by index in TransportTypesText, which lines up with
-                // TransportTypes.
-                var index = TransportTypesText.IndexOf(item);
+                // The name is looked up by its ObjectName in TransportTypes.
+                var index = TransportTypes.FindIndex(code => code.ObjectName == item);
                 SelectedTransportType = TransportTypes[index];
 
                 IsMileage = SelectedTransportType.CodeName.ToLower().Contains("mileage");

@@ -104,9 +104,8 @@ namespace Velvivex.Core.ViewModels
 			{
 				mTypeOfWork = value;
 				RaisePropertyChanged(nameof(TypeOfWork));
-				// Only entries with a non-empty ObjectName appear in TypeOfWorkText, so its
-				// positions match TypeOfWork only while every entry has a name.
-				// TypeOfWorkItemClick relies on that match.
+				// Only entries with a non-empty ObjectName appear in TypeOfWorkText.
+				// TypeOfWorkItemClick finds a picked name in TypeOfWork by its ObjectName.
 				TypeOfWorkText.Clear();
 				TypeOfWorkText.AddRange(mTypeOfWork.Where(item => !string.IsNullOrEmpty(item.ObjectName)).Select(item => item.ObjectName));
                 RaisePropertyChanged(() => TypeOfWorkText);
@@ -214,7 +213,7 @@ namespace Velvivex.Core.ViewModels
 				isFirstTypeOfWorkLoading = false;
 				return;
 			}
-			int index = TypeOfWorkText.IndexOf(typeName);
+			int index = TypeOfWork.FindIndex(item => item.ObjectName == typeName);
 			SelectedTypeOfWork = TypeOfWork[index];
 		}
 

@@ -132,8 +132,7 @@ namespace Velvivex.Core.ViewModels
 
                 // RoutesText is refilled in place instead of being replaced, so views bound to the
                 // existing collection instance see the new items. Entries with an empty ObjectName
-                // are left out, which is why text positions and Routes positions agree only when
-                // every route has a name.
+                // are left out; RouteItemClick finds a picked name in Routes by its ObjectName.
                 RoutesText.Clear();
                 RoutesText.AddRange(mRoutes.Where((item) => { return !String.IsNullOrEmpty(item.ObjectName); }).Select((item) => { return item.ObjectName; }));
                 RaisePropertyChanged(() => RoutesText);
@@ -1173,10 +1172,10 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            // RoutesText holds only routes with a non-empty ObjectName. This index therefore picks
-            // the matching entry in Routes only while every route has a name. IndexOf returns the
-            // first match, so two routes with the same name both resolve to the first one.
-            var index = RoutesText.IndexOf(routeName);
+            // RoutesText holds only routes with a non-empty ObjectName, so the route is found in
+            // Routes by its name. FindIndex returns the first match, so two routes with the same
+            // name both resolve to the first one.
+            var index = Routes.FindIndex(item => item.ObjectName == routeName);
             SelectedRoute = Routes[index];
 
             mProgressService.ShowProgress();
@@ -1216,7 +1215,7 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            var index = TypeOfProblemText.IndexOf(typeName);
+            var index = TypeOfProblem.FindIndex(item => item.ObjectName == typeName);
             SelectedTypeOfProblem = TypeOfProblem[index];
         }
         #endregion
@@ -1259,7 +1258,7 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            var index = TypeOfWorkText.IndexOf(typeName);
+            var index = TypeOfWork.FindIndex(item => item.ObjectName == typeName);
             SelectedTypeOfWork = TypeOfWork[index];
 
             mProgressService.ShowProgress();
@@ -1337,7 +1336,7 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            var index = TypeOfServicesText.IndexOf(typeName);
+            var index = TypeOfServices.FindIndex(item => item.ObjectName == typeName);
             SelectedTypeOfService = TypeOfServices[index];
 
             mProgressService.ShowProgress();
@@ -1398,7 +1397,7 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            var index = CauseOfProblemTexts.IndexOf(item);
+            var index = CausesOfProblem.FindIndex(code => code.ObjectName == item);
             SelectedCauseOfProblem = CausesOfProblem[index];
         }
         #endregion
@@ -1427,7 +1426,7 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            var index = ResolutionTexts.IndexOf(item);
+            var index = Resolutions.FindIndex(code => code.ObjectName == item);
             SelectedResolution = Resolutions[index];
         }
         #endregion

@@ -314,8 +314,8 @@ namespace Velvivex.Core.ViewModels
                 // to the existing instance sees the change.
                 TypeOfWorkText.Clear();
                 // Entries with a null or empty ObjectName are left out of the text list. Item
-                // clicks map a text's index back into TypeOfWork, so the two line up only while
-                // every code has a name. With duplicate names, the first match wins.
+                // clicks look a picked name up in TypeOfWork by its ObjectName. With duplicate
+                // names, the first match wins.
                 TypeOfWorkText.AddRange(mTypeOfWork.Where(item => { return !String.IsNullOrEmpty(item.ObjectName); }).Select(item => item.ObjectName));
                 RaisePropertyChanged(() => TypeOfWorkText);
             }
@@ -774,8 +774,8 @@ namespace Velvivex.Core.ViewModels
                 SelectedJobUrgency = null;
                 return;
             }
-            // The name must be one of JobUrgencyText; a missing name gives index -1.
-            var index = JobUrgencyText.IndexOf(jobUrgencyName);
+            // The name must be one of JobUrgency's names; a missing name gives index -1.
+            var index = JobUrgency.FindIndex(item => item.ObjectName == jobUrgencyName);
             SelectedJobUrgency = JobUrgency[index];
         }
         public MvxCommand<string> PriorityItemClickCommand
@@ -813,7 +813,7 @@ namespace Velvivex.Core.ViewModels
                 SelectedCallbackPriority = null;
                 return;
             }
-            var index = CallbackPriorityTexts.IndexOf(item);
+            var index = CallbackPriorities.FindIndex(code => code.ObjectName == item);
             SelectedCallbackPriority = CallbackPriorities[index];
         }
         public MvxCommand<string> TypeOfProblemItemClickCommand
@@ -835,7 +835,7 @@ namespace Velvivex.Core.ViewModels
                 SelectedTypeOfProblem = null;
                 return;
             }
-            var index = TypeOfProblemText.IndexOf(typeName);
+            var index = TypeOfProblem.FindIndex(item => item.ObjectName == typeName);
             SelectedTypeOfProblem = TypeOfProblem[index];
         }
         public MvxCommand<string> TypeOfWorkItemClickCommand
@@ -874,7 +874,7 @@ namespace Velvivex.Core.ViewModels
                 IsUrgent = false;
                 return;
             }
-            var index = TypeOfWorkText.IndexOf(typeName);
+            var index = TypeOfWork.FindIndex(item => item.ObjectName == typeName);
             SelectedTypeOfWork = TypeOfWork[index];
 
             mNeedRefreshChecklist = true;
@@ -961,7 +961,7 @@ namespace Velvivex.Core.ViewModels
                 IsUrgent = false;
                 return;
             }
-            var index = TypeOfServicesText.IndexOf(typeName);
+            var index = TypeOfServices.FindIndex(item => item.ObjectName == typeName);
             SelectedTypeOfService = TypeOfServices[index];
 
             mNeedRefreshChecklist = true;

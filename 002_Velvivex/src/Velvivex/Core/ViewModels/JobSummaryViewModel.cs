@@ -115,8 +115,8 @@ namespace Velvivex.Core.ViewModels
                 RaisePropertyChanged(nameof(TypeOfWorks));
 
                 TypeOfWorksText.Clear();
-                // Same rule as RoutesText: TypeOfWorksText positions match TypeOfWorks only while
-                // every code has a name. The "--" entry has one, so it stays at index 0 in both.
+                // Same rule as RoutesText: codes with no name are left out. The "--" entry has
+                // one, so it stays at index 0 in both.
                 TypeOfWorksText.AddRange(mTypeOfWorks.Where(item => !string.IsNullOrEmpty(item.ObjectName)).Select(item => item.ObjectName));
                 RaisePropertyChanged(() => TypeOfWorksText);
             }
@@ -608,9 +608,8 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            // Index taken from TypeOfWorksText is used on TypeOfWorks. Both start with "--", so
-            // positions agree while every code has a name.
-            var index = TypeOfWorksText.IndexOf(typeName);
+            // The picked name is looked up in TypeOfWorks by its ObjectName.
+            var index = TypeOfWorks.FindIndex(item => item.ObjectName == typeName);
             SelectedTypeOfWork = TypeOfWorks[index];
 
             // Progress is shown before any early exit that could skip hiding it. Every path after

@@ -149,8 +149,8 @@ namespace Velvivex.Core.ViewModels
         protected List<Code> mBreakdownCodes = new List<Code>();
         /// <summary>
         /// Setting this list also rebuilds BreakdownCodeTexts, the strings shown in the picker.
-        /// BreakdownItemClick maps a picked text back to a code by index, so the two lists line up
-        /// only while every code has a non-empty ObjectName.
+        /// BreakdownItemClick maps a picked text back to a code by its ObjectName, so codes left
+        /// out for an empty ObjectName do not shift the lookup.
         /// </summary>
         public List<Code> BreakdownCodes
         {
@@ -189,8 +189,8 @@ namespace Velvivex.Core.ViewModels
 
         private List<Code> mBreakdownSubCodes = new List<Code>();
         /// <summary>
-        /// Rebuilds BreakdownSubCodeTexts the same way, and the same index rule applies in
-        /// BreakdownSubCodeItemClick.
+        /// Rebuilds BreakdownSubCodeTexts the same way, and BreakdownSubCodeItemClick looks a
+        /// picked text up the same way.
         /// </summary>
         public List<Code> BreakdownSubCodes
         {
@@ -609,8 +609,8 @@ namespace Velvivex.Core.ViewModels
                 SelectedBreakdownCode = null;
                 return;
             }
-            var index = BreakdownCodeTexts.IndexOf(item);
-            // An item not found in BreakdownCodeTexts gives an index of -1, and the list indexer
+            var index = BreakdownCodes.FindIndex(code => code.ObjectName == item);
+            // An item not found in BreakdownCodes gives an index of -1, and the list indexer
             // then throws.
             SelectedBreakdownCode = BreakdownCodes[index];
         }
@@ -636,7 +636,7 @@ namespace Velvivex.Core.ViewModels
                 SelectedBreakdownSubCode = null;
                 return;
             }
-            var index = BreakdownSubCodeTexts.IndexOf(item);
+            var index = BreakdownSubCodes.FindIndex(code => code.ObjectName == item);
             SelectedBreakdownSubCode = BreakdownSubCodes[index];
         }
 
