@@ -777,6 +777,7 @@ namespace Velvivex.Core.ViewModels
             {
                 ActualEndTo = new DateTime(mCacheService.JobFilter.ActualEndDateTimeTo.Value.Ticks);
             }
+            ResolutionDescription = mCacheService.JobFilter.Description;
 
             // A single list instance that may end up behind both CausesOfProblem and Resolutions.
             // The code below only reads it.
