@@ -141,10 +141,12 @@ namespace Velvivex.Core.ViewModels
 					List<string> statusNames = mCacheService.ClaimStatuses.Select(item => item.StatusCode).ToList();
 					foreach (string status in statuses)
 					{
-						// Every stored code is expected to exist in mCacheService.ClaimStatuses, because the
-						// index is used directly.
+						// A stored code missing from mCacheService.ClaimStatuses is skipped.
 						int index = statusNames.IndexOf(status);
-						SelectedStatuses.Add(ClaimStatuses[index]);
+						if (index >= 0)
+						{
+							SelectedStatuses.Add(ClaimStatuses[index]);
+						}
 					}
 					// The list is changed in place, so a change notification has to be raised
 					// explicitly. The same holds in ClaimStatusClick.
