@@ -84,9 +84,8 @@ namespace Velvivex.Android.Views
 
             if (ViewModel.OTTypes != null)
             {
-                // This initial path passes SelectedOTType without the clamp to zero that the
-                // change handler uses.
-                spOTTypes.SetSelection(ViewModel.SelectedOTType);
+                // A negative OT type index is shown as the first entry, as in the change handler.
+                spOTTypes.SetSelection(Math.Max(ViewModel.SelectedOTType, 0));
             }
 
             if (ViewModel.Reasons != null)
