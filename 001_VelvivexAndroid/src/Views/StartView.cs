@@ -19,10 +19,10 @@ using Android.Content;
 namespace Velvivex.Android.Views
 {
     /// <summary>
-    /// NoHistory drops this activity from the back stack once SplashView starts, so Back from the
-    /// app never returns to the permission check.
+    /// This activity finishes itself once SplashView starts, so Back from the app never returns to
+    /// the permission check.
     /// </summary>
-    [Activity(Theme = "@style/BackgroundAppTheme", NoHistory = true, MainLauncher = true, ScreenOrientation = ScreenOrientation.SensorPortrait, WindowSoftInputMode = SoftInput.StateHidden, LaunchMode = LaunchMode.SingleTop)]
+    [Activity(Theme = "@style/BackgroundAppTheme", NoHistory = false, MainLauncher = true, ScreenOrientation = ScreenOrientation.SensorPortrait, WindowSoftInputMode = SoftInput.StateHidden, LaunchMode = LaunchMode.SingleTop)]
     public class StartView : BaseView<StartViewModel>
     {
         /// <summary>
@@ -48,6 +48,7 @@ namespace Velvivex.Android.Views
             {
                 Intent intent = new Intent(Application.Context, typeof(SplashView));
                 StartActivity(intent);
+                Finish();
             }
         }
 
@@ -67,12 +68,14 @@ namespace Velvivex.Android.Views
                         {
                             Intent intent = new Intent(Application.Context, typeof(SplashView));
                             StartActivity(intent);
+                            Finish();
                         }
                         else
                         {
                             // A denial opens this app's system settings page instead of asking
                             // again, so the user has to grant location there by hand.
                             StartActivity(new Intent(global::Android.Provider.Settings.ActionApplicationDetailsSettings, global::Android.Net.Uri.Parse("package:" + Application.Context.PackageName)));
+                            Finish();
                         }
                         return;
                     }
