@@ -26,6 +26,8 @@ namespace Velvivex.Android.Views.Fragments
 {
     public class ChecklistForSafetyFragment : BaseFragment<ChecklistForSafetyViewModel>
     {
+        System.ComponentModel.PropertyChangedEventHandler mPropertyChangedHandler;
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -54,9 +56,8 @@ namespace Velvivex.Android.Views.Fragments
             var spChecklists = view.FindViewById<MvxSpinner>(Resource.Id.sp_checklists);
 
             // The spinner position is synced by hand from SelectedChecklist, matched on ObjectName
-            // within ChecklistNames. The handler is never removed, so each new view adds another
-            // subscription.
-            ViewModel.PropertyChanged += (sender, e) =>
+            // within ChecklistNames. The handler is removed when this view is destroyed.
+            ViewModel.PropertyChanged += mPropertyChangedHandler = (sender, e) =>
             {
                 if (e.PropertyName == "SelectedChecklist")
                 {
@@ -86,6 +87,13 @@ namespace Velvivex.Android.Views.Fragments
                 }
                 spChecklists.SetSelection(selectedPosition);
             }
+        }
+
+        public override void OnDestroyView()
+        {
+            // The view model outlives this view, so the view's handlers go with it.
+            ViewModel.PropertyChanged -= mPropertyChangedHandler;
+            base.OnDestroyView();
         }
     }
 }

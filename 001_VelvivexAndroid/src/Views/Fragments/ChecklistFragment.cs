@@ -26,6 +26,8 @@ namespace Velvivex.Android.Views.Fragments
 {
     public class ChecklistFragment : BaseFragment<ChecklistViewModel>
     {
+        System.ComponentModel.PropertyChangedEventHandler mPropertyChangedHandler;
+
         public override void OnCreate(Bundle savedInstanceState)
         {
             base.OnCreate(savedInstanceState);
@@ -53,8 +55,8 @@ namespace Velvivex.Android.Views.Fragments
 
             var spChecklists = view.FindViewById<MvxSpinner>(Resource.Id.sp_checklists);
             // The spinner position is synced by hand from SelectedChecklist by ObjectName. This
-            // handler stays attached to the view model for as long as the view model lives.
-            ViewModel.PropertyChanged += (sender, e) =>
+            // handler stays attached to the view model until this view is destroyed.
+            ViewModel.PropertyChanged += mPropertyChangedHandler = (sender, e) =>
             {
                 if (e.PropertyName == "SelectedChecklist")
                 {
@@ -84,6 +86,13 @@ namespace Velvivex.Android.Views.Fragments
                 }
                 spChecklists.SetSelection(selectedPosition);
             }
+        }
+
+        public override void OnDestroyView()
+        {
+            // The view model outlives this view, so the view's handlers go with it.
+            ViewModel.PropertyChanged -= mPropertyChangedHandler;
+            base.OnDestroyView();
         }
     }
 }

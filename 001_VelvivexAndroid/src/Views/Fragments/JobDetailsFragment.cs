@@ -17,6 +17,9 @@ namespace Velvivex.Android.Views.Fragments;
 /// </summary>
 public class JobDetailsFragment : BaseFragment<JobDetailsViewModel>
 {
+    System.ComponentModel.PropertyChangedEventHandler mParentVmHandler;
+    System.ComponentModel.PropertyChangedEventHandler mPropertyChangedHandler;
+
     private void Init(View view)
     {
         // These flags are set before any binding or selection sync runs; they are only written
@@ -43,7 +46,7 @@ public class JobDetailsFragment : BaseFragment<JobDetailsViewModel>
         var spCallbackPriorities = view.FindViewById<MvvmCross.Platforms.Android.Binding.Views.MvxSpinner>(Resource.Id.spCallbackPriorities);
         // Route selection lives on the parent view model, so the route spinner listens there
         // rather than on this fragment's own view model.
-        ViewModel.ParentVm.PropertyChanged += (sender, e) =>
+        ViewModel.ParentVm.PropertyChanged += mParentVmHandler = (sender, e) =>
         {
             switch (e.PropertyName)
             {
@@ -57,7 +60,7 @@ public class JobDetailsFragment : BaseFragment<JobDetailsViewModel>
         };
         // One handler mirrors each Selected* property into its spinner; adding a new dropdown
         // needs a case here and a matching initial sync below.
-        ViewModel.PropertyChanged += (sender, e) =>
+        ViewModel.PropertyChanged += mPropertyChangedHandler = (sender, e) =>
         {
             switch (e.PropertyName)
             {
@@ -148,5 +151,13 @@ public class JobDetailsFragment : BaseFragment<JobDetailsViewModel>
         // selections are set.
         Init(view);
         return view;
+    }
+
+    public override void OnDestroyView()
+    {
+        // The view model outlives this view, so the view's handlers go with it.
+        ViewModel.ParentVm.PropertyChanged -= mParentVmHandler;
+        ViewModel.PropertyChanged -= mPropertyChangedHandler;
+        base.OnDestroyView();
     }
 }

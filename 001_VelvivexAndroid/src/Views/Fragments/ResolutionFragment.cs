@@ -23,6 +23,8 @@ namespace Velvivex.Android.Views.Fragments
     [Register("velvivex.android.views.fragments.ResolutionFragment")]
     public class ResolutionFragment : BaseFragment<ResolutionViewModel>
     {
+        System.ComponentModel.PropertyChangedEventHandler mPropertyChangedHandler;
+
         void Init(View view)
         {
             // The six "first loading" flags are raised before the spinners are bound, so the view
@@ -50,8 +52,8 @@ namespace Velvivex.Android.Views.Fragments
             var spResolutions = view.FindViewById<MvxSpinner>(Resource.Id.spResolutions);
 
             // Keeps each spinner's position in step when the view model changes its selection; the
-            // handler is attached for as long as this view model lives.
-            ViewModel.PropertyChanged += (sender, e) =>
+            // handler is attached until this view is destroyed.
+            ViewModel.PropertyChanged += mPropertyChangedHandler = (sender, e) =>
             {
                 switch (e.PropertyName)
                 {
@@ -189,6 +191,13 @@ namespace Velvivex.Android.Views.Fragments
             
             Init(view);
             return view;
+        }
+
+        public override void OnDestroyView()
+        {
+            // The view model outlives this view, so the view's handlers go with it.
+            ViewModel.PropertyChanged -= mPropertyChangedHandler;
+            base.OnDestroyView();
         }
     }
 }
