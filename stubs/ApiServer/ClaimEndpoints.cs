@@ -110,7 +110,7 @@ namespace ApiServer
             // Mileage defaults: continue from the caller's last line of that transport type.
             api.MapGet("/claim/default", (HttpRequest r) =>
             {
-                var me = s.ActorId;
+                var me = S(s.Me, "ObjectID");
                 var last = s.Claims.Where(c => S(c, "TechnicianID") == me).SelectMany(Items)
                     .Where(i => I(i, "ClaimType") == 2 && S(s.Code(S(i, "ClaimTypeID")), "Code") == Q(r, "transportTypeString"))
                     .OrderBy(i => D(i, "CreatedDateTime")).LastOrDefault();
