@@ -71,6 +71,14 @@ namespace Velvivex.Tests
             Assert.Equal(Day(-3) + "T00:00:00", S(claim, "DateOfClaims"));
             Assert.Contains("TOAST: Deleted!", app.Send("tap btn_delete"));
             Assert.DoesNotContain(claim, Server.Claims);
+
+            // A mileage type picked on a new line after the session has expired leads back to login.
+            app.Send("tap btn_new_claim", "tap btnAddItem", "item spClaimTypes 2");
+            Server.Sessions.Clear();
+            Server.Current = null;
+            screen = app.Send("item spTransportTypes 1");
+            Assert.Contains("SCREEN: LoginView", screen);
+            Assert.DoesNotContain("ERROR", screen);
         }
 
         [Fact]

@@ -54,6 +54,8 @@ namespace Velvivex.Tests
             Assert.Contains("lvJobs MvxListView (1)", screen);
             Assert.Contains($"[0] \"WO-000101\" \"Pending Execution\" \"Lift door does not close on level 5\" \"{DateTime.Today:dd'/'MM'/'yyyy}\" \"TK-5001\" \"P1 - Within 1 hour\"", screen);
             Assert.DoesNotContain("lvJobs MvxListView (1)", app.Send("tap ibFilter", "tap fj_reset", "tap llSave"));
+            app.Send("tap ibFilter", "type fj_description sensor", "tap llSave");
+            Assert.Contains("fj_description EditText \"sensor\"", app.Send("tap ibFilter"));
         }
 
         [Fact]

@@ -98,9 +98,14 @@ namespace Velvivex.Tests
                 app.Send("tap tv_all_tabs", "tap tabAttachment", "tap btn_add", "item sp_attachment_types 3");
                 Assert.Contains("TOAST: Please select attachment file.", app.Send("tap btn_done"));
                 Assert.Contains("txtFileName TextView \"\"", app.Send("tap btnUploadFile", "button Take Photo", "perm deny"));
+                var notes = Path.Combine(app.DataDir, "notes.txt");
+                File.WriteAllText(notes, "Meter 0042");
+                var screen = app.Send("tap btnUploadFile", "button Gallery", "gallery " + notes);
+                Assert.Contains("txtFileName TextView \"\"", screen);
+                Assert.DoesNotContain("ERROR", screen);
 
                 app.Send("tap btnUploadFile", "button Gallery", "gallery " + picture, "type txtFileDescription Meter reading");
-                var screen = app.Send("tap btn_done");
+                screen = app.Send("tap btn_done");
                 Assert.Contains("\"1 items total\"", screen);
                 Assert.Contains("\"meter.png\" \"Receipt\" \"Meter reading # ", screen);
                 var stored = Server.Attachments.Single(a => S(a, "SourceID") == job);
