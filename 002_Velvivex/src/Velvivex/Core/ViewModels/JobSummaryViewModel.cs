@@ -97,7 +97,7 @@ namespace Velvivex.Core.ViewModels
 
                 RoutesText.Clear();
                 // Unnamed routes are skipped, so RoutesText lines up with Routes by position only
-                // while every route has a non-empty ObjectName. RouteItemClick depends on that.
+                // while every route has a non-empty ObjectName. RouteItemClick skips them too.
                 RoutesText.AddRange(mRoutes.Where(item => !string.IsNullOrEmpty(item.ObjectName)).Select(item => item.ObjectName));
                 RaisePropertyChanged(() => RoutesText);
             }
@@ -115,8 +115,8 @@ namespace Velvivex.Core.ViewModels
                 RaisePropertyChanged(nameof(TypeOfWorks));
 
                 TypeOfWorksText.Clear();
-                // Same rule as RoutesText: TypeOfWorksText positions match TypeOfWorks only while
-                // every code has a name. The "--" entry has one, so it stays at index 0 in both.
+                // Same rule as RoutesText: codes with no name are left out. The "--" entry has
+                // one, so it stays at index 0 in both.
                 TypeOfWorksText.AddRange(mTypeOfWorks.Where(item => !string.IsNullOrEmpty(item.ObjectName)).Select(item => item.ObjectName));
                 RaisePropertyChanged(() => TypeOfWorksText);
             }
@@ -434,11 +434,11 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            // routeName must be in RoutesText. Its position is used as an index into Routes, which
-            // holds only while no route is unnamed.
+            // routeName must be in RoutesText. Its position is used as an index into the named
+            // routes, which RoutesText lists in the same order.
             var index = RoutesText.IndexOf(routeName);
 
-            SelectedRoute = Routes[index];
+            SelectedRoute = Routes.Where(item => !string.IsNullOrEmpty(item.ObjectName)).ToList()[index];
 
             bool hasProgress = true;
 
@@ -608,9 +608,8 @@ namespace Velvivex.Core.ViewModels
                 return;
             }
 
-            // Index taken from TypeOfWorksText is used on TypeOfWorks. Both start with "--", so
-            // positions agree while every code has a name.
-            var index = TypeOfWorksText.IndexOf(typeName);
+            // The picked name is looked up in TypeOfWorks by its ObjectName.
+            var index = TypeOfWorks.FindIndex(item => item.ObjectName == typeName);
             SelectedTypeOfWork = TypeOfWorks[index];
 
             // Progress is shown before any early exit that could skip hiding it. Every path after
