@@ -1,4 +1,4 @@
-// Part of the device stand-in: the user's commands (DESIGN.md, "The device's commands"), each carried out as
+// Part of the device stand-in: the user's commands (README, "Build, test, start"), each carried out as
 // touches, keys and system answers on the Android stand-in, then the loop runs until the app is idle.
 using System;
 using System.Globalization;

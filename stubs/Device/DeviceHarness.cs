@@ -30,7 +30,7 @@ namespace Device
         // The screen after the last command (after the start at first).
         public string Screen { get; private set; }
 
-        // Carries out one device command (DESIGN.md) and gives the screen after it.
+        // Carries out one device command (README) and gives the screen after it.
         public string Send(string command) => Screen = send(command);
 
         // Ends the app's "process" and starts it again on the same data folder.

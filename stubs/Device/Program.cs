@@ -1,5 +1,5 @@
 // Stand-in for the Android device: `Device [--app <Velvivex.Android.dll>] [--data <dir>] [script]` starts the app on
-// the phone stand-in, reads commands from the script or stdin (one a line, DESIGN.md) and prints the screen after
+// the phone stand-in, reads commands from the script or stdin (one a line, README) and prints the screen after
 // each one.
 using System;
 using System.IO;

@@ -10,7 +10,7 @@ using static Velvivex.Tests.TestServer;
 
 namespace Velvivex.Tests
 {
-    /// <summary>J13, J14: the claim filter, and claims filed and worked on the device against the test server.</summary>
+    /// <summary>The claim filter, and claims filed and worked on the device against the test server.</summary>
     public class ClaimsTests
     {
         static readonly string Yesterday = Day(-1);

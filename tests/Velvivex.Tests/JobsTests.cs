@@ -10,8 +10,8 @@ using static Velvivex.Tests.TestServer;
 
 namespace Velvivex.Tests
 {
-    /// <summary>J7–J9: the job filter, a new job, and a job worked through its workflow and tabs, on the device
-    /// against the test server. The J9 tests open jobs set up in the server's store for them.</summary>
+    /// <summary>The job filter, a new job, and a job worked through its workflow and tabs, on the device
+    /// against the test server. The workflow tests open jobs set up in the server's store for them.</summary>
     public class JobsTests
     {
         static readonly string Today = DateTime.Today.ToString("yyyy-MM-dd");

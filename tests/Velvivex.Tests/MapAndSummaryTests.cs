@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Velvivex.Tests
 {
-    /// <summary>A supervisor's map, equipment movement report and job summary (J18, J19, J20), on the device.</summary>
+    /// <summary>A supervisor's map, equipment movement report and job summary, on the device.</summary>
     public class MapAndSummaryTests
     {
         [Fact]

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Velvivex.Tests
 {
-    /// <summary>J16, J17: the OT request filter and the OT request screen, on the device against the test server.</summary>
+    /// <summary>The OT request filter and the OT request screen, on the device against the test server.</summary>
     public class OtRequestTests
     {
         static JsonObject OnServer(string number) =>

@@ -11,7 +11,7 @@ using static Velvivex.Tests.TestServer;
 
 namespace Velvivex.Tests
 {
-    /// <summary>J10, J11: a job's attachments, and photos taken through the photo editor, on the device.</summary>
+    /// <summary>A job's attachments, and photos taken through the photo editor, on the device.</summary>
     public class PhotoTests
     {
         // tech2's own draft job (deleted with its attachments at the end), opened on the device from My Jobs.

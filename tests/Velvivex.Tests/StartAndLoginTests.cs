@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Velvivex.Tests
 {
-    /// <summary>J1–J4: the app from its launcher on the device, against the test server.</summary>
+    /// <summary>The app from its launcher on the device, against the test server.</summary>
     public class StartAndLoginTests
     {
         [Fact]
