@@ -21,6 +21,7 @@ using Velvivex.Android.Controls;
 using Velvivex.Android.Extensions;
 using Velvivex.Android.Services;
 using Velvivex.Android.Views.Dialogs;
+using Velvivex.Core;
 using Velvivex.Core.Helpers;
 using Velvivex.Core.Services;
 using Velvivex.Core.ViewModels;
@@ -203,21 +204,21 @@ namespace Velvivex.Android.Views
                             {
                                 // High is 1080, Medium 720 and Low 480 pixels on the longer side;
                                 // any other value keeps 1080 and a font ratio of 1.
-                                int maxSize = 1080;
+                                int maxSize = AppConstants.HighImageSize;
                                 float fontRatio = 1;
                                 var matrix = new Matrix();
                                 switch (ViewModel.SelectedResolution)
                                 {
                                     case "High":
-                                        maxSize = 1080;
+                                        maxSize = AppConstants.HighImageSize;
                                         fontRatio = 1;
                                         break;
                                     case "Medium":
-                                        maxSize = 720;
+                                        maxSize = AppConstants.MediumImageSize;
                                         fontRatio = 0.7f;
                                         break;
                                     case "Low":
-                                        maxSize = 480;
+                                        maxSize = AppConstants.LowImageSize;
                                         fontRatio = 0.4f;
                                         break;
                                 }
@@ -347,19 +348,19 @@ namespace Velvivex.Android.Views
                             return;
                         }
 
-                        int maxSize = 1080;
+                        int maxSize = AppConstants.HighImageSize;
                         var matrix = new Matrix();
 
                         switch (ViewModel.SelectedResolution)
                         {
                             case "High":
-                                maxSize = 1080;
+                                maxSize = AppConstants.HighImageSize;
                                 break;
                             case "Medium":
-                                maxSize = 720;
+                                maxSize = AppConstants.MediumImageSize;
                                 break;
                             case "Low":
-                                maxSize = 480;
+                                maxSize = AppConstants.LowImageSize;
                                 break;
                         }
 

@@ -13,6 +13,7 @@ using Android.Widget;
 using AndroidX.Core.Content;
 using Velvivex.Android.Extensions;
 using Velvivex.Android.Services;
+using Velvivex.Core;
 using Velvivex.Core.Models;
 using Velvivex.Core.Services;
 using Velvivex.Core.ViewModels;
@@ -226,20 +227,20 @@ namespace Velvivex.Android.Views
                             // scale; an unrecognised value falls through to the 1080 and 1.0
                             // defaults.
                             float fontRatio = 1;
-                            var maxPictureSize = 1080;
+                            var maxPictureSize = AppConstants.HighImageSize;
                             var matrix = new Matrix();
                             switch (ViewModel.AttachmentVm.SelectedResolution)
                             {
                                 case "High":
-                                    maxPictureSize = 1080;
+                                    maxPictureSize = AppConstants.HighImageSize;
                                     fontRatio = 1;
                                     break;
                                 case "Medium":
-                                    maxPictureSize = 720;
+                                    maxPictureSize = AppConstants.MediumImageSize;
                                     fontRatio = 0.7f;
                                     break;
                                 case "Low":
-                                    maxPictureSize = 480;
+                                    maxPictureSize = AppConstants.LowImageSize;
                                     fontRatio = 0.4f;
                                     break;
                             }
@@ -335,18 +336,18 @@ namespace Velvivex.Android.Views
                             return;
                         }
 
-                        var maxPictureSize = 1080;
+                        var maxPictureSize = AppConstants.HighImageSize;
                         var matrix = new Matrix();
                         switch (ViewModel.AttachmentVm.SelectedResolution)
                         {
                             case "High":
-                                maxPictureSize = 1080;
+                                maxPictureSize = AppConstants.HighImageSize;
                                 break;
                             case "Medium":
-                                maxPictureSize = 720;
+                                maxPictureSize = AppConstants.MediumImageSize;
                                 break;
                             case "Low":
-                                maxPictureSize = 480;
+                                maxPictureSize = AppConstants.LowImageSize;
                                 break;
                         }
 

@@ -273,13 +273,13 @@ namespace Velvivex.Core.ViewModels
                 switch (SelectedResolution)
                 {
                     case "Low":
-                        size = 480;
+                        size = AppConstants.LowImageSize;
                         break;
                     case "Medium":
-                        size = 720;
+                        size = AppConstants.MediumImageSize;
                         break;
                     case "High":
-                        size = 1080;
+                        size = AppConstants.HighImageSize;
                         break;
                 }
 

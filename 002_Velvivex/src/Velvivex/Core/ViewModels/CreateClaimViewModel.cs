@@ -1032,17 +1032,17 @@ public class CreateClaimViewModel : BaseViewModel<BriefClaim>
         {
             case "Low":
                 {
-                    size = 480;
+                    size = AppConstants.LowImageSize;
                     break;
                 }
             case "Medium":
                 {
-                    size = 720;
+                    size = AppConstants.MediumImageSize;
                     break;
                 }
             case "High":
                 {
-                    size = 1080;
+                    size = AppConstants.HighImageSize;
                     break;
                 }
         }
