@@ -1,5 +1,5 @@
 // Stand-in for the Java side of the photo-editor library (the ja.dralazo.photoeditor classes of the aar that
-// 004_JADralazoPhotoeditor binds): registers its classes with the Java VM stand-in by their JNI names.
+// JA.Dralazo.Photoeditor binds): registers its classes with the Java VM stand-in by their JNI names.
 using System.Runtime.CompilerServices;
 using Android.Stubs;
 
