@@ -56,6 +56,21 @@ namespace Velvivex.Tests
             Assert.DoesNotContain("lvJobs MvxListView (1)", app.Send("tap ibFilter", "tap fj_reset", "tap llSave"));
             app.Send("tap ibFilter", "type fj_description sensor", "tap llSave");
             Assert.Contains("fj_description EditText \"sensor\"", app.Send("tap ibFilter"));
+
+            // A saved status that the server no longer lists is left out, and the others still show, after the next login.
+            app.Send("tap sp_status", "button Draft", "button Cancelled", "button Ok", "tap llSave", "tap btnMenu", "tap main_container_finish_button");
+            var statuses = Server.Statuses["OWork"].AsArray();
+            var draft = statuses[0];
+            statuses.RemoveAt(0);
+            try
+            {
+                Assert.Contains("sp_status MultiSpinner (1)\n    [0]* \"Cancelled\"", app.Send("type login_user_text sup1",
+                    "type login_password_text sup1pass", "tap login_button_login", "tap main_container_my_job_button", "tap ibFilter"));
+            }
+            finally
+            {
+                statuses.Insert(0, draft);
+            }
         }
 
         [Fact]

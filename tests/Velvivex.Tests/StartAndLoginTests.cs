@@ -88,6 +88,7 @@ namespace Velvivex.Tests
             using var app = new AppOnDevice();
 
             Assert.Contains("SCREEN: ChangePasswordView", app.LogIn("new2", "welcome2"));
+            Assert.DoesNotContain("welcome2", System.IO.File.ReadAllText(System.IO.Path.Combine(app.DataDir, "preferences.json")));
             Assert.Contains("TOAST: Re-Type New Password isn't match", app.Send("type etNewPassword fresh1", "type etRetypePassword fresh2", "tap btnSend"));
             Assert.Contains("SCREEN: MainView", app.Send("type etRetypePassword fresh1", "ime etRetypePassword send"));
 

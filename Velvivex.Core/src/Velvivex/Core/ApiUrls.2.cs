@@ -2,7 +2,7 @@ namespace velvivex.core
 {
     public static class ApiUrls
     {
-        public static string ApiRoot = "http://203.0.113.10/mws/api";
+        public static string ApiRoot = "https://203.0.113.10/mws/api";
         public static string LoginUrl = ApiRoot + "/session/logon";
         public static string LogoutUrl = ApiRoot + "/session/logoff";
         public static string ForgetPasswordUrl = ApiRoot + "/session/forgetpassword";

@@ -52,11 +52,13 @@ namespace Velvivex.Core.Helpers
 		}
 
 		/// <summary>
-		/// Clear wipes every key, including the stored user data under AppConstants.KUserData.
+		/// Clear wipes every key, including the stored user data under AppConstants.KUserData, and
+		/// the login password kept in secure storage.
 		/// </summary>
 		public static void Clear()
 		{
 			AppSettings.Clear();
+			SecureStorage.Default.Remove("KUserPassword");
 		}
 	}
 }

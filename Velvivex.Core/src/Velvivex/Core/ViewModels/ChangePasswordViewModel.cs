@@ -9,6 +9,7 @@ using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
 using MvvmCross.ViewModels;
+using Microsoft.Maui.Storage;
 using Newtonsoft.Json;
 
 namespace Velvivex.Core.ViewModels
@@ -86,7 +87,7 @@ namespace Velvivex.Core.ViewModels
             if (user != null)
             {
                 LoginName = user.UserData.LoginName;
-                Password = user.Password;
+                Password = await SecureStorage.Default.GetAsync("KUserPassword");
             }
         }
 

@@ -161,14 +161,17 @@ namespace velvivex.core.ViewModels
                 if (!string.IsNullOrEmpty(us.ClaimFilter.Status))
                 {
                     // Names and codes both come from us.ClaimStatuses in the same order, so a
-                    // code's index also finds its name. Every stored code must be in that list, or
-                    // IndexOf returns -1 and the indexer throws.
+                    // code's index also finds its name. A stored code missing from that list gives
+                    // -1 and is skipped.
                     string[] status = us.ClaimFilter.Status.Split(',');
                     List<string> WorkflowStatusCodes = us.ClaimStatuses.Select(item => item.StatusCode).ToList();
                     foreach (string st in status)
                     {
                         int index = WorkflowStatusCodes.IndexOf(st);
-                        SelectedStatuses.Add(ClaimStatuses[index]);
+                        if (index >= 0)
+                        {
+                            SelectedStatuses.Add(ClaimStatuses[index]);
+                        }
                     }
                     // Add changes the list in place and never hits the setter, so bindings must be
                     // told explicitly.

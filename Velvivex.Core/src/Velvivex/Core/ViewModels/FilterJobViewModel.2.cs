@@ -715,10 +715,12 @@ namespace velvivex.core.ViewModels
                     {
                         int index = listString.IndexOf(code);
                         // Statuses was built from us.JobStatuses in the same order, so a position
-                        // among the StatusCode values is the same position in Statuses. Every
-                        // saved code must be present in JobStatuses; an unknown code gives index
-                        // -1 and the indexer throws ArgumentOutOfRangeException.
-                        SelectedStatuses.Add(Statuses[index]);
+                        // among the StatusCode values is the same position in Statuses. A saved
+                        // code missing from JobStatuses gives index -1 and is skipped.
+                        if (index >= 0)
+                        {
+                            SelectedStatuses.Add(Statuses[index]);
+                        }
                     }
                     // The list was filled in place after its setter ran, so the binding has to be
                     // told again.

@@ -875,10 +875,12 @@ namespace Velvivex.Core.ViewModels
                     {
                         // Statuses and this code list are both built from mCacheService.JobStatuses in the
                         // same order, so a code's position is also its name's position. A saved
-                        // code that is no longer in mCacheService.JobStatuses gives -1, and Statuses[-1]
-                        // throws ArgumentOutOfRangeException.
+                        // code that is no longer in mCacheService.JobStatuses gives -1 and is skipped.
                         var selectedStatusIndex = xuStatuses.IndexOf(jobStatus);
-                        SelectedStatuses.Add(Statuses[selectedStatusIndex]);
+                        if (selectedStatusIndex >= 0)
+                        {
+                            SelectedStatuses.Add(Statuses[selectedStatusIndex]);
+                        }
                     }
                     // SelectedStatuses was filled in place, not through its setter, so the change
                     // has to be raised here for bound views to see it.

@@ -7,6 +7,7 @@ using FluentValidation;
 using MvvmCross;
 using MvvmCross.Commands;
 using MvvmCross.Navigation;
+using Microsoft.Maui.Storage;
 using Newtonsoft.Json;
 using Dranorio.Core.Validators;
 using System.Linq;
@@ -139,7 +140,7 @@ namespace Velvivex.Core.ViewModels
                 {
                     if (data2.Status == 1)
                     {
-                        data2.Password = Password;
+                        await SecureStorage.Default.SetAsync("KUserPassword", Password);
                         Settings.Set("KUserData", JsonConvert.SerializeObject(data2));
 
                         if (data2.IsNeedToChangePwd == true)

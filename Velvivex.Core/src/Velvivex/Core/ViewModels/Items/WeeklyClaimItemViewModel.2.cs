@@ -40,9 +40,10 @@ namespace velvivex.core.ViewModels.Items
                 if (value != null)
                 {
                     EmployeeFullName = value.Technician != null ? value.Technician.TechnicianName : "--";
-                    // Date is always reset to the default DateTime here, not read from the claim,
-                    // so DateText shows that default value rather than "--".
-                    Date = default(DateTime);
+                    // Date is read from the claim's week string; when that is not a date,
+                    // DateText shows "--".
+                    DateTime week;
+                    Date = DateTime.TryParse(value.WeekOfClaims, out week) ? week : (DateTime?)null;
                     // CreatedDateTime is set but CreateDateTime is not; the two pairs of
                     // properties are separate and only the first is filled from the claim.
                     CreatedDateTime = value.CreatedDateTime;

@@ -33,9 +33,9 @@ namespace Velvivex.Core.ViewModels.Items
                     {
                         EmployeeFullName = "--";
                     }
-                    // default(DateTime) is 1 Jan 0001 00:00, not null. For any non-null claim,
-                    // DateText shows that formatted value, never "--".
-                    Date = default(DateTime);
+                    // The claim's week is a string; when it does not read as a date, DateText
+                    // shows "--".
+                    Date = DateTime.TryParse(value.WeekOfClaims, out var week) ? week : null;
                     CreatedDateTime = value.CreatedDateTime;
                     // ObjectNumber is copied without a "--" fallback.
                     ClaimNumber = value.ObjectNumber;
