@@ -71,6 +71,10 @@ namespace Velvivex.Tests
             {
                 statuses.Insert(0, draft);
             }
+
+            // Clearing a picked equipment's text takes it out of the filter: North's job on Lift B is listed again.
+            Assert.Contains("\"WO-000102\"", app.Send("tap fj_reset", "item sRoute 1", "tap sp_status", "button Pending Assignment", "button Ok",
+                "type fj_equipment li", "item fj_equipment 0", "type fj_equipment", "tap llSave"));
         }
 
         [Fact]

@@ -327,7 +327,8 @@ namespace velvivex.core.ViewModels
             set
             {
                 mEquipmentHint = value;
-                // A null or empty hint gives a copy of all Equipments. Otherwise the hint is
+                // A null or empty hint gives a copy of all Equipments and clears the picked
+                // equipment. Otherwise the hint is
                 // trimmed and lowered and matched as a substring of ERPSiteBlockUnit or
                 // ObjectName, with null fields read as empty: hint " AB " matches a unit "x-ab-1".
                 // A hint of only spaces trims to empty and matches every item. No change is raised
@@ -344,6 +345,7 @@ namespace velvivex.core.ViewModels
                 else
                 {
                     SearchedEquipments = new List<Equipment>(Equipments);
+                    SelectedEquipment = null;
                 }
             }
         }

@@ -223,9 +223,11 @@ namespace Velvivex.Core.ViewModels
                 }
                 else
                 {
-                    // An empty or null hint shows a shallow copy of the full list. Replacing or
-                    // changing SearchedEquipments then does not touch Equipments.
+                    // An empty or null hint shows a shallow copy of the full list and clears the
+                    // picked equipment. Replacing or changing SearchedEquipments then does not
+                    // touch Equipments.
                     SearchedEquipments = new List<Equipment>(Equipments);
+                    SelectedEquipment = null;
                 }
             }
         }
