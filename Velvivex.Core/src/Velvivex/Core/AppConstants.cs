@@ -10,6 +10,7 @@ namespace Velvivex.Core
 	public static class AppConstants
     {
         public const string KUserData = "KUserData";
+        public const string KUserPassword = "KUserPassword";
         public const string NoInternetMessage = "Cannot connect internet.\nPlease recheck your connection.";
         /// <summary>
         /// Placeholder shown in watermarks when the street or technician name is unknown.

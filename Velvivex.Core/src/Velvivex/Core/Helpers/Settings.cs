@@ -58,7 +58,7 @@ namespace Velvivex.Core.Helpers
 		public static void Clear()
 		{
 			AppSettings.Clear();
-			SecureStorage.Default.Remove("KUserPassword");
+			SecureStorage.Default.Remove(AppConstants.KUserPassword);
 		}
 	}
 }

@@ -87,7 +87,7 @@ namespace Velvivex.Core.ViewModels
             if (user != null)
             {
                 LoginName = user.UserData.LoginName;
-                Password = await SecureStorage.Default.GetAsync("KUserPassword");
+                Password = await SecureStorage.Default.GetAsync(AppConstants.KUserPassword);
             }
         }
 

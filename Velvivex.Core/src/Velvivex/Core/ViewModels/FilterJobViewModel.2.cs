@@ -328,9 +328,9 @@ namespace velvivex.core.ViewModels
             {
                 mEquipmentHint = value;
                 // A null or empty hint gives a copy of all Equipments and clears the picked
-                // equipment. Otherwise the hint is
-                // trimmed and lowered and matched as a substring of ERPSiteBlockUnit or
-                // ObjectName, with null fields read as empty: hint " AB " matches a unit "x-ab-1".
+                // equipment. Otherwise the hint is trimmed and lowered and matched as a substring
+                // of ERPSiteBlockUnit or ObjectName, with null fields read as empty: hint " AB "
+                // matches a unit "x-ab-1".
                 // A hint of only spaces trims to empty and matches every item. No change is raised
                 // for EquipmentHint itself, and SearchedEquipments is recomputed only here, not
                 // when Equipments changes.

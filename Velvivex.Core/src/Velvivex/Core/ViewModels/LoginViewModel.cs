@@ -140,7 +140,7 @@ namespace Velvivex.Core.ViewModels
                 {
                     if (data2.Status == 1)
                     {
-                        await SecureStorage.Default.SetAsync("KUserPassword", Password);
+                        await SecureStorage.Default.SetAsync(AppConstants.KUserPassword, Password);
                         Settings.Set("KUserData", JsonConvert.SerializeObject(data2));
 
                         if (data2.IsNeedToChangePwd == true)
